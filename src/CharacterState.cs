@@ -1,0 +1,10 @@
+/// <summary>
+/// None is 0, the default for an unset field.
+/// </summary>
+public enum CharacterState
+{
+	None,
+	Appear,
+	Dance,
+	Death
+}

@@ -1,0 +1,62 @@
+/// <summary>
+/// Groups start at 0, 100, 200, 300, 400 and 500; members after each explicit value count up from
+/// it, so MileyCyrusBack is 512.
+/// </summary>
+public enum CharacterType
+{
+	None,
+	Rapper,
+	Cat,
+	SubscriptionCat,
+	/// <summary>
+	/// Adding a member to the first group beyond value 99 would collide with Borat.
+	/// </summary>
+	Borat = 100,
+	Grandma,
+	Trump,
+	Shark,
+	HotDog,
+	MileyCyrus = 200,
+	ArianaGrande,
+	KimKardashian,
+	AmberRose,
+	IggyAzalea,
+	Rihanna,
+	NickiMinaj,
+	TaylorSwift,
+	CaraDelevingne,
+	TwerkWhite = 300,
+	TwerkBlack,
+	GrayWildPants,
+	HipsterGirl,
+	CatWoman,
+	ChineseGirl,
+	BlackBoots,
+	BlueSilicon,
+	SchoolGirl,
+	SixtysGirl,
+	YellowGlasses,
+	SnowWhite = 400,
+	SnowWhiteOrange,
+	BlondeMama,
+	BlueWhiteMama,
+	CurlyPurpleMama,
+	FoxMama,
+	GreenPantsMama,
+	OrangeHeadMama,
+	PinkPantsMama,
+	RedMama,
+	BlueHairGirl = 500,
+	DevilGirl,
+	EightysGirlOne,
+	EightysGirlTwo,
+	GopGirl,
+	IdealHipster,
+	JeansGirl,
+	NightGirl,
+	StripedPants,
+	WorkerGirl,
+	ArianaGrandeBack,
+	TaylorSwiftBack,
+	MileyCyrusBack
+}

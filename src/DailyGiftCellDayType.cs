@@ -1,0 +1,10 @@
+/// <summary>
+/// Marks a daily gift cell relative to today's cell.
+/// </summary>
+public enum DailyGiftCellDayType
+{
+	None,
+	Previous,
+	Current,
+	Next
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// DontFit is 0, the default when nothing is chosen.
+/// </summary>
+public enum Fit
+{
+	DontFit,
+	Height,
+	Width,
+	Full
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Both is 0, so an unset value applies in both orientations.
+/// </summary>
+public enum GUILayouterRotationType
+{
+	Both,
+	Portrait,
+	Landscape
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers place themselves according to the given cell info.
+/// </summary>
+public interface ILayoutCellHandler
+{
+	void RepositionForCell(LayoutCellInfo info);
+}

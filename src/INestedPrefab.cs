@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the prefab being replaced.
+/// </summary>
+public interface INestedPrefab
+{
+	void OverridePrefab(GameObject oldPrefab);
+}

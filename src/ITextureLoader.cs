@@ -1,0 +1,20 @@
+using System;
+
+/// <summary>
+/// Init must come before loads and Deinit after; pointers from Load calls are freed with
+/// ReleaseTexture.
+/// </summary>
+public interface ITextureLoader
+{
+	void Init(Action<IntPtr, IntPtr> callbackLoad, Action<IntPtr, IntPtr> callbackFail);
+
+	TextureManager.TextureInfo GetInfo(string imagePath);
+
+	IntPtr LoadTexture(string imagePath, bool doMipMaps);
+
+	IntPtr LoadTextureAsync(string imagePath, bool doMipMaps);
+
+	void ReleaseTexture(IntPtr texturePointer);
+
+	void Deinit();
+}

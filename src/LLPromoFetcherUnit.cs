@@ -1,0 +1,9 @@
+/// <summary>
+/// promoType tells whether promoURL is for a like or a comment.
+/// </summary>
+public struct LLPromoFetcherUnit
+{
+	public string promoURL;
+
+	public LLPromoType promoType;
+}

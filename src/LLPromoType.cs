@@ -1,0 +1,8 @@
+/// <summary>
+/// Like is 0, the default promo type.
+/// </summary>
+public enum LLPromoType
+{
+	Like,
+	Comment
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Opened is 0, the default visit result.
+/// </summary>
+public enum LLPromoVisitType
+{
+	Opened,
+	Skipped
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Horizontal is 0, the default direction.
+/// </summary>
+public enum ScrollDirection
+{
+	Horizontal,
+	Vertical,
+	ByZ
+}

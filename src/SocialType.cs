@@ -1,0 +1,8 @@
+/// <summary>
+/// Sharing is 0, the default.
+/// </summary>
+public enum SocialType
+{
+	Sharing,
+	Invite
+}

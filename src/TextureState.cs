@@ -1,0 +1,9 @@
+/// <summary>
+/// Members follow the load order: NotLoaded, Loading, Loaded.
+/// </summary>
+public enum TextureState
+{
+	NotLoaded,
+	Loading,
+	Loaded
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The typed commands that stand in for fingers on the screen: each becomes touches over frames.
+/// </summary>
+public static class Touches
+{
+    const int SwipeFrames = 6;
+
+    public static void Tap(GameSession session, Vector2 point)
+    {
+        Frame(session, point, Vector2.zero, TouchPhase.Began);
+        Frame(session, point, Vector2.zero, TouchPhase.Ended);
+    }
+
+    public static void Swipe(GameSession session, Vector2 from, Vector2 to)
+    {
+        Frame(session, from, Vector2.zero, TouchPhase.Began);
+        var previous = from;
+        for (int i = 1; i <= SwipeFrames; i++)
+        {
+            var point = Vector2.Lerp(from, to, (float)i / SwipeFrames);
+            Frame(session, point, point - previous, TouchPhase.Moved);
+            previous = point;
+        }
+        Frame(session, to, Vector2.zero, TouchPhase.Ended);
+    }
+
+    public static void Hold(GameSession session, Vector2 point, float seconds)
+    {
+        Frame(session, point, Vector2.zero, TouchPhase.Began);
+        for (float t = 0; t < seconds - 1e-4f; t += GameSession.FrameTime)
+            Frame(session, point, Vector2.zero, TouchPhase.Stationary);
+        Frame(session, point, Vector2.zero, TouchPhase.Ended);
+    }
+
+    /// <summary>Presses and releases the button on the object with that name or path.</summary>
+    public static void Click(GameSession session, string name, TextWriter output)
+    {
+        var target = Find(name);
+        if (target == null)
+        {
+            output.WriteLine("error: no active object '" + name + "'");
+            return;
+        }
+        output.WriteLine("error: '" + name + "' is not a button");
+    }
+
+    /// <summary>An active object by path from a root ("GUI/Settings/close") or by name anywhere.</summary>
+    public static GameObject Find(string name) => GameObject.Find(name);
+
+    static void Frame(GameSession session, Vector2 point, Vector2 delta, TouchPhase phase)
+    {
+        Input.SetTouches(new Touch { fingerId = 0, position = point, deltaPosition = delta, phase = phase, tapCount = 1 });
+        session.Step();
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh game for a test: the start's scene over prefs in a folder of the test's own.
+/// </summary>
+public sealed class TestGame : IDisposable
+{
+    public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    public GameSession Session { get; private set; }
+
+    public TestGame(bool debug = false)
+    {
+        Session = new GameSession(SaveFolder, debug);
+    }
+
+    /// <summary>Quits as the start does (the prefs are saved) and starts again over the same prefs.</summary>
+    public void Restart(bool debug = false)
+    {
+        UnityEngine.EngineLoop.Quit();
+        Session = new GameSession(SaveFolder, debug);
+    }
+
+    /// <summary>Runs typed commands and returns what they printed.</summary>
+    public string Run(params string[] commands)
+    {
+        var output = new StringWriter();
+        foreach (var command in commands)
+            Session.Execute(command, output);
+        return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        UnityEngine.EngineLoop.Reset();
+        if (Directory.Exists(SaveFolder))
+            Directory.Delete(SaveFolder, true);
+    }
+}

@@ -36,16 +36,34 @@ public static class Touches
         Frame(session, point, Vector2.zero, TouchPhase.Ended);
     }
 
-    /// <summary>Presses and releases the button on the object with that name or path.</summary>
+    /// <summary>Presses and releases, through the UI manager, the button on the object with that name or path.</summary>
     public static void Click(GameSession session, string name, TextWriter output)
     {
         var target = Find(name);
-        if (target == null)
+        var item = target != null ? target.GetComponent<tk2dUIItem>() : null;
+        if (item == null)
         {
-            output.WriteLine("error: no active object '" + name + "'");
+            output.WriteLine(target == null ? "error: no active object '" + name + "'" : "error: '" + name + "' is not a button");
             return;
         }
-        output.WriteLine("error: '" + name + "' is not a button");
+        var manager = tk2dUIManager.Instance;
+        var touch = new tk2dUITouch(TouchPhase.Began, ClickFinger, ScreenPointOf(item), 0f);
+        if (!manager.PressItem(item, touch))
+        {
+            output.WriteLine("'" + name + "' takes no press now");
+            return;
+        }
+        session.Step();
+        manager.ReleaseItem(item);
+        session.Step();
+    }
+
+    const int ClickFinger = 9;
+
+    static Vector2 ScreenPointOf(Component item)
+    {
+        var camera = tk2dUIManager.Instance.UICamera;
+        return camera != null ? (Vector2)camera.WorldToScreenPoint(item.transform.position) : (Vector2)item.transform.position;
     }
 
     /// <summary>An active object by path from a root ("GUI/Settings/close") or by name anywhere.</summary>

@@ -1,0 +1,148 @@
+// Stand-in for tk2d (2D Toolkit) sprites and text meshes. Nothing is drawn: a sprite knows its
+// sprite name and colour, a text mesh its text, colour and scale; a mesh renderer on the object says
+// whether it is shown.
+using UnityEngine;
+
+public class tk2dSpriteDefinition
+{
+    public string name;
+}
+
+public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler
+{
+    [SerializeField] string spriteName = "";
+    [SerializeField] Color spriteColor = Color.white;
+    [SerializeField] Vector3 spriteScale = Vector3.one;
+    Renderer cachedRenderer;
+
+    public tk2dSpriteDefinition CurrentSprite => string.IsNullOrEmpty(spriteName) ? null : new tk2dSpriteDefinition { name = spriteName };
+
+    public Color color
+    {
+        get { return spriteColor; }
+        set { spriteColor = value; }
+    }
+
+    public Vector3 scale
+    {
+        get { return spriteScale; }
+        set { spriteScale = value; }
+    }
+
+    public Transform CachedTransform => transform;
+
+    public Renderer CachedRenderer => cachedRenderer != null ? cachedRenderer
+        : (cachedRenderer = GetComponent<Renderer>() ?? gameObject.AddComponent<MeshRenderer>());
+
+    /// <summary>Shown when its object is active, its renderer (if any) on and its colour not fully clear.</summary>
+    public bool IsVisible
+    {
+        get
+        {
+            var meshRenderer = GetComponent<Renderer>();
+            return isActiveAndEnabled && (meshRenderer == null || meshRenderer.enabled) && spriteColor.a > 0f;
+        }
+    }
+
+    public void SetSprite(string newSpriteName)
+    {
+        spriteName = newSpriteName ?? "";
+    }
+
+    public virtual void RepositionForCell(LayoutCellInfo info)
+    {
+        transform.localPosition = CellPosition.For(info, transform.localPosition);
+    }
+}
+
+public class tk2dSprite : tk2dBaseSprite
+{
+}
+
+public class tk2dSlicedSprite : tk2dBaseSprite
+{
+    [SerializeField] Vector2 size = new Vector2(100, 100);
+
+    public Vector2 dimensions
+    {
+        get { return size; }
+        set { size = value; }
+    }
+}
+
+public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler
+{
+    const float CharacterWidth = 20f, LineHeight = 30f;
+
+    [SerializeField] string textValue = "";
+    [SerializeField] Color textColor = Color.white;
+    [SerializeField] Vector3 textScale = Vector3.one;
+
+    public string text
+    {
+        get { return textValue; }
+        set { textValue = value ?? ""; }
+    }
+
+    public Color color
+    {
+        get { return textColor; }
+        set { textColor = value; }
+    }
+
+    public Vector3 scale
+    {
+        get { return textScale; }
+        set { textScale = value; }
+    }
+
+    public Transform CachedTransform => transform;
+
+    /// <summary>Shown when its object is active, its renderer (if any) on and its colour not fully clear.</summary>
+    public bool IsVisible
+    {
+        get
+        {
+            var meshRenderer = GetComponent<Renderer>();
+            return isActiveAndEnabled && (meshRenderer == null || meshRenderer.enabled) && textColor.a > 0f;
+        }
+    }
+
+    /// <summary>The size the text would take: a fixed width per character and height per line, times the scale.</summary>
+    public Bounds GetEstimatedMeshBoundsForString(string str)
+    {
+        var lines = (str ?? "").Split('\n');
+        float longest = 0;
+        foreach (var line in lines)
+            longest = Mathf.Max(longest, line.Length);
+        return new Bounds(Vector3.zero, new Vector3(longest * CharacterWidth * textScale.x, lines.Length * LineHeight * textScale.y, 0));
+    }
+
+    public void RepositionForCell(LayoutCellInfo info)
+    {
+        transform.localPosition = CellPosition.For(info, transform.localPosition);
+    }
+}
+
+/// <summary>Where a sprite or text sits in a layout cell: at the edge or centre its anchor names.</summary>
+static class CellPosition
+{
+    public static Vector3 For(LayoutCellInfo info, Vector3 position)
+    {
+        switch (info.anchor)
+        {
+            case AnchorType.Center:
+                return new Vector3(0, 0, position.z);
+            case AnchorType.Left:
+                return new Vector3(-info.cellRect.width * 0.5f, position.y, position.z);
+            case AnchorType.Right:
+                return new Vector3(info.cellRect.width * 0.5f, position.y, position.z);
+            case AnchorType.Bottom:
+                return new Vector3(position.x, -info.cellRect.height * 0.5f, position.z);
+            case AnchorType.Top:
+                return new Vector3(position.x, info.cellRect.height * 0.5f, position.z);
+            default:
+                return position;
+        }
+    }
+}

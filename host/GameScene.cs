@@ -11,6 +11,7 @@ public static class GameScene
         new GameObject("Main Camera");
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();
+        managers.AddComponent<StatisticsManager>();
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI));

@@ -1,8 +1,8 @@
 /// <summary>
-/// Free is 0, the default gift type.
+/// NONE is 0, no gift offered.
 /// </summary>
 public enum GiftType
 {
-	Free,
-	Video
+	NONE,
+	Diamonds
 }

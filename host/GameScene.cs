@@ -25,6 +25,7 @@ public static class GameScene
 
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();
+        managers.AddComponent<StatisticsManager>();
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI));

@@ -246,7 +246,7 @@ public class ProgressSetter
 
         // A missing stage reads as 1, not 0.
         SetInt("level_stage", 1);
-        SetInt("level_dancer_state", (int)DancerState.Idle);
+        SetInt("level_dancer_state", (int)DancingState.Idle);
         SetInt("level_current_progress");
         SetInt("level_total_progress");
         SetInt("level_state", (int)StatisticsManager.LevelState.Alive);
@@ -396,7 +396,7 @@ public class ProgressSetter
             SetBool("is_shop_content_bought_" + shopKeys[i], StatisticsManager.Instance.GetIsShopContentBought(shopKeys[i]));
         }
 
-        SetInt("level_dancer_state", (int)DancerState.Idle);
+        SetInt("level_dancer_state", (int)DancingState.Idle);
     }
 
     /// <summary>

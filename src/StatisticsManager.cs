@@ -204,9 +204,9 @@ public class StatisticsManager : SingletonMonoBehaviour<StatisticsManager>
         set { CustomPlayerPrefs.SetInt(GamePrefs.LEVEL_STATE, (int)value); }
     }
 
-    public DancerState LevelDancerState
+    public DancingState LevelDancerState
     {
-        get { return (DancerState)CustomPlayerPrefs.GetInt(GamePrefs.LEVEL_DANCER_STATE, (int)DancerState.Idle); }
+        get { return (DancingState)CustomPlayerPrefs.GetInt(GamePrefs.LEVEL_DANCER_STATE, (int)DancingState.Idle); }
         set { CustomPlayerPrefs.SetInt(GamePrefs.LEVEL_DANCER_STATE, (int)value); }
     }
 

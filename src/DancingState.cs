@@ -1,7 +1,7 @@
 /// <summary>
 /// Twerk states run from start to fastest in increasing numeric order.
 /// </summary>
-public enum DancerState
+public enum DancingState
 {
 	None,
 	Appear,

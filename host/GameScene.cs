@@ -13,7 +13,7 @@ public static class GameScene
         managers.AddComponent<Scheduler>();
         if (debug)
         {
-            new GameObject("Debug", typeof(CustomGUI));
+            new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));
         }
     }
 }

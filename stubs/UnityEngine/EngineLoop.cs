@@ -63,6 +63,7 @@ namespace UnityEngine
             foreach (var b in Snapshot())
                 if (b.startCalled && b.onEnableCalled && IsLive(b))
                     Send(b, "LateUpdate");
+            GUI.BeginFrame();
             foreach (var b in Snapshot())
                 if (b.onEnableCalled && IsLive(b))
                     Send(b, "OnGUI");
@@ -89,6 +90,7 @@ namespace UnityEngine
             foreach (var b in Snapshot())
                 if (IsLive(b) && b.awakeCalled)
                     Send(b, "OnApplicationFocus", !paused);
+            Application.RaiseFocusChanged(!paused);
         }
 
         /// <summary>The engine's quit: OnApplicationQuit, then the prefs are written.</summary>
@@ -117,6 +119,7 @@ namespace UnityEngine
             IsQuitRequested = false;
             Time.ResetClock();
             Input.Clear();
+            GUI.Clear();
         }
 
         /// <summary>Makes a prefab: an object outside the scene that gets no engine messages until instantiated.</summary>

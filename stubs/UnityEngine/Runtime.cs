@@ -129,6 +129,11 @@ namespace UnityEngine
 
         public static void Quit() => EngineLoop.Quit();
 
+        /// <summary>Raised when the application gains (true) or loses (false) the focus: here when the player loop pauses it.</summary>
+        public static event Action<bool> focusChanged;
+
+        internal static void RaiseFocusChanged(bool focus) => focusChanged?.Invoke(focus);
+
         /// <summary>This device has no advertising identifier: the callback says so.</summary>
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback)
         {

@@ -1,0 +1,7 @@
+// Stand-in for the gesture library's namespace DigitalRubyShared: the game only names it in using lines.
+namespace DigitalRubyShared
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -28,7 +28,7 @@ public static class GameScene
         managers.AddComponent<StatisticsManager>();
         if (debug)
         {
-            new GameObject("Debug", typeof(CustomGUI));
+            new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));
         }
     }
 }

@@ -61,7 +61,9 @@ public class GameSession
                     Touches.Hold(this, Point(Args(words, 3), 1), Number(words, 3));
                     break;
                 case "click":
-                    Touches.Click(this, Args(words, 1)[1], output);
+                    if (words.Length < 2)
+                        throw new FormatException("'click' takes a name");
+                    Touches.Click(this, string.Join(" ", words.Skip(1)), output);
                     break;
                 case "wait":
                     Wait(Number(Args(words, 1), 1));

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// What `show` prints: each visible text (in quotes), sprite (in angle brackets) and button (marked
-/// [button], with the name `click` takes) on the active objects, indented under the objects that hold them.
+/// [button], with the name `click` takes) on the active objects, indented under the objects that hold them;
+/// then what the engine's immediate GUI drew (debug panels), its buttons in brackets.
 /// </summary>
 public static class ScreenPrinter
 {
@@ -13,6 +14,8 @@ public static class ScreenPrinter
         foreach (var root in EngineLoop.Roots())
             foreach (var line in Lines(root.transform, 0))
                 output.WriteLine(line);
+        foreach (var control in GUI.Drawn)
+            output.WriteLine("gui " + control);
     }
 
     static List<string> Lines(Transform t, int depth)

@@ -36,11 +36,21 @@ public static class Touches
         Frame(session, point, Vector2.zero, TouchPhase.Ended);
     }
 
-    /// <summary>Presses and releases, through the UI manager, the button on the object with that name or path.</summary>
+    /// <summary>
+    /// Presses and releases, through the UI manager, the button on the object with that name or path;
+    /// or presses the immediate-GUI button (debug panels) with that label.
+    /// </summary>
     public static void Click(GameSession session, string name, TextWriter output)
     {
         var target = Find(name);
         var item = target != null ? target.GetComponent<tk2dUIItem>() : null;
+        var guiButton = GUI.Drawn.FindIndex(c => c.isButton && c.text.Trim() == name);
+        if (target == null && guiButton >= 0)
+        {
+            GUI.Press(GUI.Drawn[guiButton].text);
+            session.Step();
+            return;
+        }
         if (item == null)
         {
             output.WriteLine(target == null ? "error: no active object '" + name + "'" : "error: '" + name + "' is not a button");

@@ -22,6 +22,7 @@ public static class GameScene
         uiManager.SetActive(false);
         uiManager.AddComponent<tk2dUIManager>().UICamera = guiCamera.GetComponent<Camera>();
         uiManager.SetActive(true);
+        GuiScene.Build(guiCamera);
 
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();

@@ -5,25 +5,47 @@ using UnityEngine;
 /// <summary>
 /// What `show` prints: each visible text (in quotes), sprite (in angle brackets) and button (marked
 /// [button], with the name `click` takes) on the active objects, indented under the objects that hold them.
+/// The active screen and then each shown popup (the front one last) come under a header of their own
+/// ("[screen Game]", "[popup Message]") after the rest.
 /// </summary>
 public static class ScreenPrinter
 {
     public static void Print(TextWriter output)
     {
+        var headed = new List<(string header, Transform root)>();
+        var screenManager = SingletonMonoBehaviour<GUIScreenManager>.InstanceIfExist;
+        if (screenManager != null && screenManager.ActiveScreen != null)
+            headed.Add(("[screen " + screenManager.ActiveScreen.Type + "]", screenManager.ActiveScreen.transform));
+        var popupManager = SingletonMonoBehaviour<GUIPopupManager>.InstanceIfExist;
+        if (popupManager != null)
+            foreach (var popup in popupManager.ShownPopups)
+                headed.Add(("[popup " + popup.TypePopup + "]", popup.transform));
+        var skipped = new HashSet<Transform>();
+        foreach (var entry in headed)
+            skipped.Add(entry.root);
+
         foreach (var root in EngineLoop.Roots())
-            foreach (var line in Lines(root.transform, 0))
+            foreach (var line in Lines(root.transform, 0, skipped))
                 output.WriteLine(line);
+        foreach (var entry in headed)
+        {
+            if (!entry.root.gameObject.activeInHierarchy)
+                continue;
+            output.WriteLine(entry.header);
+            foreach (var line in Lines(entry.root, 1, null))
+                output.WriteLine(line);
+        }
     }
 
-    static List<string> Lines(Transform t, int depth)
+    static List<string> Lines(Transform t, int depth, HashSet<Transform> skipped)
     {
         var lines = new List<string>();
-        if (!t.gameObject.activeInHierarchy)
+        if (!t.gameObject.activeInHierarchy || (skipped != null && skipped.Contains(t)))
             return lines;
         var own = Describe(t.gameObject);
         var children = new List<string>();
         foreach (Transform child in t)
-            children.AddRange(Lines(child, depth + 1));
+            children.AddRange(Lines(child, depth + 1, skipped));
         if (own.Length > 0 || children.Count > 0)
             lines.Add(new string(' ', depth * 2) + t.name + own);
         lines.AddRange(children);

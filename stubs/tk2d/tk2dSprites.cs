@@ -8,7 +8,7 @@ public class tk2dSpriteDefinition
     public string name;
 }
 
-public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler
+public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler, ITweenColor
 {
     [SerializeField] string spriteName = "";
     [SerializeField] Color spriteColor = Color.white;
@@ -18,6 +18,13 @@ public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler
     public tk2dSpriteDefinition CurrentSprite => string.IsNullOrEmpty(spriteName) ? null : new tk2dSpriteDefinition { name = spriteName };
 
     public Color color
+    {
+        get { return spriteColor; }
+        set { spriteColor = value; }
+    }
+
+    /// <summary>The game's tween colour hook (the studio's tk2d sprites take colour tweens).</summary>
+    public Color Color
     {
         get { return spriteColor; }
         set { spriteColor = value; }
@@ -70,7 +77,7 @@ public class tk2dSlicedSprite : tk2dBaseSprite
     }
 }
 
-public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler
+public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler, ITweenColor
 {
     const float CharacterWidth = 20f, LineHeight = 30f;
 
@@ -85,6 +92,13 @@ public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler
     }
 
     public Color color
+    {
+        get { return textColor; }
+        set { textColor = value; }
+    }
+
+    /// <summary>The game's tween colour hook (the studio's tk2d text meshes take colour tweens).</summary>
+    public Color Color
     {
         get { return textColor; }
         set { textColor = value; }

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The panel that slides up over the game screen with one of its contents (upgrades, mansion,
+/// boosters, achievements). Showing a content while the panel is up swaps it in place; the panel's
+/// close button or Hide slides it away. Each content's cells are refreshed when it comes up.
+/// </summary>
+public class GUISlidingMenu : GUIControl
+{
+	[Serializable]
+	public class ContentInfo
+	{
+		public ShowedContentType type;
+
+		public GameObject root;
+	}
+
+	[SerializeField] private List<ContentInfo> contents = new List<ContentInfo>();
+	[SerializeField] private tk2dUIItem closeButton;
+	[SerializeField] private tk2dBaseSprite headerSprite;
+	[SerializeField] private tk2dBaseSprite backSprite;
+
+	private ShowedContentType currentShowedContentType;
+	private bool isShowRequested;
+
+	public static event Action<GUISlidingMenu, ShowedContentType> OnShow;
+	public static event Action<GUISlidingMenu, ShowedContentType> OnShowFinish;
+	public static event Action<GUISlidingMenu> OnHideStart;
+	public static event Action<GUISlidingMenu> OnHideFinish;
+
+	/// <summary>
+	/// Raised when the player closes the panel with its own close button.
+	/// </summary>
+	public static event Action OnCloseSlidingMenu;
+
+	/// <summary>
+	/// The content on the panel; None while the panel is hidden.
+	/// </summary>
+	public ShowedContentType CurrentShowedContentType
+	{
+		get { return currentShowedContentType; }
+	}
+
+	public void ShowContent(ShowedContentType type)
+	{
+		currentShowedContentType = type;
+		for (int i = 0; i < contents.Count; i++)
+		{
+			contents[i].root.SetObjectActive(contents[i].type == type);
+		}
+
+		if (IsShown && !IsAnimating)
+		{
+			RefreshCells();
+			if (OnShow != null)
+			{
+				OnShow(this, type);
+			}
+			if (OnShowFinish != null)
+			{
+				OnShowFinish(this, type);
+			}
+		}
+		else
+		{
+			Show();
+		}
+	}
+
+	public void SetColorScheme(ColorScheme colorScheme)
+	{
+		headerSprite.color = colorScheme.headerColor;
+		backSprite.color = colorScheme.backColor;
+	}
+
+	public override void Show(Action<GUIControl> onFinished, bool immediately, float delay, bool callInvokes)
+	{
+		ShowedContentType type = currentShowedContentType;
+		isShowRequested = true;
+		if (callInvokes && OnShow != null)
+		{
+			OnShow(this, type);
+		}
+
+		base.Show(control =>
+		{
+			if (callInvokes && OnShowFinish != null)
+			{
+				OnShowFinish(this, type);
+			}
+			if (onFinished != null)
+			{
+				onFinished(control);
+			}
+		}, immediately, delay, callInvokes);
+		RefreshCells();
+	}
+
+	public override void Hide(Action<GUIControl> onFinished, bool immediately, float delay, bool callInvokes)
+	{
+		isShowRequested = false;
+		if (callInvokes && OnHideStart != null)
+		{
+			OnHideStart(this);
+		}
+
+		base.Hide(control =>
+		{
+			// A show that cuts the slide away short keeps its content and takes the panel back.
+			if (!isShowRequested)
+			{
+				currentShowedContentType = ShowedContentType.None;
+				for (int i = 0; i < contents.Count; i++)
+				{
+					contents[i].root.SetObjectActive(false);
+				}
+				if (callInvokes && OnHideFinish != null)
+				{
+					OnHideFinish(this);
+				}
+			}
+			if (onFinished != null)
+			{
+				onFinished(control);
+			}
+		}, immediately, delay, callInvokes);
+	}
+
+	private void OnEnable()
+	{
+		closeButton.OnClick += CloseButton_OnClick;
+	}
+
+	protected override void OnDisable()
+	{
+		closeButton.OnClick -= CloseButton_OnClick;
+		base.OnDisable();
+	}
+
+	/// <summary>
+	/// Cells miss the changes made while their content was off, so the shown content's cells check
+	/// their state again.
+	/// </summary>
+	private void RefreshCells()
+	{
+		ContentInfo content = contents.Find(c => c.type == currentShowedContentType);
+		if (content == null)
+		{
+			return;
+		}
+
+		GUIContentCell[] cells = content.root.GetComponentsInChildren<GUIContentCell>();
+		for (int i = 0; i < cells.Length; i++)
+		{
+			cells[i].Check();
+		}
+	}
+
+	private void CloseButton_OnClick()
+	{
+		if (OnCloseSlidingMenu != null)
+		{
+			OnCloseSlidingMenu();
+		}
+		Hide(null);
+	}
+}

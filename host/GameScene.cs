@@ -23,9 +23,18 @@ public static class GameScene
         uiManager.AddComponent<tk2dUIManager>().UICamera = guiCamera.GetComponent<Camera>();
         uiManager.SetActive(true);
 
+        // The managers wake once their inspector values (the data files) are in.
         var managers = new GameObject("Managers");
+        managers.SetActive(false);
         managers.AddComponent<Scheduler>();
         managers.AddComponent<StatisticsManager>();
+        managers.AddComponent<RemoteManager>();
+        managers.AddComponent<AdvertisingManager>();
+        managers.AddComponent<RateMeManager>();
+        managers.AddComponent<InviteManager>();
+        managers.AddComponent<SubscribeManager>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("GiftManager").text, managers.AddComponent<GiftManager>());
+        managers.SetActive(true);
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));

@@ -13,9 +13,9 @@ public class SocialContent : ShopContent
         {
             switch (this.socialType)
             {
-                // Buyable only while total invites stay strictly below the statistics count;
-                // reaching it closes the offer.
-                case SocialType.Invite: return SingletonMonoBehaviour<InviteManager>.Instance.TotalInvitesCount < SingletonMonoBehaviour<StatisticsManager>.Instance.InvitesCount;
+                // Buyable only while the invites sent stay below the total; reaching it closes the
+                // offer.
+                case SocialType.Invite: return SingletonMonoBehaviour<InviteManager>.Instance.TotalInvitesCount > SingletonMonoBehaviour<StatisticsManager>.Instance.InvitesCount;
                 case SocialType.Sharing: return !SingletonMonoBehaviour<SubscribeManager>.Instance.IsUserSubscribe;
                 default: return false;
             }

@@ -26,6 +26,13 @@ public static class GameScene
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();
         managers.AddComponent<StatisticsManager>();
+
+        // The store's products and the subscription's settings, as the scene held them (data files).
+        var shop = new GameObject("Shop");
+        shop.SetActive(false);
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("ShopManager").text, shop.AddComponent<ShopManager>());
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SubscriptionManager").text, shop.AddComponent<SubscriptionManager>());
+        shop.SetActive(true);
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));

@@ -54,9 +54,11 @@ public class OfferContent : GemsCurrencyShopContent
         {
             GUIManager.InputDisable(this);
             cachedOffer.Buy(delegate (bool result) {
-                // The gem charge runs whatever the store result was, and only once the store
-                // answers.
-                base.BuyInternal(callback);
+                // The gem charge runs only once the store answers that the offer was bought.
+                if (result)
+                    base.BuyInternal(callback);
+                else if (callback != null)
+                    callback(false);
                 GUIManager.InputEnable(this);
             });
         }

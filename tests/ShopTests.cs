@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+    static T Item<T>(string shopItemID) where T : StoreItem =>
+        (T)ShopManager.Instance.StoreItems.Find(item => item.ShopItemID == shopItemID);
+
+    [Fact]
+    public void RefusedPurchasesGrantNothingAndLeaveTheItemFreeForAnotherTry()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        // The no-ads button's way to its offer (GameScreen.NoAdsButton_OnClick).
+        var noAds = ShopManager.Instance.StoreItemsOffers.Find(item => item.ShopItemID == "noads") as StoreItemOfferNoAds;
+        var gems = ShopManager.Instance.StoreItemsBooster.Find(item => item.BoosterKey == "gems_single");
+        Assert.Equal("$2.99", noAds.PriceString);
+        Assert.Equal("$0.99", gems.PriceString);
+        var answers = new List<string>();
+        noAds.Buy(result => answers.Add("noads 1 " + result));
+        noAds.Buy(result => answers.Add("noads 2 " + result));
+        gems.Buy(result => answers.Add("gems " + result));
+        Item<StoreItem>("diamondweekly").TryBuy(result => answers.Add("week " + result));
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            noAds.Buy(result => answers.Add("offline " + result));
+        }
+        finally
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        }
+        Assert.Equal(new[] { "noads 1 False", "noads 2 False", "gems False", "week False", "offline False" }, answers);
+        Assert.False(stats.IsNoADSEnable);
+        Assert.Equal(0f, stats.Gems);
+        Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
+        Assert.True(noAds.CanBuyOffer);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void PurchasesTheStoreReportsGiveTheirEffectAndOwnedOffersAreNotSoldAgain()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        var subscriptions = SubscriptionManager.Instance;
+        var opened = new List<string>();
+        int activated = 0;
+        Action<StoreItem> onOpen = item => opened.Add(item.ShopItemID);
+        Action onActive = () => activated++;
+        StoreItem.OnOpenShopItem += onOpen;
+        StoreItemOfferSubscription.OnSubscriptionActive += onActive;
+        try
+        {
+            BillingService.ReportPurchase("noads");
+            BillingService.ReportPurchase("xs.gems");
+            BillingService.ReportPurchase("diamondweekly");
+            Assert.True(stats.IsNoADSEnable);
+            Assert.Equal(50f, stats.Gems);
+            Assert.Equal(new[] { "noads", "diamondweekly" }, opened);
+            Assert.Equal(1, activated);
+            Assert.True(subscriptions.IsSubscriptionActive);
+            Assert.Equal(1, subscriptions.SubscriptionRewardCount);
+            subscriptions.claimReward();
+            Assert.Equal(0, subscriptions.SubscriptionRewardCount);
+
+            var noAds = Item<StoreItemOfferNoAds>("noads");
+            bool? answer = null;
+            noAds.Buy(result => answer = result);
+            Assert.False(answer);
+            Assert.False(Item<StoreItemOffer>("diamondmonthly").CanBuyOffer);
+
+            // On a new install the store's restore brings the owned no-ads back.
+            game.Restart();
+            StatisticsManager.Instance.IsNoADSEnable = false;
+            answer = null;
+            ShopManager.Instance.RestoreStorePurchases(result => answer = result);
+            Assert.True(answer);
+            Assert.True(StatisticsManager.Instance.IsNoADSEnable);
+        }
+        finally
+        {
+            StoreItem.OnOpenShopItem -= onOpen;
+            StoreItemOfferSubscription.OnSubscriptionActive -= onActive;
+            BillingService.Owned.Clear();
+        }
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void RestoreWithNothingBoughtFindsNothingAndTheTrialIsStillOffered()
+    {
+        using var game = new TestGame();
+        var answers = new List<bool>();
+        ShopManager.Instance.RestoreStorePurchases(answers.Add);
+        Assert.Equal(new[] { true }, answers);
+        Assert.False(StatisticsManager.Instance.IsNoADSEnable);
+        Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
+        Assert.True(((StoreItemOfferSubscription)ShopManager.Instance.SubscriptionWeek).IsTrial);
+        // The start popup's restore closes it only on an activated trial or an active subscription.
+        Assert.False(ShopManager.Instance.IsTrialActivated);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}

@@ -36,6 +36,13 @@ public static class GameScene
         managers.AddComponent<SubscribeManager>();
         JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("GiftManager").text, managers.AddComponent<GiftManager>());
         managers.SetActive(true);
+
+        // The store's products and the subscription's settings, as the scene held them (data files).
+        var shop = new GameObject("Shop");
+        shop.SetActive(false);
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("ShopManager").text, shop.AddComponent<ShopManager>());
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SubscriptionManager").text, shop.AddComponent<SubscriptionManager>());
+        shop.SetActive(true);
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));

@@ -11,6 +11,8 @@ public static class GameScene
         new GameObject("Main Camera");
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();
+        foreach (var manager in new[] { "AudioManager", "LocalisationManager" })
+            Object.Instantiate(Resources.Load<GameObject>("Managers/" + manager), managers.transform).name = manager;
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI));

@@ -35,6 +35,8 @@ public static class GameScene
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
         JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("GiftManager").text, managers.AddComponent<GiftManager>());
+        foreach (var manager in new[] { "AudioManager", "LocalisationManager" })
+            Object.Instantiate(Resources.Load<GameObject>("Managers/" + manager), managers.transform).name = manager;
         managers.SetActive(true);
 
         // The store's products and the subscription's settings, as the scene held them (data files).

@@ -29,6 +29,7 @@ public static class GameScene
         managers.SetActive(false);
         managers.AddComponent<Scheduler>();
         managers.AddComponent<StatisticsManager>();
+        managers.AddComponent<AchievementManager>();
         managers.AddComponent<RemoteManager>();
         managers.AddComponent<AdvertisingManager>();
         managers.AddComponent<RateMeManager>();

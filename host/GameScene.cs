@@ -26,6 +26,9 @@ public static class GameScene
         var managers = new GameObject("Managers");
         managers.AddComponent<Scheduler>();
         managers.AddComponent<StatisticsManager>();
+        managers.AddComponent<UpgradeManager>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Scene/HouseManager").text, managers.AddComponent<HouseManager>());
+        managers.AddComponent<BoosterManager>();
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI));

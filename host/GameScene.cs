@@ -24,31 +24,43 @@ public static class GameScene
         uiManager.SetActive(true);
         GuiScene.Build(guiCamera);
 
+        // The sound and text services wake first: the managers read them as they wake.
+        foreach (var service in new[] { "AudioManager", "LocalisationManager" })
+            Object.Instantiate(Resources.Load<GameObject>("Managers/" + service)).name = service;
+
         // The managers wake once their inspector values (the data files) are in.
         var managers = new GameObject("Managers");
         managers.SetActive(false);
         managers.AddComponent<Scheduler>();
         managers.AddComponent<StatisticsManager>();
+        managers.AddComponent<UpgradeManager>();
+        Inspector(managers.AddComponent<HouseManager>());
+        managers.AddComponent<BoosterManager>();
         managers.AddComponent<AchievementManager>();
         managers.AddComponent<RemoteManager>();
         managers.AddComponent<AdvertisingManager>();
         managers.AddComponent<RateMeManager>();
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
-        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("GiftManager").text, managers.AddComponent<GiftManager>());
-        foreach (var manager in new[] { "AudioManager", "LocalisationManager" })
-            Object.Instantiate(Resources.Load<GameObject>("Managers/" + manager), managers.transform).name = manager;
+        Inspector(managers.AddComponent<GiftManager>());
         managers.SetActive(true);
 
         // The store's products and the subscription's settings, as the scene held them (data files).
         var shop = new GameObject("Shop");
         shop.SetActive(false);
-        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("ShopManager").text, shop.AddComponent<ShopManager>());
-        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SubscriptionManager").text, shop.AddComponent<SubscriptionManager>());
+        Inspector(shop.AddComponent<ShopManager>());
+        Inspector(shop.AddComponent<SubscriptionManager>());
         shop.SetActive(true);
         if (debug)
         {
             new GameObject("Debug", typeof(CustomGUI), typeof(LLDebugManager), typeof(TestAppodeal));
         }
+    }
+
+    /// <summary>Gives a scene component its inspector values from Resources/Scene/(its class).json.</summary>
+    public static T Inspector<T>(T component) where T : Component
+    {
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Scene/" + typeof(T).Name).text, component);
+        return component;
     }
 }

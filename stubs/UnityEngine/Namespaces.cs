@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's event delegates; also the namespaces that only `using` lines in
-// the game name (UnityEngine.UI, UnityEngine.SceneManagement, UnityEngine.SocialPlatforms).
+// the game name (UnityEngine.UI, UnityEngine.SceneManagement).
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -14,13 +14,6 @@ namespace UnityEngine.UI
 }
 
 namespace UnityEngine.SceneManagement
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace UnityEngine.SocialPlatforms
 {
     internal static class NamespaceMarker
     {

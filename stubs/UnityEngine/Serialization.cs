@@ -90,8 +90,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Before a component wakes: strings, lists and nested objects get their defaults, and each unassigned
-        /// component or object reference gets one of that type on the object or its parents, else a blank
-        /// child object named after the field.
+        /// component or object reference gets one of that type on the object (not the component itself) or its
+        /// parents, else a blank child object named after the field.
         /// </summary>
         internal static void FillUnassigned(MonoBehaviour b)
         {
@@ -109,7 +109,7 @@ namespace UnityEngine
                 {
                     Component found = null;
                     for (var tr = b.transform; tr != null && found == null; tr = tr.parent)
-                        found = tr.gameObject.GetComponent(t);
+                        found = tr.gameObject.GetComponents(t).FirstOrDefault(c => c != b);
                     if (found == null && !t.IsAbstract && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component))
                         found = Placeholder(b, f.Name).AddComponent(t);
                     f.SetValue(b, found);

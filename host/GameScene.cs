@@ -43,6 +43,7 @@ public static class GameScene
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
         Inspector(managers.AddComponent<GiftManager>());
+        managers.AddComponent<ProposalManager>();
         managers.SetActive(true);
 
         // The store's products and the subscription's settings, as the scene held them (data files).

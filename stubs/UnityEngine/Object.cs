@@ -56,6 +56,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
+        /// <summary>The engine's older name for Destroy.</summary>
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj))

@@ -15,6 +15,7 @@ public static class GameScene
             GameSortingLayers.GUI_POPUP_UNDER, GameSortingLayers.GUI_POPUP, GameSortingLayers.GUI_POPUP_UPPER);
         var mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(tk2dCamera));
         mainCamera.tag = "MainCamera";
+        CoreScene.SetUpMainCamera(mainCamera);
 
         var guiCamera = new GameObject("GUI Camera", typeof(Camera), typeof(tk2dCamera));
         guiCamera.GetComponent<Camera>().orthographicSize = Screen.height / 2f;
@@ -43,7 +44,9 @@ public static class GameScene
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
         Inspector(managers.AddComponent<GiftManager>());
+        CoreScene.AddManagers(managers);
         managers.SetActive(true);
+        CoreScene.BuildHud();
 
         // The store's products and the subscription's settings, as the scene held them (data files).
         var shop = new GameObject("Shop");

@@ -3,7 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// What `show` prints: each visible text (in quotes), sprite (in angle brackets) and button (marked
+/// What `show` prints: each visible text (in quotes), sprite (in angle brackets), Spine animation
+/// playing (in braces) and button (marked
 /// [button], with the name `click` takes) on the active objects, indented under the objects that hold them.
 /// The active screen and then each shown popup (the front one last) come under a header of their own
 /// ("[screen Game]", "[popup Message]") after the rest; last, what the engine's immediate GUI drew
@@ -64,6 +65,9 @@ public static class ScreenPrinter
         var sprite = go.GetComponent<tk2dBaseSprite>();
         if (sprite != null && sprite.IsVisible && sprite.CurrentSprite != null)
             text += " <" + sprite.CurrentSprite.name + ">";
+        var skeleton = go.GetComponent<Spine.Unity.SkeletonAnimation>();
+        if (skeleton != null && skeleton.AnimationName != null)
+            text += " {" + skeleton.AnimationName + "}";
         var button = go.GetComponent<tk2dUIItem>();
         if (button != null && button.isActiveAndEnabled)
             text += " [button]";

@@ -87,6 +87,7 @@ public class Level : MonoBehaviour
         CachedDancersGenerator.InitializeGenerator();
         Begin();
         rapper = SingletonMonoBehaviour<ContentManager>.Instance.CreateRapper(CharacterType.Rapper);
+        rapper.name = CharacterType.Rapper.ToString();
         rapper.transform.SetParent(transform, false);
         rapper.transform.position = location.RapperPositionTransform.position;
         rapper.InitCharacter(false, Stats.LevelStage);
@@ -337,6 +338,7 @@ public class Level : MonoBehaviour
         }
         int levelStage = Stats.LevelStage;
         Dancer dancer = Instantiate(skins.skins[0].dancerPrefab, transform);
+        dancer.name = type.ToString();
         dancer.transform.position = location.transform.position + position;
         dancer.SetHealth(CachedDancersGenerator.CalculateMoneyForDeath(levelStage, type));
         dancer.InitCharacter(!isLeft, levelStage, lifetime);

@@ -81,7 +81,9 @@ namespace UnityEngine
             else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 using var doc = JsonDocument.Parse(text);
-                var go = JsonUtility.ReadGameObject(doc.RootElement, Path.GetFileName(path), type == typeof(GameObject) ? null : type);
+                // A whole prefab (with its "components") for either type; else one component's fields.
+                bool isPrefab = type == typeof(GameObject) || doc.RootElement.TryGetProperty("components", out _);
+                var go = JsonUtility.ReadGameObject(doc.RootElement, Path.GetFileName(path), isPrefab ? null : type);
                 result = type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
             }
             else

@@ -52,7 +52,6 @@ public class StatisticsTests
         Action<int> onStage = stages.Add;
         Action<int, int> onProgress = (cur, max) => progress.Add((cur, max));
         StatisticsManager.OnLevelStageChanged += onStage;
-        StatisticsManager.OnLevelProgressChanged += onProgress;
         try
         {
             Assert.Equal(1, stats.LevelStage);
@@ -62,6 +61,7 @@ public class StatisticsTests
             stats.LevelStage = 1;
             Assert.True(stats.IsForcedAdsAvailable);
             Assert.Equal(new[] { 3, 1 }, stages);
+            StatisticsManager.OnLevelProgressChanged += onProgress;
             stats.LevelTotalProgress = 12;
             stats.LevelCurrentProgress = 4;
             Assert.Equal(new[] { (0, 12), (4, 12) }, progress);

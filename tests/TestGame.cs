@@ -12,8 +12,19 @@ public sealed class TestGame : IDisposable
     public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     public GameSession Session { get; private set; }
 
-    public TestGame(bool debug = false)
+    /// <summary>
+    /// A player who has been through the tutorials (they would start over every test), unless
+    /// newPlayer is set.
+    /// </summary>
+    public TestGame(bool debug = false, bool newPlayer = false)
     {
+        if (!newPlayer)
+        {
+            UnityEngine.PlayerPrefs.Folder = SaveFolder;
+            foreach (var key in new[] { TutorialKeys.FIRST_CAT, TutorialKeys.TAP, TutorialKeys.SWIPE, TutorialKeys.CHARACTER_UPGRADE })
+                CustomPlayerPrefs.SetBool(GamePrefs.TUTORIAL_STEP_PASS_PREFIX + key, true);
+            UnityEngine.PlayerPrefs.Save();
+        }
         Session = new GameSession(SaveFolder, debug);
     }
 

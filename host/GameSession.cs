@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// One run of the game: the scene, the frame loop at a fixed step and the typed commands that stand
-/// in for the touch screen.
+/// in for the touch screen and the device (the game sent to the background and back).
 /// </summary>
 public class GameSession
 {
@@ -71,6 +71,11 @@ public class GameSession
                 case "show":
                     Args(words, 0);
                     ScreenPrinter.Print(output);
+                    break;
+                case "pause":
+                case "resume":
+                    Args(words, 0);
+                    EngineLoop.SetApplicationPause(words[0] == "pause");
                     break;
                 case "quit":
                     Args(words, 0);

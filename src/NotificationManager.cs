@@ -34,6 +34,11 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager>
         set
         {
             CustomPlayerPrefs.SetBool("is_eneble_notification_key", value, true);
+            if (!value)
+            {
+                ClearAllNotification(RidesNotificationType.Gift);
+                ClearAllNotification(RidesNotificationType.Reward);
+            }
         }
     }
 

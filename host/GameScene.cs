@@ -43,7 +43,8 @@ public static class GameScene
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
         Inspector(managers.AddComponent<GiftManager>());
-        managers.AddComponent<ProposalManager>();
+        var proposals = Inspector(managers.AddComponent<ProposalManager>());
+        GuiScene.Set(proposals, "dailyGiftScreen", guiCamera.GetComponentInChildren<DailyGiftScreen>(true));
         managers.SetActive(true);
 
         // The store's products and the subscription's settings, as the scene held them (data files).

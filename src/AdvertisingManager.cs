@@ -48,12 +48,13 @@ public class AdvertisingManager : SingletonMonoBehaviour<AdvertisingManager>
 
     /// <summary>
     /// Plays a rewarded video; the callback gets true once it was watched to the end, and false when
-    /// none could be shown or it was cut short.
+    /// none could be shown (the player is told why: no connection or no video) or it was cut short.
     /// </summary>
     public void ShowVideo(string placement, Action<bool> callback)
     {
         if (!IsVideoAvailable(placement))
         {
+            GUIManager.ShowMessagePopup(Application.internetReachability == NetworkReachability.NotReachable ? MessagePopup.MessageType.NoInternet : MessagePopup.MessageType.NoVideo);
             if (callback != null)
             {
                 callback(false);

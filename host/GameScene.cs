@@ -44,6 +44,8 @@ public static class GameScene
         managers.AddComponent<InviteManager>();
         managers.AddComponent<SubscribeManager>();
         Inspector(managers.AddComponent<GiftManager>());
+        var proposals = Inspector(managers.AddComponent<ProposalManager>());
+        GuiScene.Set(proposals, "dailyGiftScreen", guiCamera.GetComponentInChildren<DailyGiftScreen>(true));
         CoreScene.AddManagers(managers);
         managers.SetActive(true);
         CoreScene.BuildHud();

@@ -239,7 +239,8 @@ public class ProposalManager : SingletonMonoBehaviour<ProposalManager>
 
     /// <summary>
     /// A gift chest comes giftChestIntervalSec (game time) after the last one went and stays
-    /// giftChestLifetimeSec while it waits for a tap; a tap on it opens it by its type.
+    /// giftChestLifetimeSec, not counting the time it waits on an offer it opened; a tap on it
+    /// opens it by its type, until it has opened.
     /// </summary>
     private void UpdateGiftChest()
     {
@@ -251,13 +252,16 @@ public class ProposalManager : SingletonMonoBehaviour<ProposalManager>
                 SpawnGiftChest();
             }
         }
-        else if (giftChest.IsLifetimeUpdateAvailable)
+        else if (giftChest.MainCollider.enabled)
         {
-            giftChestTimer += Time.deltaTime;
-            if (giftChestTimer >= giftChestLifetimeSec)
+            if (giftChest.IsLifetimeUpdateAvailable)
             {
-                DespawnGiftChest();
-                return;
+                giftChestTimer += Time.deltaTime;
+                if (giftChestTimer >= giftChestLifetimeSec)
+                {
+                    DespawnGiftChest();
+                    return;
+                }
             }
             for (int i = 0; i < Input.touchCount; i++)
             {

@@ -7,35 +7,172 @@ using AdNetwork = com.game.plugins.LLAppodealManager;
 
 public class OffersTests
 {
+    static StatisticsManager Stats => StatisticsManager.Instance;
+
+    static List<PopupType> Popups => GUIPopupManager.Instance.ShownPopups.Select(p => p.TypePopup).ToList();
+
     [Fact]
-    public void TheGiftAppearsPaysItsGemsOnceAndTheX2CashTimeRunsDown()
+    public void TheDailyGiftScreenPaysTheDaysGiftOnceADay()
     {
         using var game = new TestGame();
-        var gifts = new List<GiftType>();
+        float coins = ProposalManager.Instance.GetChestCoinsValue(GiftManager.Instance.DailyGifts[0].rewardCount);
+        Assert.Contains("descriptionLabel \"Day 1\"", game.Run("show"));
+        game.Run("click claimButton");
+        Assert.Equal(coins, Stats.Coins);
+
+        game.Restart();
+        Assert.Contains("no active object", game.Run("wait 1", "click claimButton"));
+        Assert.Equal(coins, Stats.Coins);
+
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_DAILY_GIFT_DATE_KEY, DateTime.Now.AddDays(-1));
+        game.Restart();
+        game.Run("click claimButton");
+        Assert.Equal(GiftManager.Instance.DailyGifts[1].rewardCount, Stats.Gems);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheGiftButtonAppearsAndItsGiftPaysOnceWhileTheX2CashTimeRunsDown()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        var clicks = new List<GiftType>();
         var timer = new List<int>();
-        Action<GiftType> onAppear = gifts.Add;
+        Action<GiftType> onClick = clicks.Add;
         Action<int> onTimer = timer.Add;
-        ProposalManager.OnGiftAppear += onAppear;
+        GUIGiftButton.OnClick += onClick;
         ProposalManager.OnX2CashTimerStateChanged += onTimer;
         try
         {
-            var statistics = StatisticsManager.Instance;
-            ProposalManager.Instance.GetGift();
-            Assert.Equal(0f, statistics.Gems);
-            statistics.DoubleDamageBoosterDuration = 3;
-            game.Session.Wait(300);
-            Assert.Equal(new[] { GiftType.Diamonds }, gifts);
+            Stats.DoubleDamageBoosterDuration = 3;
+            Assert.DoesNotContain("getGiftButton", game.Run("wait 299", "show"));
             Assert.Equal(new[] { 3, 2, 1, 0 }, timer);
+            game.Run("wait 1", "click getGiftButton");
+            Assert.Equal(new[] { GiftType.Diamonds }, clicks);
+            Assert.Equal(Stats.LastGiftDate, Stats.LastGiftOpenedDate);
+            // GameScreen hands the click on to the manager.
             ProposalManager.Instance.GetGift();
             ProposalManager.Instance.GetGift();
-            Assert.Equal(5f, statistics.Gems);
-            Assert.Equal(statistics.LastGiftDate, statistics.LastGiftOpenedDate);
+            Assert.Equal(5f, Stats.Gems);
+            Assert.DoesNotContain("getGiftButton", game.Run("wait 1", "show"));
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
         {
-            ProposalManager.OnGiftAppear -= onAppear;
+            GUIGiftButton.OnClick -= onClick;
             ProposalManager.OnX2CashTimerStateChanged -= onTimer;
+        }
+    }
+
+    [Fact]
+    public void AGiftChestOpensForAVideoAndPaysItsGemsButNotWithoutOne()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        // Rated, invited and followed: only the video chest is left.
+        RateMeManager.Instance.RateItunes();
+        InviteManager.Instance.InviteForBooster(null);
+        SubscribeManager.Instance.Subscribe(null);
+        Assert.Contains("GiftChest(Clone)", game.Run("wait 121", "show"));
+        var chest = Camera.main.WorldToScreenPoint(new Vector3(200, 300, 0));
+        try
+        {
+            AdNetwork.VideoReady = false;
+            game.Run($"tap {chest.x} {chest.y}", "wait 2");
+            Assert.Equal(new[] { PopupType.Message }, Popups);
+            Assert.Equal(0f, Stats.Gems);
+            AdNetwork.VideoReady = true;
+            game.Run("click close", $"tap {chest.x} {chest.y}", "wait 2");
+            Assert.Equal(5f, Stats.Gems);
+            Assert.DoesNotContain("GiftChest(Clone)", game.Run("wait 1", "show"));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            AdNetwork.VideoReady = true;
+        }
+    }
+
+    [Fact]
+    public void TheReturnRewardIsDoubledForAVideoButNotPaidWithoutOne()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        Assert.Empty(Popups);
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_REWARD_DATE_KEY, DateTime.Now.AddDays(-1));
+        game.Restart();
+        game.Run("click claimButton");
+        float reward = ProposalManager.Instance.RewardValue;
+        Assert.Contains("You earned " + reward + "!", game.Run("show"));
+        double coins = Stats.Coins;
+        try
+        {
+            AdNetwork.VideoReady = false;
+            game.Run("wait 1", "click doubleButton");
+            Assert.Equal(new[] { PopupType.Message }, Popups);
+            Assert.Equal(coins, Stats.Coins);
+            AdNetwork.VideoReady = true;
+            game.Run("wait 1", "click close", "wait 1", "click doubleButton", "wait 1");
+            Assert.Equal(coins + 2 * reward, Stats.Coins);
+            Assert.Empty(Popups);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            AdNetwork.VideoReady = true;
+        }
+    }
+
+    [Fact]
+    public void TheBeforeBossChestOpensFreeThenForGemsWhichAreRefusedWhenShort()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        Stats.LevelCurrentProgress = 4;
+        game.Restart();
+        game.Run("click claimButton", "wait 0.1");
+        LevelsManager.Instance.CurrentLevel.BossFightButtonClick();
+        game.Run("wait 3", "click continueWithoutAdsButton", "wait 4");
+        Assert.Empty(Popups);
+        Assert.Equal(1, Stats.FreeChestBeforeBossOpenedCount);
+        Assert.True(new[] { ActionBoosterType.GoldenBucks, ActionBoosterType.Autotap, ActionBoosterType.MoneyRain }.Sum(Stats.GetBoosterCount) + Stats.DoubleDamageBoosterDuration > 0);
+
+        // A subscriber pays gems in place of the video.
+        SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
+        GUIManager.ShowPopup(PopupType.BeforeBossProposal);
+        game.Run("wait 1", "click continueForGemsButton", "wait 1");
+        Assert.Equal(new[] { PopupType.MiniShop }, Popups);
+        Assert.Equal(0f, Stats.Gems);
+        Stats.Gems = 10;
+        game.Run("click close", "wait 1", "click continueForGemsButton", "wait 2.1");
+        Assert.Equal(10f - SubscriptionManager.Instance.GemsPriceInsteadOfVideo, Stats.Gems);
+        Assert.Equal(new[] { PopupType.BeforeBossDoubleProposal }, Popups);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void RatingOpensTheStorePageAndDecliningIsCounted()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        var rated = new List<bool>();
+        Action<bool> onRate = rated.Add;
+        RateUsPopup.OnRate += onRate;
+        try
+        {
+            GUIManager.ShowPopup(PopupType.Rate);
+            game.Run("wait 1", "click rateUsButton", "wait 1");
+            Assert.Equal(new[] { true }, rated);
+            Assert.False(RateMeManager.Instance.IsRateItunesAvailable);
+            GUIManager.ShowPopup(PopupType.Rate);
+            game.Run("wait 1", "click close", "wait 1");
+            Assert.Equal(1, Stats.RateUsRejectedCount);
+            Assert.Empty(Popups);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            RateUsPopup.OnRate -= onRate;
         }
     }
 }

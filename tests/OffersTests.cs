@@ -175,4 +175,27 @@ public class OffersTests
             RateUsPopup.OnRate -= onRate;
         }
     }
+
+    [Fact]
+    public void TheBannerWaitsForForcedAdsAndNeverShowsForSubscribers()
+    {
+        using var game = new TestGame();
+        var proposals = ProposalManager.Instance;
+        try
+        {
+            proposals.ShowBanner();
+            Assert.False(AdNetwork.BannerShown);
+            CustomPlayerPrefs.SetBool(GamePrefs.IS_NEED_SHOW_ADS, true);
+            proposals.ShowBanner();
+            Assert.True(AdNetwork.BannerShown);
+            proposals.HideBanner();
+            SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
+            proposals.ShowBanner();
+            Assert.False(AdNetwork.BannerShown);
+        }
+        finally
+        {
+            AdNetwork.LLAppodealHideBanner();
+        }
+    }
 }

@@ -451,7 +451,7 @@ public class BoosterChecker : MonoBehaviour
 		{
 			OnBoosterDisable(boosterType);
 		}
-		currentBoosterCurrencyType = BoosterCurrencyType.Earned;
+		currentBoosterCurrencyType = BoosterCurrencyType.Cooldown;
 	}
 
 	private void CooldownTimer_OnFinished(Timer timer)

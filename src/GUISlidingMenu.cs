@@ -21,6 +21,8 @@ public class GUISlidingMenu : GUIControl
 	[SerializeField] private tk2dUIItem closeButton;
 	[SerializeField] private tk2dBaseSprite headerSprite;
 	[SerializeField] private tk2dBaseSprite backSprite;
+	[SerializeField] private GUIBoosterCell boosterCellTemplate;
+	[SerializeField] private GUIAchievementCell achievementCellTemplate;
 
 	private ShowedContentType currentShowedContentType;
 	private bool isShowRequested;
@@ -131,6 +133,40 @@ public class GUISlidingMenu : GUIControl
 	private void OnEnable()
 	{
 		closeButton.OnClick += CloseButton_OnClick;
+	}
+
+	/// <summary>
+	/// Makes the cells on the panel's first show: one per shop content and achievement, under the
+	/// root of its content.
+	/// </summary>
+	private void Start()
+	{
+		foreach (ShopContent shopContent in ScriptableSingleton<ShopContentList>.Instance.ShopContents)
+		{
+			CreateCell(boosterCellTemplate, ShowedContentType.Booster, shopContent.ContentKey, cell => cell.Initialize(shopContent));
+		}
+		foreach (Achievement achievement in AchievementManager.Instance.Achievements)
+		{
+			CreateCell(achievementCellTemplate, ShowedContentType.Achievements, achievement.AchievementKey, cell => cell.Initialize(achievement));
+		}
+		RefreshCells();
+	}
+
+	/// <summary>
+	/// The cell wakes under the panel, which is on, and is initialized before it moves to its
+	/// content's root; a content the panel does not have gets no cells.
+	/// </summary>
+	private void CreateCell<T>(T template, ShowedContentType type, string name, Action<T> initialize) where T : GUIContentCell
+	{
+		ContentInfo content = contents.Find(c => c.type == type);
+		if (content == null)
+		{
+			return;
+		}
+		T cell = Instantiate(template, transform);
+		cell.name = name;
+		initialize(cell);
+		cell.transform.SetParent(content.root.transform, false);
 	}
 
 	protected override void OnDisable()

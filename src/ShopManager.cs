@@ -339,6 +339,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
             }
 		);
 		StoreItemsRequest();
+		ScriptableSingleton<ShopContentList>.Instance.ShopContents.ForEach(content => content.Initialize());
 	}
 
     /// <summary>

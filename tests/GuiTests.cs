@@ -129,8 +129,8 @@ public class GuiTests
         house.transform.SetParent(panel.transform);
         GuiScene.Set(menu, "contents", new List<GUISlidingMenu.ContentInfo>
         {
-            new GUISlidingMenu.ContentInfo { type = ShowedContentType.Upgrade, root = upgrade },
-            new GUISlidingMenu.ContentInfo { type = ShowedContentType.House, root = house },
+            new GUISlidingMenu.ContentInfo { type = ShowedContentType.Booster, root = upgrade },
+            new GUISlidingMenu.ContentInfo { type = ShowedContentType.Achievements, root = house },
         });
         var tween = panel.AddComponent<TweenPosition>();
         tween.enabled = false;
@@ -149,11 +149,11 @@ public class GuiTests
         GUISlidingMenu.OnCloseSlidingMenu += onClose;
         try
         {
-            menu.ShowContent(ShowedContentType.Upgrade);
-            Assert.Equal(new[] { "show Upgrade" }, events);
+            menu.ShowContent(ShowedContentType.Booster);
+            Assert.Equal(new[] { "show Booster" }, events);
             game.Session.Wait(0.5f);
-            menu.ShowContent(ShowedContentType.House);
-            Assert.Equal(new[] { "show Upgrade", "shown Upgrade", "show House", "shown House" }, events);
+            menu.ShowContent(ShowedContentType.Achievements);
+            Assert.Equal(new[] { "show Booster", "shown Booster", "show Achievements", "shown Achievements" }, events);
             Assert.True(house.activeSelf && !upgrade.activeSelf);
 
             game.Run("click closeButton", "wait 0.5");

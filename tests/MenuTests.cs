@@ -1,10 +1,74 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests
 {
+    static string Cell(ShowedContentType content, string key, string button) =>
+        "GUI Camera/GUI/Game Screen/Sliding Menu/" + content + "/" + key + "/" + button;
+
+    /// <summary>Slides the panel up with a content, as the bottom menu's buttons do.</summary>
+    static void ShowContent(TestGame game, ShowedContentType content)
+    {
+        SingletonMonoBehaviour<GUIScreenManager>.Instance.ActiveScreen.GetComponentInChildren<GUISlidingMenu>(true).ShowContent(content);
+        game.Session.Wait(0.5f);
+    }
+
+    /// <summary>What show prints for the object at the end of the path (found by it and its parent's name) and what it holds.</summary>
+    static string Show(TestGame game, string path)
+    {
+        var names = path.TrimEnd('/').Split('/').TakeLast(2).ToArray();
+        var lines = game.Run("show").Replace("\r", "").Split('\n');
+        var stack = new List<string>();
+        for (int start = 0; start < lines.Length; start++)
+        {
+            int indent = (lines[start].Length - lines[start].TrimStart().Length) / 2;
+            stack.RemoveRange(Math.Min(indent, stack.Count), stack.Count - Math.Min(indent, stack.Count));
+            stack.Add(lines[start].Trim().Split(new[] { " \"", " <", " [" }, 2, StringSplitOptions.None)[0]);
+            if (stack.Count >= names.Length && stack.GetRange(stack.Count - names.Length, names.Length).SequenceEqual(names))
+            {
+                int end = start + 1;
+                while (end < lines.Length && (lines[end].Length - lines[end].TrimStart().Length) / 2 > indent)
+                    end++;
+                return string.Join("\n", lines, start, end - start);
+            }
+        }
+        return "";
+    }
+
+    [Fact]
+    public void TheBoosterPanelSellsGemContentsOneTimeOnesOnceAndRealMoneyOnesOnlyThroughTheStore()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        stats.Gems = 120;
+        ShowContent(game, ShowedContentType.Booster);
+        var output = game.Run("show").Replace("\r", "");
+        Assert.Contains("buy <button_buy> [button]\n            price \"50\"\n            currency <icon_gems>", output);
+        Assert.Contains("buy real [button]\n            price \"$0.99\"", output);
+
+        float duration = BoosterManager.Instance.BoosterMoneyGun.SecDuration;
+        var durationBuy = Cell(ShowedContentType.Booster, ShopContentKeys.AUTOTAP_DURATION, "buy");
+        Assert.Contains("error: no active object", game.Run("click " + durationBuy, "click " + durationBuy));
+        Assert.Equal(70f, stats.Gems);
+        Assert.Equal(duration + 15, BoosterManager.Instance.BoosterMoneyGun.SecDuration);
+        Assert.Contains("complete <button_complete>", Show(game, Cell(ShowedContentType.Booster, ShopContentKeys.AUTOTAP_DURATION, "")));
+
+        game.Run("click " + Cell(ShowedContentType.Booster, ShopContentKeys.REPUTATION_CHEST, "buy"));
+        Assert.Equal(40f, stats.Gems);
+        Assert.True(stats.Coins > 0);
+        stats.Gems = 10;
+        Assert.Contains("takes no press now", game.Run("click " + Cell(ShowedContentType.Booster, ShopContentKeys.REPUTATION_CHEST, "buy")));
+
+        game.Run("click " + Cell(ShowedContentType.Booster, ShopContentKeys.GEMS_SINGLE, "buy real"), "click " + Cell(ShowedContentType.Booster, ShopContentKeys.NO_ADS, "buy"));
+        Assert.Equal(10f, stats.Gems);
+        Assert.False(stats.IsNoADSEnable);
+        Assert.True(tk2dUIManager.Instance.InputEnabled);
+        Assert.Contains("buy real [button]", Show(game, Cell(ShowedContentType.Booster, ShopContentKeys.GEMS_SINGLE, "")));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
     [Fact]
     public void ThePrestigePopupResetsTheProgressForThePrestigeOfTheStageRangeReached()
     {

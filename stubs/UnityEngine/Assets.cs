@@ -3,6 +3,7 @@
 // and [SerializeField] fields (lists, nested [Serializable] objects, enums by name or number). A field
 // holding an engine object takes a resource path (a string) or, for components and objects, the object
 // itself written inline: {"$type": "SubClass", "name": "...", fields...} makes a prefab of that component.
+// In a prefab file, "./child/path" is an object of the prefab under the object holding the component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,6 +103,7 @@ namespace UnityEngine
     public static class JsonUtility
     {
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
+        static GameObject readingObject;
 
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 
@@ -168,6 +170,11 @@ namespace UnityEngine
 
         static object ReadObjectReference(Type t, JsonElement e)
         {
+            if (e.ValueKind == JsonValueKind.String && readingObject != null && e.GetString().StartsWith("./"))
+            {
+                var found = readingObject.transform.Find(e.GetString().Substring(2));
+                return found == null ? null : t == typeof(GameObject) ? found.gameObject : t == typeof(Transform) ? found : (object)found.GetComponent(t);
+            }
             if (e.ValueKind == JsonValueKind.String)
                 return Resources.Load(e.GetString(), t);
             if (typeof(ScriptableObject).IsAssignableFrom(t))
@@ -219,7 +226,12 @@ namespace UnityEngine
                 }
             if (e.TryGetProperty("components", out var components))
                 foreach (var c in components.EnumerateArray())
+                {
+                    var outer = readingObject;
+                    readingObject = go;
                     ReadInto(go.AddComponent(FindType(c, typeof(Component))), c);
+                    readingObject = outer;
+                }
         }
 
         static Type FindType(JsonElement e, Type declared)

@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using UnityEngine;
+using static GuiScene;
+
+/// <summary>
+/// The scene's objects of the menus, as the scene file held them: the booster checkers, the HUD's
+/// booster buttons, the sliding panel with its cell templates, the prestige and subscription popups.
+/// </summary>
+public static class MenuScene
+{
+    /// <summary>
+    /// The panel the bottom menu slides up over the game screen, hidden until then: a root per content
+    /// and the templates of the cells it fills them with.
+    /// </summary>
+    public static void SlidingMenu(GameObject screen)
+    {
+        var panel = Child(screen, "Sliding Menu");
+        panel.SetActive(false);
+        var menu = panel.AddComponent<GUISlidingMenu>();
+        var contents = new List<GUISlidingMenu.ContentInfo>();
+        foreach (var type in new[] { ShowedContentType.Upgrade, ShowedContentType.House, ShowedContentType.Booster, ShowedContentType.Achievements })
+            contents.Add(new GUISlidingMenu.ContentInfo { type = type, root = Child(panel, type.ToString()) });
+        Set(menu, "contents", contents);
+        Set(menu, "closeButton", Button(panel, "close"));
+        Set(menu, "boosterCellTemplate", BoosterCellTemplate());
+        Set(menu, "achievementCellTemplate", AchievementCellTemplate());
+        var tween = panel.AddComponent<TweenPosition>();
+        tween.from = new Vector3(0, -Screen.height, 0);
+        tween.duration = 0.3f;
+        tween.enabled = false;
+        menu.TweensData.Add(new GUIControl.TweenData { tween = tween });
+    }
+
+    /// <summary>A shop content: its name, what it gives and its price in gems or money, bought with a tap.</summary>
+    static GUIBoosterCell BoosterCellTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("BoosterCell");
+        var cell = root.AddComponent<GUIBoosterCell>();
+        var buy = MenuCell(cell, root);
+        Set(cell, "nameLabel", Label(root, "name"));
+        var get = Button(root, "get");
+        Set(cell, "getButton", get);
+        Set(cell, "getButtonLabel", Label(get.gameObject, "label"));
+        Set(cell, "gemsButtonSprite", buy.gameObject.AddComponent<tk2dSprite>());
+        Set(cell, "enableButton", "button_buy");
+        Set(cell, "disableButton", "button_buy_off");
+        Set(cell, "isPressAvailable", false);
+        return cell;
+    }
+
+    /// <summary>What the shop and upgrade cells share: icon, description, the buy buttons with their prices.</summary>
+    static tk2dUIItem MenuCell(GUIMenuCell cell, GameObject root)
+    {
+        Set(cell, "iconSprite", Sprite(root, "icon"));
+        Set(cell, "labelDescription", Label(root, "description"));
+        var buy = Button(root, "buy");
+        Set(cell, "buyCoinsButton", buy);
+        Set(cell, "coinsPriceLabel", Label(buy.gameObject, "price"));
+        Set(cell, "currencyIconSprite", Sprite(buy.gameObject, "currency"));
+        Set(cell, "spriteCoins", "icon_coins");
+        Set(cell, "spriteGems", "icon_gems");
+        var buyReal = Button(root, "buy real");
+        Set(cell, "buyRealButton", buyReal);
+        var price = Label(buyReal.gameObject, "price");
+        Set(cell, "priceLabel", price.gameObject.AddComponent<GUILabelPrice>());
+        Set(cell, "completeButton", Mark(root, "complete", "button_complete").transform);
+        return buy;
+    }
+
+    /// <summary>An achievement: its task, its progress and the button that takes its gems.</summary>
+    static GUIAchievementCell AchievementCellTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("AchievementCell");
+        var cell = root.AddComponent<GUIAchievementCell>();
+        Set(cell, "iconSprite", Sprite(root, "icon"));
+        Set(cell, "nameLabel", Label(root, "name"));
+        Set(cell, "descriptionLabel", Label(root, "description"));
+        Set(cell, "progressLabel", Label(root, "progress"));
+        var reward = Button(root, "reward");
+        Set(cell, "rewardButton", reward);
+        Set(cell, "rewardLabel", Label(reward.gameObject, "label"));
+        return cell;
+    }
+
+    static GameObject Mark(GameObject parent, string name, string sprite)
+    {
+        var mark = Sprite(parent, name);
+        mark.SetSprite(sprite);
+        return mark.gameObject;
+    }
+
+    static tk2dSprite Sprite(GameObject parent, string name) => Child(parent, name).AddComponent<tk2dSprite>();
+
+    /// <summary>The prestige a reset pays and the button that confirms it.</summary>
+    public static GUIPopup PrestigeTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("PrestigePopup");
+        var popup = Popup<PrestigePopup>(root, PopupType.Prestige);
+        Set(popup, "resetButton", Button(root, "reset"));
+        Set(popup, "prestigeLabel", Label(root, "prestige"));
+        return popup;
+    }
+
+    /// <summary>
+    /// The weekly plan as its free trial (or as a plan when the store offers no trial), the monthly and
+    /// yearly plans, each with its price or a loading mark until the store has it, and the legal links.
+    /// </summary>
+    public static GUIPopup SubscriptionTemplate(string name, PopupType type)
+    {
+        var root = EngineLoop.CreatePrefab(name);
+        var popup = Popup<AutoRenewableSubscriptionPopup>(root, type);
+        var trial = Plan(root, popup, "trial", "tryForFree");
+        Set(popup, "trialLabel", Label(trial, "label"));
+        Set(popup, "trialButtonWeeklyPriceLabel", Label(trial, "weekly"));
+        foreach (var plan in new[] { "week", "month", "year" })
+            Plan(root, popup, plan, plan);
+        LegalLinks(root, popup);
+        return popup;
+    }
+
+    /// <summary>The weekly plan's offer with its price, the legal links and restore purchases.</summary>
+    public static GUIPopup SubscriptionStartTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("AutoRenewableSubscriptionStartPopup");
+        var popup = Popup<AutoRenewableSubscriptionStartPopup>(root, PopupType.AutoRenewableSubscriptionFoolishStart);
+        Set(popup, "priceScrollLabel", Label(root, "text"));
+        var trial = Button(root, "trial");
+        Set(popup, "trialButton", trial);
+        Set(popup, "priceButtonLabel", Label(trial.gameObject, "label"));
+        LegalLinks(root, popup);
+        Set(popup, "restorePurchaseButton", Button(root, "restore"));
+        return popup;
+    }
+
+    /// <summary>The subscriber's coins and gems of the days owed and the button that takes them.</summary>
+    public static GUIPopup SubscriptionRewardTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("AutoRenewableSubscriptionRewardPopup");
+        var popup = Popup<AutoRenewableSubscriptionRewardPopup>(root, PopupType.AutoRenewableSubscriptionReward);
+        Set(popup, "claimButton", Button(root, "claim"));
+        Set(popup, "coinsLabel", Label(root, "coins"));
+        Set(popup, "gemsLabel", Label(root, "gems"));
+        return popup;
+    }
+
+    static GameObject Plan(GameObject root, GUIPopup popup, string name, string field)
+    {
+        var button = Button(root, name);
+        Set(popup, name + "Button", button);
+        var price = Child(button.gameObject, "price");
+        Set(popup, field + "PriceRoot", price);
+        Set(popup, field + "PriceLabel", Label(price, "label"));
+        var loading = Label(button.gameObject, "loading");
+        loading.text = "...";
+        Set(popup, field + "LoadingRoot", loading.gameObject);
+        return button.gameObject;
+    }
+
+    static void LegalLinks(GameObject root, GUIPopup popup)
+    {
+        Set(popup, "AutoRenewableSubscriptionButton", new[] { Button(root, "subscription terms") });
+        Set(popup, "PrivacyPolicyButton", new[] { Button(root, "privacy policy") });
+        Set(popup, "TermsOfUseButton", new[] { Button(root, "terms of use") });
+    }
+}

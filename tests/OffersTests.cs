@@ -198,4 +198,20 @@ public class OffersTests
             AdNetwork.LLAppodealHideBanner();
         }
     }
+
+    [Fact]
+    public void TheSocialBoosterPopupFollowsOrInvitesAndCloses()
+    {
+        using var game = new TestGame();
+        game.Run("click claimButton");
+        GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Sharing));
+        Assert.Contains("Follow us and get a booster!", game.Run("wait 1", "show"));
+        game.Run("click getButton", "wait 1");
+        Assert.True(SubscribeManager.Instance.IsUserSubscribe);
+        GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Invite));
+        game.Run("wait 1", "click getButton", "wait 1");
+        Assert.Equal(1, Stats.InvitesCount);
+        Assert.Empty(Popups);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }

@@ -29,6 +29,11 @@ public static class CoreScene
         GameScene.Inspector(managers.AddComponent<LocationsManager>());
         GameScene.Inspector(managers.AddComponent<LevelsManager>());
         managers.AddComponent<NotificationManager>();
+        var spawner = managers.AddComponent<DamageLabelSpawner>();
+        Set(spawner, "damageLabelPrefab", DamageLabelTemplate());
+        Set(spawner, "textSizeIncreasingCoefficient", 1.5f);
+        Set(spawner, "basicColor", (Color32)Color.white);
+        Set(spawner, "criticalBoosterColor", (Color32)Color.yellow);
 
         var tutorials = new GameObject("Tutorials");
         tutorials.SetActive(false);
@@ -36,6 +41,8 @@ public static class CoreScene
         Set(tutorialManager, "fingerPrefab", FingerTemplate("Finger"));
         Set(tutorialManager, "arrowFingerPrefab", FingerTemplate("ArrowFinger"));
         Tutorial<CatFirstTutorial>(tutorials, TutorialKeys.FIRST_CAT);
+        Tutorial<TapTutorial>(tutorials, TutorialKeys.TAP);
+        Tutorial<SwipeTutorial>(tutorials, TutorialKeys.SWIPE);
         tutorials.SetActive(true);
     }
 
@@ -49,6 +56,16 @@ public static class CoreScene
         var coinsControl = Child(coinsPosition, "control");
         Counter(coins.AddComponent<GUICoinsCounter>(), coinsControl, coinsPosition, "icon_dollar");
 
+        var money = Child(gameScreen, "money");
+        var moneyPosition = Child(money, "position");
+        var moneyControl = Child(moneyPosition, "control");
+        var moneyCounter = money.AddComponent<GUIMoneyCounter>();
+        Counter(moneyCounter, moneyControl, moneyPosition, SpriteKeys.BASIC_CASH_SPRITE_NAME);
+        var rage = Bar(moneyControl, "rage");
+        Set(moneyCounter, "rageBar", rage);
+        Set(moneyCounter, "rageBarSprite", Get(rage, "fillSprite"));
+        Set(moneyCounter, "rageStickSprite", Sprite(moneyControl, "stick", SpriteKeys.BASIC_RAGE_STICK_NAME));
+
         var progress = Child(gameScreen, "progress");
         var progressShow = Child(progress, "show");
         var characterCounter = progress.AddComponent<GUICharacterCounter>();
@@ -60,11 +77,7 @@ public static class CoreScene
 
         var bar = Child(gameScreen, "progress_bar");
         var progressBar = bar.AddComponent<GUICharacterCounterProgressBar>();
-        var fill = Child(bar, "fill").AddComponent<tk2dSlicedSprite>();
-        fill.SetSprite("progress_fill");
-        var fillBar = Child(bar, "bar").AddComponent<tk2dProgressBar>();
-        Set(fillBar, "fillSprite", fill);
-        Set(progressBar, "progressBar", fillBar);
+        Set(progressBar, "progressBar", Bar(bar, "bar"));
         Set(progressBar, "levelLabel", Label(bar, "level"));
 
         var level = Child(gameScreen, "level");
@@ -75,6 +88,133 @@ public static class CoreScene
         Set(levelCounter, "nextLevelCounter", Label(levelScale, "next"));
         Set(levelCounter, "scaleControl", levelScale.AddComponent<GUIControl>());
         gameScreen.SetActive(true);
+    }
+
+    /// <summary>
+    /// The game screen: the play field (its touches become hits), the dancers' and the boss's health
+    /// bars, the boss buttons, the settings, membership and no-ads buttons, the announcers and the
+    /// tutorial announcer, the fade, and the places of the tutorial fingers.
+    /// </summary>
+    public static GUIScreen GameScreen(GameObject root)
+    {
+        var screen = root.AddComponent<GameScreen>();
+        Set(screen, "type", ScreenType.Game);
+        var field = Child(root, "play_field");
+        field.transform.localPosition = new Vector3(0, 0, 10);
+        field.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1);
+        field.AddComponent<GameScreenButton>();
+        field.AddComponent<TouchHandler>();
+
+        Set(screen, "settingsButton", HudButton(root, "settings", new Vector3(270, 520)));
+        Set(screen, "announcerCompositeInfos", new List<GameScreen.AnnouncerCompositeInfo>
+        {
+            Announcer(AnnouncerCompositeType.NewLevel, true, 1),
+            Announcer(AnnouncerCompositeType.NewLocation, true, 2),
+            Announcer(AnnouncerCompositeType.Tap, false, 0),
+            Announcer(AnnouncerCompositeType.Swipe, false, 0),
+            Announcer(AnnouncerCompositeType.TapToStart, false, 0),
+        });
+        Set(screen, "leftHealthBar", HealthBar<GUIHealthBar>(root, "left_health"));
+        Set(screen, "rightHealthBar", HealthBar<GUIHealthBar>(root, "right_health"));
+        var bossBar = HealthBar<GUIBossHealthBar>(root, "boss_health");
+        var bossShow = bossBar.transform.Find("show").gameObject;
+        Set(bossBar, "timerBar", Bar(bossShow, "timer_bar"));
+        Set(bossBar, "timer", Label(bossShow, "timer"));
+        Set(screen, "bossHealthBar", bossBar);
+
+        var fade = Sprite(root, "fade", "fade");
+        fade.gameObject.SetActive(false);
+        var fadeTween = Tween<TweenColor>(fade.gameObject, 0.5f);
+        fadeTween.from = Color.clear;
+        fadeTween.to = new Color(0, 0, 0, 0.7f);
+        Set(screen, "fadeSprite", fade);
+        Set(screen, "tweenColor", fadeTween);
+        Set(screen, "controlColor", Child(root, "fade_control").AddComponent<GUIControl>());
+        Set(screen, "touchBlocker", Child(root, "touch_blocker").AddComponent<BoxCollider>());
+
+        Set(screen, "bossFightButton", ControlledButton(root, "fight", new Vector3(0, -380), screen, "bossFightButtonControl"));
+        Set(screen, "bossLeaveButton", ControlledButton(root, "leave", new Vector3(0, -380), screen, "bossLeaveButtonControl"));
+        Set(screen, "diamondMembershipButton", ControlledButton(root, "diamond_membership", new Vector3(-270, 520), screen, "diamondMembershipControl"));
+        var noAds = Child(root, "no_ads_offer");
+        Set(screen, "noAdsControl", noAds.AddComponent<GUIControl>());
+        var noAdsButton = ControlledButton(noAds, "no_ads", new Vector3(-270, 420), screen, "noAdsButtonControl");
+        Set(screen, "noAdsButton", noAdsButton);
+        Set(screen, "noAdsTween", Tween<TweenPosition>(noAdsButton.gameObject, 0.5f));
+
+        var announcer = Child(root, "announcer");
+        Set(screen, "announcerControl", announcer.AddComponent<GUIControl>());
+        Set(screen, "announcerSprite", Sprite(announcer, "sprite", ""));
+        // The tutorial announcer comes in with its control's show and fades out with the other's.
+        var tutorialAnnouncer = Child(root, "tutorial_announcer");
+        var tutorialSprite = Sprite(tutorialAnnouncer, "sprite", "");
+        var fadeOut = Tween<TweenColor>(tutorialSprite.gameObject, 0.5f);
+        fadeOut.to = Color.clear;
+        Set(screen, "tutorialAnnouncerSprite", tutorialSprite);
+        Set(screen, "tutorialAnnouncerStartMove", tutorialAnnouncer.AddComponent<GUIControl>());
+        var finishMove = Child(root, "tutorial_announcer_out").AddComponent<GUIControl>();
+        finishMove.TweensData.Add(new GUIControl.TweenData { tween = fadeOut });
+        Set(screen, "tutorialAnnouncerFinishMove", finishMove);
+        return screen;
+    }
+
+    static GameScreen.AnnouncerCompositeInfo Announcer(AnnouncerCompositeType type, bool isFade, int priority) =>
+        new GameScreen.AnnouncerCompositeInfo { type = type, spriteName = "announcer_" + type.ToString().ToLowerInvariant(), isFade = isFade, priority = priority };
+
+    /// <summary>A health bar over a character: its fill and health label, shown with its control.</summary>
+    static T HealthBar<T>(GameObject parent, string name) where T : GUIHealthBar
+    {
+        var root = Child(parent, name);
+        var show = Child(root, "show");
+        var bar = root.AddComponent<T>();
+        Set(bar, "showControl", show.AddComponent<GUIControl>());
+        Set(bar, "healthBar", Bar(show, "bar"));
+        Set(bar, "healthLabel", Label(show, "health"));
+        return bar;
+    }
+
+    /// <summary>A button under a control of its own (set as the screen's controlField).</summary>
+    static tk2dUIItem ControlledButton(GameObject parent, string name, Vector3 position, GameScreen screen, string controlField)
+    {
+        var control = Child(parent, name + "_control");
+        Set(screen, controlField, control.AddComponent<GUIControl>());
+        return HudButton(control, name, position);
+    }
+
+    static tk2dUIItem HudButton(GameObject parent, string name, Vector3 position)
+    {
+        var button = GuiScene.Button(parent, name);
+        button.transform.localPosition = position;
+        button.gameObject.AddComponent<tk2dSprite>().SetSprite("button_" + name);
+        return button;
+    }
+
+    static tk2dProgressBar Bar(GameObject parent, string name)
+    {
+        var bar = Child(parent, name);
+        var fill = bar.AddComponent<tk2dSlicedSprite>();
+        fill.SetSprite(name + "_fill");
+        var progressBar = bar.AddComponent<tk2dProgressBar>();
+        Set(progressBar, "fillSprite", fill);
+        return progressBar;
+    }
+
+    static T Tween<T>(GameObject target, float duration) where T : Tweener
+    {
+        var tween = target.AddComponent<T>();
+        tween.duration = duration;
+        tween.enabled = false;
+        return tween;
+    }
+
+    /// <summary>A damage number: its label flies up under a control that restarts it.</summary>
+    static GUIDamageLabel DamageLabelTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("DamageLabel");
+        var label = root.AddComponent<GUIDamageLabel>();
+        var fade = Child(root, "fade");
+        Set(label, "fadeControl", fade.AddComponent<GUIControl>());
+        Set(label, "label", Label(fade, "damage"));
+        return label;
     }
 
     /// <summary>Settings: sound, music and vibration toggles, restore buttons, terms link.</summary>

@@ -10,6 +10,19 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
 {
     private Dictionary<ActionBoosterType, Booster> boosters = new Dictionary<ActionBoosterType, Booster>(new ActionBoosterTypeComparer());
 
+    private bool isIncreasedDamageActive;
+
+    /// <summary>
+    /// True while the increased damage (golden bucks) booster runs.
+    /// </summary>
+    public bool IsIncreasedDamageActive
+    {
+        get
+        {
+            return isIncreasedDamageActive;
+        }
+    }
+
     public BoosterMoneyGun BoosterMoneyGun
     {
         get
@@ -79,11 +92,15 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
     private void OnEnable()
     {
         HouseUpgrade.OnUpgrade += HouseUpgrade_OnUpgrade;
+        BoosterChecker.OnBoosterStart += BoosterChecker_OnBoosterStart;
+        BoosterChecker.OnBoosterFinish += BoosterChecker_OnBoosterFinish;
     }
 
     private void OnDisable()
     {
         HouseUpgrade.OnUpgrade -= HouseUpgrade_OnUpgrade;
+        BoosterChecker.OnBoosterStart -= BoosterChecker_OnBoosterStart;
+        BoosterChecker.OnBoosterFinish -= BoosterChecker_OnBoosterFinish;
     }
 
     /// <summary>
@@ -107,5 +124,21 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
     private void HouseUpgrade_OnUpgrade(string houseUpgradeKey)
     {
         InitializeBoosters();
+    }
+
+    private void BoosterChecker_OnBoosterStart(ActionBoosterType type)
+    {
+        if (type == ActionBoosterType.GoldenBucks)
+        {
+            isIncreasedDamageActive = true;
+        }
+    }
+
+    private void BoosterChecker_OnBoosterFinish(ActionBoosterType type)
+    {
+        if (type == ActionBoosterType.GoldenBucks)
+        {
+            isIncreasedDamageActive = false;
+        }
     }
 }

@@ -72,12 +72,22 @@ public class Level : MonoBehaviour
 
     private void OnEnable()
     {
+        TouchHandler.OnTap += TouchHandler_OnHit;
+        TouchHandler.OnSwipe += TouchHandler_OnHit;
+        TouchHandler.OnHoldTap += TouchHandler_OnHit;
+        GameScreen.OnBossFightButtonClick += BossFightButtonClick;
+        GameScreen.OnCompositeAnnouncerShowFinish += GameScreen_OnCompositeAnnouncerShowFinish;
         RestoreProgressPopup.OnProgressRestored += Reload;
         HouseManager.OnProgressReset += Reload;
     }
 
     private void OnDisable()
     {
+        TouchHandler.OnTap -= TouchHandler_OnHit;
+        TouchHandler.OnSwipe -= TouchHandler_OnHit;
+        TouchHandler.OnHoldTap -= TouchHandler_OnHit;
+        GameScreen.OnBossFightButtonClick -= BossFightButtonClick;
+        GameScreen.OnCompositeAnnouncerShowFinish -= GameScreen_OnCompositeAnnouncerShowFinish;
         RestoreProgressPopup.OnProgressRestored -= Reload;
         HouseManager.OnProgressReset -= Reload;
     }
@@ -143,7 +153,7 @@ public class Level : MonoBehaviour
 
     /// <summary>
     /// The Fight button calls the boss: the dancers on the stage leave and he comes. During the
-    /// fight the same button (Leave) takes the player back to the dancers.
+    /// fight the same event (the Leave button) takes the player back to the dancers.
     /// </summary>
     public void BossFightButtonClick()
     {
@@ -169,7 +179,7 @@ public class Level : MonoBehaviour
     /// A hit at a screen point: the dancer on that side takes it, or the other one when that side
     /// has none.
     /// </summary>
-    private void ApplyDamage(Vector2 screenPosition, float damage)
+    private void TouchHandler_OnHit(Vector2 screenPosition, float damage, bool isCritical)
     {
         Dancer target = Target(screenPosition.x < Screen.width / 2f);
         if (target != null)
@@ -477,12 +487,55 @@ public class Level : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The cat's hit, with its damage number in the cat's colour over the dancer.
+    /// </summary>
     private void Cat_OnAttack(Cat cat)
     {
         Dancer target = Target(true);
         if (target != null)
         {
-            Damage(target, cat.Damage);
+            float damage = cat.Damage;
+            // Placed under the GUI camera as the play field's hits are (GameScreenButton).
+            Vector3 position = ScreenPosition(target.transform.position + Vector3.up * healthBarHeight / 2f) * GUIManager.GUIScale;
+            position.z = 5f;
+            SingletonMonoBehaviour<DamageLabelSpawner>.Instance.SpawnDamage(position, GUIManager.GUICamera.ScreenCamera.transform, damage.GetShortNumber(roundMagnitude: true), false, true);
+            Damage(target, damage);
+        }
+    }
+
+    /// <summary>
+    /// Money rain, once its announcer is done, hits the dancers for the booster's time at random
+    /// points of its area, each hit a share of the dancer's health. (The money gun, Shoot, fires
+    /// through the player's holds: TouchHandler.)
+    /// </summary>
+    private void GameScreen_OnCompositeAnnouncerShowFinish(AnnouncerCompositeType type)
+    {
+        if (type == AnnouncerCompositeType.MakeItRain)
+        {
+            StartCoroutine(MoneyRain(SingletonMonoBehaviour<BoosterManager>.Instance.BoosterMoneyRain));
+        }
+    }
+
+    private IEnumerator MoneyRain(BoosterMoneyRain booster)
+    {
+        float interval = 1f / booster.DamageLabelsPerSecond;
+        for (float time = 0f; time < booster.SecDuration; time += interval)
+        {
+            yield return new WaitForSeconds(interval);
+            Vector2 position = new Vector2(
+                Screen.width * UnityEngine.Random.Range(booster.MoneyRainDamageLabelRelativePositionLeft, booster.MoneyRainDamageLabelRelativePositionRight),
+                Screen.height * UnityEngine.Random.Range(booster.MoneyRainDamageLabelRelativePositionBottom, booster.MoneyRainDamageLabelRelativePositionTop));
+            Dancer target = Target(position.x < Screen.width / 2f);
+            if (target != null)
+            {
+                float damage = target.TotalHealth * booster.HealthPercent;
+                if (OnMoneyRainDamageApply != null)
+                {
+                    OnMoneyRainDamageApply(position, damage);
+                }
+                Damage(target, damage);
+            }
         }
     }
 
@@ -491,8 +544,12 @@ public class Level : MonoBehaviour
     /// </summary>
     private static Vector3 GuiPosition(Vector3 worldPosition)
     {
-        Vector3 screen = SingletonMonoBehaviour<CameraController>.Instance.CachedMainCamera.ScreenCamera.WorldToScreenPoint(worldPosition);
-        Vector3 gui = GUIManager.GUICamera.ScreenCamera.ScreenToWorldPoint(screen);
+        Vector3 gui = GUIManager.GUICamera.ScreenCamera.ScreenToWorldPoint(ScreenPosition(worldPosition));
         return gui - SingletonMonoBehaviour<GUIManager>.Instance.transform.position;
+    }
+
+    private static Vector3 ScreenPosition(Vector3 worldPosition)
+    {
+        return SingletonMonoBehaviour<CameraController>.Instance.CachedMainCamera.ScreenCamera.WorldToScreenPoint(worldPosition);
     }
 }

@@ -8,18 +8,15 @@ using Xunit;
 
 public class SettingsTests
 {
-    static string Open(TestGame game, PopupType type)
-    {
-        GUIManager.ShowPopup(type);
-        return game.Run("wait 0.5", "show");
-    }
+    /// <summary>The game screen's settings button opens the settings.</summary>
+    static string OpenSettings(TestGame game) => game.Run("wait 0.5", "click settings", "wait 0.5", "show");
 
     [Fact]
     public void SettingsToggleSoundsMusicAndVibrationForGoodAndOpenTheTerms()
     {
         using var game = new TestGame();
         Application.OpenedUrls.Clear();
-        Open(game, PopupType.Settings);
+        OpenSettings(game);
         var output = game.Run("click sound", "click music", "click vibration", "click terms", "click restore_purchases", "show");
         Assert.Contains("label \"Sound: OFF\"", output);
         Assert.Contains("label \"Music: OFF\"", output);
@@ -31,7 +28,7 @@ public class SettingsTests
         Assert.False(AudioManager.Instance.IsSoundsEnabled);
         Assert.False(AudioManager.Instance.IsMusicEnabled);
         Assert.False(LLVibrationManager.IsVibrationEnabled);
-        Assert.Contains("label \"Sound: OFF\"", Open(game, PopupType.Settings));
+        Assert.Contains("label \"Sound: OFF\"", OpenSettings(game));
         game.Run("click sound");
         Assert.True(AudioManager.Instance.IsSoundsEnabled);
         Assert.Empty(EngineLoop.Exceptions);
@@ -48,7 +45,7 @@ public class SettingsTests
         outerwear.UpgradeLevel = 2;
         stats.LevelStage = 3;
 
-        Open(game, PopupType.Settings);
+        OpenSettings(game);
         var output = game.Run("click restore_progress", "wait 0.5", "show");
         Assert.Contains("[popup RestoreProgress]", output);
         Assert.Contains("save_to_cloud [button]", output);

@@ -122,4 +122,30 @@ public class PlayTests
         Assert.Equal(25f * 12 * 1.2f * 1.2f, generator.GetCoinsForDeathInfo(CharacterType.Shark), 2);
         Assert.Equal(5f * 1.4f * 1.4f, generator.CalculateMoneyForDeath(3, CharacterType.HipsterGirl), 3);
     }
+
+    [Fact]
+    public void MoneyRainHitsTheDancersForItsTimeOnly()
+    {
+        using var game = new TestGame();
+        var hits = 0;
+        System.Action<Vector3, float> onHit = (position, damage) => hits++;
+        Level.OnMoneyRainDamageApply += onHit;
+        try
+        {
+            game.Run("wait 1");
+            ProposalManager.Instance.StartMoneyRain();
+            game.Run("wait 12");
+            // Ten hits a second, each a twentieth of the dancer's health, while there is a dancer.
+            Assert.InRange(hits, 60, 100);
+            Assert.InRange(StatisticsManager.Instance.LevelCurrentProgress, 3, 4);
+            var rainHits = hits;
+            game.Run("wait 3");
+            Assert.Equal(rainHits, hits);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            Level.OnMoneyRainDamageApply -= onHit;
+        }
+    }
 }

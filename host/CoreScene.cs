@@ -6,7 +6,7 @@ using static GuiScene;
 /// <summary>
 /// The scene's objects of the core play, as the scene file held them: the main camera's controller
 /// and fade; the game, level, content, location and notification managers; the tutorials with the
-/// finger templates; the game screen's counters; the settings and restore-progress popups.
+/// finger templates; the game screen and its counters; the settings and restore-progress popups.
 /// </summary>
 public static class CoreScene
 {
@@ -46,10 +46,13 @@ public static class CoreScene
         tutorials.SetActive(true);
     }
 
-    /// <summary>The counters of the game screen: coins, the level stage and its progress.</summary>
+    /// <summary>
+    /// The counters of the game screen (coins, the money thrown with the rage meter, the level stage
+    /// and its progress), made once the managers they read are awake.
+    /// </summary>
     public static void BuildHud()
     {
-        var gameScreen = Child(SingletonMonoBehaviour<GUIScreenManager>.Instance.ActiveScreen.gameObject, "hud");
+        var gameScreen = Child(Object.FindObjectOfType<GameScreen>().gameObject, "hud");
         gameScreen.SetActive(false);
         var coins = Child(gameScreen, "coins");
         var coinsPosition = Child(coins, "position");

@@ -37,6 +37,7 @@ public class Level : MonoBehaviour
     [SerializeField] private Vector3 catPosition = new Vector3(-220f, 0f, 0f);
     [SerializeField] private float healthBarHeight = 320f;
     [SerializeField] private float announcerTime = 2.5f;
+    [SerializeField] private DeathHands deathHandsPrefab;
 
     private DancersGenerator cachedDancersGenerator;
     private LevelState levelState = LevelState.WaitingForStart;
@@ -221,11 +222,16 @@ public class Level : MonoBehaviour
     }
 
     /// <summary>
-    /// A beaten dancer pays its coins at once; the state moves on when its death has played.
+    /// A beaten dancer pays its coins at once and the hands (coloured for the location) take her;
+    /// the state moves on when her death has played.
     /// </summary>
     private void Kill(Dancer dancer)
     {
         bool isBoss = levelState == LevelState.BossDancers;
+        DeathHands hands = SingletonMonoBehaviour<PoolManager>.Instance.PoolForObject(deathHandsPrefab.gameObject).Pop().GetComponent<DeathHands>();
+        hands.CachedTransform.position = dancer.transform.position;
+        hands.SetColorScheme(location.LocationType);
+        hands.PlayAnimation(dancer.IsFlipped);
         if (OnCoinsReceived != null)
         {
             OnCoinsReceived(GuiPosition(dancer.transform.position), CachedDancersGenerator.GetCoinsForDeathInfo(dancer.CharacterType));

@@ -386,9 +386,9 @@ public class Level : MonoBehaviour
     }
 
     /// <summary>
-    /// The boss is beaten: the level stage rises with its progress at zero and newly drawn dancers,
-    /// the location changes where the stage calls for another, and the dancers come once the
-    /// announcer has shown.
+    /// The boss is beaten: the level stage rises with its progress at zero and newly drawn dancers
+    /// (the new ones among them from LevelForNewGirls on), the location changes where the stage
+    /// calls for another, and the dancers come once the announcer has shown.
     /// </summary>
     private void NextLevelStage()
     {
@@ -400,6 +400,10 @@ public class Level : MonoBehaviour
         }
         Stats.LevelCurrentProgress = 0;
         Stats.LevelStage++;
+        if (Stats.LevelStage >= CachedDancersGenerator.LevelForNewGirls)
+        {
+            Stats.IsNeedSpawnNewGirls = true;
+        }
         CachedDancersGenerator.RegenerateDancers();
         Stats.LevelTotalProgress = CachedDancersGenerator.DancerStatesPerLevelStage;
         dancerState = 0;

@@ -23,6 +23,7 @@ public static class GameScene
         uiManager.SetActive(false);
         uiManager.AddComponent<tk2dUIManager>().UICamera = guiCamera.GetComponent<Camera>();
         uiManager.SetActive(true);
+        MenuScene.BoosterCheckers();
         GuiScene.Build(guiCamera);
 
         // The sound and text services wake first: the managers read them as they wake.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.Json;
 using UnityEngine;
 using static GuiScene;
 
@@ -8,6 +9,42 @@ using static GuiScene;
 /// </summary>
 public static class MenuScene
 {
+    /// <summary>
+    /// A checker per booster a HUD button starts, on before the buttons wake and the game loads (their
+    /// inspector values from Resources/Scene/BoosterChecker.json).
+    /// </summary>
+    public static void BoosterCheckers()
+    {
+        var boosters = new GameObject("Boosters");
+        boosters.SetActive(false);
+        foreach (var values in JsonDocument.Parse(Resources.Load<TextAsset>("Scene/BoosterChecker").text).RootElement.EnumerateArray())
+            JsonUtility.FromJsonOverwrite(values.GetRawText(), boosters.AddComponent<BoosterChecker>());
+        boosters.SetActive(true);
+    }
+
+    /// <summary>The HUD's booster buttons, one per booster type (the x2 cash one shows its time left).</summary>
+    public static void BoosterButtons(GameObject screen)
+    {
+        var boosters = Child(screen, "Boosters");
+        BoosterButton<GUIAutotapButton>(boosters, ActionBoosterType.Autotap);
+        BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.MoneyRain);
+        BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.GoldenBucks);
+        BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.CriticalDamage);
+        BoosterButton<GUIDoubleCashBoosterButton>(boosters, ActionBoosterType.IncreasedCash);
+    }
+
+    static void BoosterButton<T>(GameObject parent, ActionBoosterType type) where T : GUIBoosterButton
+    {
+        var button = Button(parent, type.ToString());
+        var booster = button.gameObject.AddComponent<T>();
+        Set(booster, "boosterType", type);
+        Set(booster, "button", button);
+        Set(booster, "iconBoosterSprite", Sprite(button.gameObject, "icon"));
+        Set(booster, "spriteEnable", "booster_" + type);
+        Set(booster, "spriteDisable", "booster_" + type + "_off");
+        Set(booster, "timerLabel", Label(button.gameObject, "timer"));
+    }
+
     /// <summary>
     /// The panel the bottom menu slides up over the game screen, hidden until then: a root per content
     /// and the templates of the cells it fills them with.

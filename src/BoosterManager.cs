@@ -128,9 +128,17 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
 
     private void BoosterChecker_OnBoosterStart(ActionBoosterType type)
     {
-        if (type == ActionBoosterType.GoldenBucks)
+        switch (type)
         {
-            isIncreasedDamageActive = true;
+            case ActionBoosterType.GoldenBucks:
+                isIncreasedDamageActive = true;
+                break;
+            case ActionBoosterType.Autotap:
+                AchievementManager.Instance.RegisterMoneyGunUse(1);
+                break;
+            case ActionBoosterType.MoneyRain:
+                AchievementManager.Instance.RegisterMoneyRainUse(1);
+                break;
         }
     }
 

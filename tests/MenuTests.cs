@@ -6,6 +6,8 @@ using Xunit;
 
 public class MenuTests
 {
+    const string Boosters = "GUI Camera/GUI/Game Screen/Boosters/";
+
     static string Cell(ShowedContentType content, string key, string button) =>
         "GUI Camera/GUI/Game Screen/Sliding Menu/" + content + "/" + key + "/" + button;
 
@@ -36,6 +38,54 @@ public class MenuTests
             }
         }
         return "";
+    }
+
+    [Fact]
+    public void ABoosterButtonStartsItsBoosterWhichRunsForItsTimeThenCoolsDownAndComesBackForAnEarnedOne()
+    {
+        using var game = new TestGame();
+        var button = Boosters + "GoldenBucks";
+        var booster = BoosterManager.Instance.BoosterGoldenBucks;
+        Assert.Contains("timer \"FREE\"", Show(game, button));
+        game.Run("click " + button, "wait 5");
+        Assert.True(BoosterManager.Instance.IsIncreasedDamageActive);
+        Assert.Contains("timer \"0:" + (booster.SecDuration - 5) + "\"", Show(game, button));
+        Assert.Contains("takes no press now", game.Run("click " + button));
+
+        game.Session.Wait(booster.SecDuration - 5 + 1);
+        Assert.False(BoosterManager.Instance.IsIncreasedDamageActive);
+        Assert.Contains("timer \"1:59\"", Show(game, button));
+        game.Session.Wait(120);
+        Assert.Contains("timer \"0\"", Show(game, button));
+        game.Run("click " + button);
+        Assert.False(BoosterManager.Instance.IsIncreasedDamageActive);
+        StatisticsManager.Instance.ChangeBoosterCount(ActionBoosterType.GoldenBucks, 1);
+        game.Run("click " + button);
+        Assert.True(BoosterManager.Instance.IsIncreasedDamageActive);
+        Assert.Equal(0, StatisticsManager.Instance.GetBoosterCount(ActionBoosterType.GoldenBucks));
+
+        StatisticsManager.Instance.DoubleDamageBoosterDuration = 90;
+        game.Session.Wait(1.5f);
+        var cash = Show(game, Boosters + "IncreasedCash");
+        Assert.Contains("icon <booster_IncreasedCash>", cash);
+        Assert.Contains("timer \"00:01:29\"", cash);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AnAchievementLevelReachedIsReportedAndItsGemsAreTakenOnce()
+    {
+        using var game = new TestGame();
+        GameCenterManager.Instance.Reported.Clear();
+        game.Run("click " + Boosters + "Autotap");
+        Assert.Equal(new[] { AchievementsID.MONEYGUN_COUNT }, GameCenterManager.Instance.Reported);
+        ShowContent(game, ShowedContentType.Achievements);
+        var reward = Cell(ShowedContentType.Achievements, "moneygun_count_achievement", "reward");
+        Assert.Contains("label \"Reward: 5\"", game.Run("show"));
+        game.Run("click " + reward, "click " + reward);
+        Assert.Equal(5f, StatisticsManager.Instance.Gems);
+        Assert.Contains("progress \"1/5\"", Show(game, Cell(ShowedContentType.Achievements, "moneygun_count_achievement", "")));
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -111,6 +161,12 @@ public class MenuTests
         Assert.DoesNotContain("[popup", game.Run("show"));
         Assert.Equal(0f, stats.Gems);
         Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
+
+        SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
+        GUIManager.ShowPopup(PopupType.AutoRenewableSubscriptionReward);
+        game.Run("wait 0.5", "click claim", "wait 0.5");
+        Assert.Equal(SubscriptionManager.Instance.GemsForDay, stats.Gems);
+        Assert.Equal(0, SubscriptionManager.Instance.SubscriptionRewardCount);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

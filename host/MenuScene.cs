@@ -22,10 +22,14 @@ public static class MenuScene
         boosters.SetActive(true);
     }
 
-    /// <summary>The HUD's booster buttons, one per booster type (the x2 cash one shows its time left).</summary>
+    /// <summary>
+    /// The HUD's booster buttons in a column on the right, one per booster type (the x2 cash one shows
+    /// its time left).
+    /// </summary>
     public static void BoosterButtons(GameObject screen)
     {
         var boosters = Child(screen, "Boosters");
+        boosters.transform.localPosition = new Vector3(270, 300);
         BoosterButton<GUIAutotapButton>(boosters, ActionBoosterType.Autotap);
         BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.MoneyRain);
         BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.GoldenBucks);
@@ -36,6 +40,7 @@ public static class MenuScene
     static void BoosterButton<T>(GameObject parent, ActionBoosterType type) where T : GUIBoosterButton
     {
         var button = Button(parent, type.ToString());
+        button.transform.localPosition = new Vector3(0, -100 * parent.transform.childCount + 100);
         var booster = button.gameObject.AddComponent<T>();
         Set(booster, "boosterType", type);
         Set(booster, "button", button);

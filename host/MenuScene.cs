@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text.Json;
+using Spine.Unity;
 using UnityEngine;
 using static GuiScene;
 
@@ -64,6 +65,8 @@ public static class MenuScene
             contents.Add(new GUISlidingMenu.ContentInfo { type = type, root = Child(panel, type.ToString()) });
         Set(menu, "contents", contents);
         Set(menu, "closeButton", Button(panel, "close"));
+        Set(menu, "upgradeCellTemplate", UpgradeCellTemplate());
+        Set(menu, "houseUpgradeCellTemplate", HouseUpgradeCellTemplate());
         Set(menu, "boosterCellTemplate", BoosterCellTemplate());
         Set(menu, "achievementCellTemplate", AchievementCellTemplate());
         var tween = panel.AddComponent<TweenPosition>();
@@ -71,6 +74,30 @@ public static class MenuScene
         tween.duration = 0.3f;
         tween.enabled = false;
         menu.TweensData.Add(new GUIControl.TweenData { tween = tween });
+    }
+
+    /// <summary>An upgrade: its level, what it gives, its price; holding buy repeats the purchase ever faster.</summary>
+    static GUIUpgradeCell UpgradeCellTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("UpgradeCell");
+        var cell = root.AddComponent<GUIUpgradeCell>();
+        var buy = MenuCell(cell, root);
+        Set(cell, "nameLabel", Label(root, "name"));
+        var level = Label(root, "level");
+        Set(cell, "upgradeLabel", level);
+        Set(cell, "labelLevel", level.transform);
+        var fresh = Child(root, "new");
+        Set(cell, "newControl", fresh.AddComponent<GUIControl>());
+        Set(cell, "skeletonAnimation", fresh.AddComponent<SkeletonAnimation>());
+        Set(cell, "idleAnimation", "new");
+        Set(cell, "scaleLevelControl", level.gameObject.AddComponent<GUIControl>());
+        Set(cell, "coinsButtonSprite", buy.gameObject.AddComponent<tk2dSprite>());
+        Set(cell, "enableButton", "button_buy");
+        Set(cell, "disableButton", "button_buy_off");
+        Set(cell, "maxIntervalBetweenPurchases", 0.4f);
+        Set(cell, "reductionOfTime", 0.05f);
+        Set(cell, "minIntervalBetweenPurchases", 0.1f);
+        return cell;
     }
 
     /// <summary>A shop content: its name, what it gives and its price in gems or money, bought with a tap.</summary>
@@ -107,6 +134,34 @@ public static class MenuScene
         Set(cell, "priceLabel", price.gameObject.AddComponent<GUILabelPrice>());
         Set(cell, "completeButton", Mark(root, "complete", "button_complete").transform);
         return buy;
+    }
+
+    /// <summary>A mansion upgrade: buy for prestige, short of prestige, fully upgraded or not yet open.</summary>
+    static GUIHouseUpgradeCell HouseUpgradeCellTemplate()
+    {
+        var root = EngineLoop.CreatePrefab("HouseUpgradeCell");
+        var cell = root.AddComponent<GUIHouseUpgradeCell>();
+        Set(cell, "iconSprite", Sprite(root, "icon"));
+        Set(cell, "nameLabel", Label(root, "name"));
+        Set(cell, "labelDescription", Label(root, "description"));
+        var buy = Button(root, "buy");
+        Set(cell, "buyButtonObject", buy.gameObject);
+        Set(cell, "buyButton", buy);
+        Set(cell, "priceLabel", Label(buy.gameObject, "price"));
+        var needPrestige = Sprite(root, "need prestige");
+        needPrestige.SetSprite("button_buy_off");
+        Set(cell, "needPrestigeObject", needPrestige.gameObject);
+        Set(cell, "needPrestigePriceLabel", Label(needPrestige.gameObject, "price"));
+        Set(cell, "fullyUpgradedObject", Mark(root, "complete", "button_complete"));
+        Set(cell, "unavailableObject", Mark(root, "locked", "icon_lock"));
+        Set(cell, "newAnimation", Mark(root, "new", "label_new"));
+        var level = Label(root, "level");
+        Set(cell, "levelObject", level.gameObject);
+        Set(cell, "levelLabel", level);
+        var progress = Child(root, "progress");
+        Set(cell, "progressBarRoot", progress);
+        Set(cell, "progressBarLabel", Label(progress, "multiplier"));
+        return cell;
     }
 
     /// <summary>An achievement: its task, its progress and the button that takes its gems.</summary>

@@ -21,8 +21,12 @@ public class GUISlidingMenu : GUIControl
 	[SerializeField] private tk2dUIItem closeButton;
 	[SerializeField] private tk2dBaseSprite headerSprite;
 	[SerializeField] private tk2dBaseSprite backSprite;
+	[SerializeField] private GUIUpgradeCell upgradeCellTemplate;
+	[SerializeField] private GUIHouseUpgradeCell houseUpgradeCellTemplate;
 	[SerializeField] private GUIBoosterCell boosterCellTemplate;
 	[SerializeField] private GUIAchievementCell achievementCellTemplate;
+
+	private readonly Dictionary<GUIUpgradeCell, Upgrade> upgradeCells = new Dictionary<GUIUpgradeCell, Upgrade>();
 
 	private ShowedContentType currentShowedContentType;
 	private bool isShowRequested;
@@ -136,11 +140,23 @@ public class GUISlidingMenu : GUIControl
 	}
 
 	/// <summary>
-	/// Makes the cells on the panel's first show: one per shop content and achievement, under the
-	/// root of its content.
+	/// Makes the cells on the panel's first show: one per upgrade, mansion upgrade, shop content and
+	/// achievement, under the root of its content.
 	/// </summary>
 	private void Start()
 	{
+		foreach (Upgrade upgrade in UpgradeManager.Instance.Upgrades)
+		{
+			CreateCell(upgradeCellTemplate, ShowedContentType.Upgrade, upgrade.UpgradeKey, cell =>
+			{
+				cell.Initialize(upgrade);
+				upgradeCells.Add(cell, upgrade);
+			});
+		}
+		foreach (HouseUpgrade houseUpgrade in ScriptableSingleton<HouseUpgradesList>.Instance.HouseUpgrades)
+		{
+			CreateCell(houseUpgradeCellTemplate, ShowedContentType.House, houseUpgrade.HouseUpgradeKey, cell => cell.Initialize(houseUpgrade));
+		}
 		foreach (ShopContent shopContent in ScriptableSingleton<ShopContentList>.Instance.ShopContents)
 		{
 			CreateCell(boosterCellTemplate, ShowedContentType.Booster, shopContent.ContentKey, cell => cell.Initialize(shopContent));
@@ -177,10 +193,14 @@ public class GUISlidingMenu : GUIControl
 
 	/// <summary>
 	/// Cells miss the changes made while their content was off, so the shown content's cells check
-	/// their state again.
+	/// their state again. The upgrade panel lists the upgrades opened so far.
 	/// </summary>
 	private void RefreshCells()
 	{
+		foreach (KeyValuePair<GUIUpgradeCell, Upgrade> pair in upgradeCells)
+		{
+			pair.Key.gameObject.SetObjectActive(pair.Value.IsOpen);
+		}
 		ContentInfo content = contents.Find(c => c.type == currentShowedContentType);
 		if (content == null)
 		{

@@ -40,6 +40,51 @@ public class MenuTests
         return "";
     }
 
+    /// <summary>Keeps a finger on the button for a while, then lifts it.</summary>
+    static void Hold(TestGame game, string path, float seconds)
+    {
+        var item = GameObject.Find(path).GetComponent<tk2dUIItem>();
+        tk2dUIManager.Instance.PressItem(item, new tk2dUITouch(TouchPhase.Began, 9, Vector2.zero, 0f));
+        game.Session.Wait(seconds);
+        tk2dUIManager.Instance.ReleaseItem(item);
+        game.Session.Step();
+    }
+
+    [Fact]
+    public void AnUpgradeIsBoughtForCoinsOrGemsFromItsCellAndHoldingBuyRepeatsThePurchase()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        var moneyCount = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.MONEY_COUNT);
+        var buy = Cell(ShowedContentType.Upgrade, UpgradeKeys.MONEY_COUNT, "buy");
+        stats.Coins = 1000;
+        ShowContent(game, ShowedContentType.Upgrade);
+        float price = moneyCount.UpgradePrice, count = moneyCount.MoneyCount;
+        game.Run("click " + buy);
+        Assert.Equal(1, moneyCount.UpgradeLevel);
+        Assert.Equal(1000 - price, stats.Coins, 3);
+        Assert.True(moneyCount.MoneyCount > count);
+        Assert.Contains("price \"" + moneyCount.UpgradePrice.GetShortNumber(roundMagnitude: true) + "\"", game.Run("show"));
+
+        Hold(game, buy, 1f);
+        Assert.InRange(moneyCount.UpgradeLevel, 4, 8);
+        stats.Coins = 0;
+        int level = moneyCount.UpgradeLevel;
+        Assert.Contains("takes no press now", game.Run("click " + buy));
+        Assert.Equal(level, moneyCount.UpgradeLevel);
+
+        var autotap = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.AUTOTAP_DAMAGE);
+        float touches = BoosterManager.Instance.BoosterMoneyGun.TouchesPerSecond;
+        stats.LevelStage = autotap.StartLevel;
+        stats.Gems = 50;
+        ShowContent(game, ShowedContentType.Upgrade);
+        game.Run("click " + Cell(ShowedContentType.Upgrade, UpgradeKeys.AUTOTAP_DAMAGE, "buy"));
+        Assert.Equal(1, autotap.UpgradeLevel);
+        Assert.Equal(40f, stats.Gems);
+        Assert.True(BoosterManager.Instance.BoosterMoneyGun.TouchesPerSecond > touches);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     [Fact]
     public void ABoosterButtonStartsItsBoosterWhichRunsForItsTimeThenCoolsDownAndComesBackForAnEarnedOne()
     {
@@ -119,6 +164,28 @@ public class MenuTests
         Assert.Contains("buy real [button]", Show(game, Cell(ShowedContentType.Booster, ShopContentKeys.GEMS_SINGLE, "")));
         Assert.Empty(EngineLoop.Exceptions);
     }
+    [Fact]
+    public void AMansionUpgradeIsBoughtForPrestigeInItsOrderAndChangesTheHouseDecoration()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        stats.Prestige = 2;
+        ShowContent(game, ShowedContentType.House);
+        LevelsManager.Instance.CreateLevelHouse(true);
+        Assert.Contains("locked <icon_lock>", Show(game, Cell(ShowedContentType.House, HouseUpgradeKeys.HOUSE_UPGRADE_LAWN, "")));
+        Assert.DoesNotContain("decoration", Show(game, "House(Clone)/" + HouseUpgradeKeys.HOUSE_UPGRADE_HOUSE));
+
+        game.Run("click " + Cell(ShowedContentType.House, HouseUpgradeKeys.HOUSE_UPGRADE_HOUSE, "buy"), "wait 1");
+        Assert.Equal(1f, stats.Prestige);
+        Assert.Equal(1, StatisticsManager.Instance.GetHouseUpgradeLevel(HouseUpgradeKeys.HOUSE_UPGRADE_HOUSE));
+        Assert.Contains("decoration <house_house_1>", Show(game, "House(Clone)/" + HouseUpgradeKeys.HOUSE_UPGRADE_HOUSE));
+        Assert.Contains("need prestige", Show(game, Cell(ShowedContentType.House, HouseUpgradeKeys.HOUSE_UPGRADE_HOUSE, "")));
+        game.Run("click " + Cell(ShowedContentType.House, HouseUpgradeKeys.HOUSE_UPGRADE_LAWN, "buy"));
+        Assert.Equal(0f, stats.Prestige);
+        Assert.Equal(1, StatisticsManager.Instance.GetHouseUpgradeLevel(HouseUpgradeKeys.HOUSE_UPGRADE_LAWN));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     [Fact]
     public void ThePrestigePopupResetsTheProgressForThePrestigeOfTheStageRangeReached()
     {

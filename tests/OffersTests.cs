@@ -200,18 +200,29 @@ public class OffersTests
     }
 
     [Fact]
-    public void TheSocialBoosterPopupFollowsOrInvitesAndCloses()
+    public void TheSocialBoosterPopupStartsTheBoosterOnceFollowedOrInvited()
     {
         using var game = new TestGame();
         game.Run("click claimButton");
-        GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Sharing));
-        Assert.Contains("Follow us and get a booster!", game.Run("wait 1", "show"));
-        game.Run("click getButton", "wait 1");
-        Assert.True(SubscribeManager.Instance.IsUserSubscribe);
-        GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Invite));
-        game.Run("wait 1", "click getButton", "wait 1");
-        Assert.Equal(1, Stats.InvitesCount);
-        Assert.Empty(Popups);
-        Assert.Empty(EngineLoop.Exceptions);
+        var started = new List<ActionBoosterType>();
+        Action<ActionBoosterType> onStart = started.Add;
+        BoosterChecker.OnBoosterStart += onStart;
+        try
+        {
+            GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Sharing));
+            Assert.Contains("Follow us and get a booster!", game.Run("wait 1", "show"));
+            game.Run("click getButton", "wait 1");
+            Assert.True(SubscribeManager.Instance.IsUserSubscribe);
+            GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.Autotap, BoosterCurrencyType.Invite));
+            game.Run("wait 1", "click getButton", "wait 1");
+            Assert.Equal(1, Stats.InvitesCount);
+            Assert.Equal(new[] { ActionBoosterType.MoneyRain, ActionBoosterType.Autotap }, started);
+            Assert.Empty(Popups);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            BoosterChecker.OnBoosterStart -= onStart;
+        }
     }
 }

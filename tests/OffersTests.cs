@@ -50,8 +50,6 @@ public class OffersTests
             game.Run("wait 1", "click getGiftButton");
             Assert.Equal(new[] { GiftType.Diamonds }, clicks);
             Assert.Equal(Stats.LastGiftDate, Stats.LastGiftOpenedDate);
-            // GameScreen hands the click on to the manager.
-            ProposalManager.Instance.GetGift();
             ProposalManager.Instance.GetGift();
             Assert.Equal(5f, Stats.Gems);
             Assert.DoesNotContain("getGiftButton", game.Run("wait 1", "show"));

@@ -43,6 +43,8 @@ public static class CoreScene
         Tutorial<CatFirstTutorial>(tutorials, TutorialKeys.FIRST_CAT);
         Tutorial<TapTutorial>(tutorials, TutorialKeys.TAP);
         Tutorial<SwipeTutorial>(tutorials, TutorialKeys.SWIPE);
+        Tutorial<CharacterUpgradeTutorial>(tutorials, TutorialKeys.CHARACTER_UPGRADE);
+        Tutorial<HouseTutorial>(tutorials, TutorialKeys.HOUSE);
         tutorials.SetActive(true);
     }
 

@@ -50,6 +50,7 @@ public static class GameScene
         CoreScene.AddManagers(managers);
         managers.SetActive(true);
         CoreScene.BuildHud();
+        MenuScene.GameMenu(Object.FindObjectOfType<GameScreen>());
 
         // The store's products and the subscription's settings, as the scene held them (data files).
         var shop = new GameObject("Shop");

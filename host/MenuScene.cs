@@ -188,6 +188,61 @@ public static class MenuScene
 
     static tk2dSprite Sprite(GameObject parent, string name) => Child(parent, name).AddComponent<tk2dSprite>();
 
+    /// <summary>
+    /// The bottom menu: its four buttons (upgrades, mansion, boosters, achievements) that open the sliding
+    /// panel, the prestige (reset) button with its shine and bounce, and the controls the menu shows and
+    /// hides around the panel (the HUD's coins and level bars, the membership button).
+    /// </summary>
+    public static void GameMenu(GameScreen screen)
+    {
+        var root = Child(screen.gameObject, "Menu");
+        root.SetActive(false);
+        var menu = root.AddComponent<GUIGameMenu>();
+        var buttons = Child(root, "buttons");
+        buttons.transform.localPosition = new Vector3(0, -520);
+        Set(menu, "menuControl", buttons.AddComponent<GUIControl>());
+        var colors = new List<ColorScheme>();
+        var fields = new[] { "reputationButton", "houseButton", "boostersButton", "achievementsButton" };
+        var types = new[] { ShowedContentType.Upgrade, ShowedContentType.House, ShowedContentType.Booster, ShowedContentType.Achievements };
+        var tints = new[] { new Color(0.2f, 0.6f, 1f), new Color(0.9f, 0.7f, 0.2f), new Color(0.6f, 0.3f, 0.9f), new Color(0.3f, 0.8f, 0.3f) };
+        for (int i = 0; i < types.Length; i++)
+        {
+            var button = Button(buttons, types[i].ToString().ToLowerInvariant());
+            button.transform.localPosition = new Vector3(-240 + 160 * i, 0);
+            var menuButton = button.gameObject.AddComponent<GUIMenuButton>();
+            Set(menuButton, "button", button);
+            Set(menuButton, "lockObject", Mark(button.gameObject, "lock", "icon_lock"));
+            Set(menuButton, "selectSprite", Sprite(button.gameObject, "select"));
+            Set(menuButton, "badge", Mark(button.gameObject, "badge", "icon_badge"));
+            Set(menu, fields[i], menuButton);
+            colors.Add(new ColorScheme { contentType = types[i], buttonColor = tints[i], headerColor = tints[i], backColor = tints[i] * 0.5f });
+        }
+        Set(menu, "colorSchemes", colors);
+        Set(menu, "slidingMenu", screen.GetComponentInChildren<GUISlidingMenu>(true));
+        Set(menu, "boosterButtons", new List<GUIBoosterButton>(screen.GetComponentsInChildren<GUIBoosterButton>(true)));
+
+        var house = Child(root, "house_control");
+        house.transform.localPosition = new Vector3(-240, 420);
+        Set(menu, "houseControl", house.AddComponent<GUIControl>());
+        var prestige = Button(house, "prestige");
+        Set(menu, "prestigeButton", prestige);
+        Set(menu, "prestigeButtonSprite", Child(prestige.gameObject, "back").AddComponent<tk2dSlicedSprite>());
+        Set(menu, "prestigeButtonLabel", Label(prestige.gameObject, "label"));
+        Set(menu, "shineAnimation", Mark(prestige.gameObject, "shine", "prestige_shine"));
+        var bounce = prestige.gameObject.AddComponent<TweenScale>();
+        bounce.to = new Vector3(1.1f, 1.1f, 1f);
+        bounce.duration = 0.3f;
+        bounce.enabled = false;
+        Set(menu, "prestigeButtonTween", bounce);
+        Set(menu, "prestigeFingerTransform", Child(prestige.gameObject, "finger").transform);
+        Set(menu, "reputationControl", Child(root, "reputation_control").AddComponent<GUIControl>());
+        Set(menu, "diamondMembershipControl", Get(screen, "diamondMembershipControl"));
+        var hud = screen.transform.Find("hud").gameObject;
+        Set(menu, "coinsBarControl", hud.transform.Find("coins").gameObject.AddComponent<GUIControl>());
+        Set(menu, "levelsBarControl", hud.transform.Find("progress_bar").gameObject.AddComponent<GUIControl>());
+        root.SetActive(true);
+    }
+
     /// <summary>The prestige a reset pays and the button that confirms it.</summary>
     public static GUIPopup PrestigeTemplate()
     {

@@ -27,4 +27,18 @@ public class GUIScreenManager : SingletonMonoBehaviour<GUIScreenManager>
 			}
 		}
 	}
+
+	/// <summary>
+	/// The first subscription offer, shown once to a player back on the game screen after the
+	/// tutorials, while no subscription is active; isForced shows it again even once seen.
+	/// </summary>
+	public void ShowFirstFoolishPopup(bool isForced)
+	{
+		if ((isForced || !SingletonMonoBehaviour<StatisticsManager>.Instance.IsFirstSubscribeShown)
+			&& SingletonMonoBehaviour<TutorialManager>.Instance.IsTutorialSequencePass
+			&& !SingletonMonoBehaviour<SubscriptionManager>.Instance.IsSubscriptionActive)
+		{
+			GUIManager.ShowPopup(PopupType.AutoRenewableSubscriptionFoolishStart);
+		}
+	}
 }

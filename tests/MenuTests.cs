@@ -89,6 +89,7 @@ public class MenuTests
     public void ABoosterButtonStartsItsBoosterWhichRunsForItsTimeThenCoolsDownAndComesBackForAnEarnedOne()
     {
         using var game = new TestGame();
+        OpenAllBoosters(game);
         var button = Boosters + "GoldenBucks";
         var booster = BoosterManager.Instance.BoosterGoldenBucks;
         Assert.Contains("timer \"FREE\"", Show(game, button));
@@ -121,6 +122,7 @@ public class MenuTests
     public void AnAchievementLevelReachedIsReportedAndItsGemsAreTakenOnce()
     {
         using var game = new TestGame();
+        OpenAllBoosters(game);
         GameCenterManager.Instance.Reported.Clear();
         game.Run("click " + Boosters + "Autotap");
         Assert.Equal(new[] { AchievementsID.MONEYGUN_COUNT }, GameCenterManager.Instance.Reported);
@@ -235,5 +237,12 @@ public class MenuTests
         Assert.Equal(SubscriptionManager.Instance.GemsForDay, stats.Gems);
         Assert.Equal(0, SubscriptionManager.Instance.SubscriptionRewardCount);
         Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    /// <summary>The stage from which every booster is open, so the menu shows their buttons.</summary>
+    static void OpenAllBoosters(TestGame game)
+    {
+        StatisticsManager.Instance.LevelStage = 11;
+        game.Session.Wait(0.1f);
     }
 }

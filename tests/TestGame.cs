@@ -21,7 +21,7 @@ public sealed class TestGame : IDisposable
         if (!newPlayer)
         {
             UnityEngine.PlayerPrefs.Folder = SaveFolder;
-            foreach (var key in new[] { TutorialKeys.FIRST_CAT, TutorialKeys.TAP, TutorialKeys.SWIPE, TutorialKeys.CHARACTER_UPGRADE })
+            foreach (var key in new[] { TutorialKeys.FIRST_CAT, TutorialKeys.TAP, TutorialKeys.SWIPE, TutorialKeys.CHARACTER_UPGRADE, TutorialKeys.HOUSE })
                 CustomPlayerPrefs.SetBool(GamePrefs.TUTORIAL_STEP_PASS_PREFIX + key, true);
             UnityEngine.PlayerPrefs.Save();
         }

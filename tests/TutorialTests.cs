@@ -34,13 +34,13 @@ public class TutorialTests
         game.Run("wait 2");
         Assert.True(tutorials.IsTutorialPass(TutorialKeys.SWIPE));
         Assert.Null(tutorials.GetFinger("swipe_finger"));
-        Assert.True(tutorials.IsTutorialSequencePass);
+        Assert.Equal(TutorialKeys.CHARACTER_UPGRADE, tutorials.CurrentTutorialKey);
 
         game.Restart();
         output = game.Run("wait 1", "show");
         Assert.DoesNotContain("[popup Cat]", output);
         Assert.DoesNotContain("_finger", output);
-        Assert.Null(TutorialManager.Instance.CurrentTutorialKey);
+        Assert.Equal(TutorialKeys.CHARACTER_UPGRADE, TutorialManager.Instance.CurrentTutorialKey);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

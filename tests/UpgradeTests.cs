@@ -147,6 +147,7 @@ public class UpgradeTests
             Assert.Equal(10, house.ResetLevel);
 
             stats.LevelStage = 16;
+            stats.SetTutorialStepPass(TutorialKeys.HOUSE, false);
             Assert.False(house.IsHouseTutorialNotActive);
             stats.Coins = 1000;
             var outerwear = Find(UpgradeKeys.RAPPER_OUTERWEAR);

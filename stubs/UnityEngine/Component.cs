@@ -39,6 +39,12 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
 
+        public void GetComponentsInChildren<T>(System.Collections.Generic.List<T> results)
+        {
+            results.Clear();
+            results.AddRange(gameObjectRef.GetComponentsInChildren<T>());
+        }
+
         public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
 
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInParent<T>(includeInactive);

@@ -197,7 +197,7 @@ public class GUIGameMenu : MonoBehaviour
 		HouseManager houseManager = SingletonMonoBehaviour<HouseManager>.Instance;
 		// While the house button is locked, the label is the localised locked text with ResetLevel
 		// appended directly after it, so a ResetLevel of 5 makes "<text>5".
-		prestigeButtonLabel.text = ((!houseManager.IsHouseButtonActive) ? string.Format("{0}{1}", SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_LOCKED), houseManager.ResetLevel) : PRESTIGE_BUTTON_LABEL_UNLOCKED);
+		prestigeButtonLabel.text = ((!houseManager.IsHouseButtonActive) ? string.Format("{0}{1}", SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_LOCKED), houseManager.ResetLevel) : SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_UNLOCKED));
 		shineAnimation.gameObject.SetActive(houseManager.IsProgressResetAvailable);
 		prestigeButtonSprite.SetSprite((!houseManager.IsProgressResetAvailable) ? PRESTIGE_BUTTON_INACTIVE : PRESTIGE_BUTTON_ACTIVE);
 		// The shine, gold sprite and clickability all follow IsProgressResetAvailable, so they
@@ -732,7 +732,7 @@ public class GUIGameMenu : MonoBehaviour
 		}
 		houseButton.SetButtonActive(true);
 		HouseManager houseManager = SingletonMonoBehaviour<HouseManager>.Instance;
-		prestigeButtonLabel.text = ((!houseManager.IsHouseButtonActive) ? string.Format("{0}{1}", SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_LOCKED), houseManager.ResetLevel) : PRESTIGE_BUTTON_LABEL_UNLOCKED);
+		prestigeButtonLabel.text = ((!houseManager.IsHouseButtonActive) ? string.Format("{0}{1}", SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_LOCKED), houseManager.ResetLevel) : SingletonMonoBehaviour<LocalisationManager>.Instance.GetTextByKey(PRESTIGE_BUTTON_LABEL_UNLOCKED));
 		shineAnimation.gameObject.SetActive(houseManager.IsProgressResetAvailable);
 		prestigeButtonSprite.SetSprite((!houseManager.IsProgressResetAvailable) ? PRESTIGE_BUTTON_INACTIVE : PRESTIGE_BUTTON_ACTIVE);
 		prestigeButton.enabled = houseManager.IsProgressResetAvailable;

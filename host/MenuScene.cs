@@ -213,7 +213,9 @@ public static class MenuScene
             Set(menuButton, "button", button);
             Set(menuButton, "lockObject", Mark(button.gameObject, "lock", "icon_lock"));
             Set(menuButton, "selectSprite", Sprite(button.gameObject, "select"));
-            Set(menuButton, "badge", Mark(button.gameObject, "badge", "icon_badge"));
+            var badge = Mark(button.gameObject, "badge", "icon_badge");
+            badge.SetActive(false);
+            Set(menuButton, "badge", badge);
             Set(menu, fields[i], menuButton);
             colors.Add(new ColorScheme { contentType = types[i], buttonColor = tints[i], headerColor = tints[i], backColor = tints[i] * 0.5f });
         }

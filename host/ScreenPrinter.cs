@@ -6,7 +6,7 @@ using UnityEngine;
 /// What `show` prints: each visible text (in quotes), sprite (in angle brackets), Spine animation
 /// playing (in braces) and button (marked
 /// [button], with the name `click` takes) on the active objects, indented under the objects that hold them.
-/// The active screen and then each shown popup (the front one last) come under a header of their own
+/// Each shown screen and then each shown popup (the front one last) come under a header of their own
 /// ("[screen Game]", "[popup Message]") after the rest; last, what the engine's immediate GUI drew
 /// (debug panels), its buttons in brackets.
 /// </summary>
@@ -16,8 +16,10 @@ public static class ScreenPrinter
     {
         var headed = new List<(string header, Transform root)>();
         var screenManager = SingletonMonoBehaviour<GUIScreenManager>.InstanceIfExist;
-        if (screenManager != null && screenManager.ActiveScreen != null)
-            headed.Add(("[screen " + screenManager.ActiveScreen.Type + "]", screenManager.ActiveScreen.transform));
+        if (screenManager != null)
+            foreach (var screen in screenManager.GetComponentsInChildren<GUIScreen>())
+                if (screen.IsShown)
+                    headed.Add(("[screen " + screen.Type + "]", screen.transform));
         var popupManager = SingletonMonoBehaviour<GUIPopupManager>.InstanceIfExist;
         if (popupManager != null)
             foreach (var popup in popupManager.ShownPopups)

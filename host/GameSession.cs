@@ -58,7 +58,12 @@ public class GameSession
                     Touches.Swipe(this, Point(Args(words, 4), 1), Point(words, 3));
                     break;
                 case "hold":
-                    Touches.Hold(this, Point(Args(words, 3), 1), Number(words, 3));
+                    if (words.Length == 4 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
+                        Touches.Hold(this, Point(words, 1), Number(words, 3));
+                    else if (words.Length >= 3)
+                        Touches.Click(this, string.Join(" ", words.Skip(1).SkipLast(1)), output, Number(words, words.Length - 1));
+                    else
+                        throw new FormatException("'hold' takes X Y SECONDS or NAME SECONDS");
                     break;
                 case "click":
                     if (words.Length < 2)

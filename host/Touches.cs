@@ -37,10 +37,10 @@ public static class Touches
     }
 
     /// <summary>
-    /// Presses and releases, through the UI manager, the button on the object with that name or path;
-    /// or presses the immediate-GUI button (debug panels) with that label.
+    /// Presses and releases, through the UI manager, the button on the object with that name or path
+    /// (kept down for the seconds given); or presses the immediate-GUI button (debug panels) with that label.
     /// </summary>
-    public static void Click(GameSession session, string name, TextWriter output)
+    public static void Click(GameSession session, string name, TextWriter output, float seconds = 0)
     {
         var target = Find(name);
         var item = target != null ? target.GetComponent<tk2dUIItem>() : null;
@@ -64,6 +64,7 @@ public static class Touches
             return;
         }
         session.Step();
+        session.Wait(seconds);
         manager.ReleaseItem(item);
         session.Step();
     }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A short notice (no internet, no video, a failed request) with its header and text; the close
-/// button hides it.
+/// A short notice (no internet, no video, a failed request) with its header and text (localisation
+/// keys); the close button hides it.
 /// </summary>
 public class MessagePopup : GUIPopup
 {
@@ -34,8 +34,8 @@ public class MessagePopup : GUIPopup
 		MessageInfo info = messages.Find(m => m.type == type);
 		if (info != null)
 		{
-			headerLabel.text = info.header;
-			descriptionLabel.text = info.description;
+			headerLabel.text = LocalisationManager.LocalizedStringOrSource(info.header);
+			descriptionLabel.text = LocalisationManager.LocalizedStringOrSource(info.description);
 		}
 	}
 }

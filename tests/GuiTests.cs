@@ -46,7 +46,7 @@ public class GuiTests
         GUIManager.ShowPopup(PopupType.Cat, null, popup => ((GUITutorialCat)popup).Initialize(TutorialCatType.Third));
         game.Session.Wait(0.5f);
         var output = game.Run("show");
-        Assert.Contains("description \"" + LocalizationKeys.UI_MESSAGE_POPUP_DESC_NO_VIDEO + "\"", output);
+        Assert.Contains("description \"No video is available right now. Please try again later.\"", output);
         Assert.DoesNotContain("[popup Cat]", output);
 
         game.Run("click close", "wait 0.5");

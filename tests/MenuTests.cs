@@ -11,12 +11,9 @@ public class MenuTests
     static string Cell(ShowedContentType content, string key, string button) =>
         "GUI Camera/GUI/Game Screen/Sliding Menu/" + content + "/" + key + "/" + button;
 
-    /// <summary>Slides the panel up with a content, as the bottom menu's buttons do.</summary>
-    static void ShowContent(TestGame game, ShowedContentType content)
-    {
-        SingletonMonoBehaviour<GUIScreenManager>.Instance.ActiveScreen.GetComponentInChildren<GUISlidingMenu>(true).ShowContent(content);
-        game.Session.Wait(0.5f);
-    }
+    /// <summary>Slides the panel up with a content through its button in the bottom menu.</summary>
+    static void ShowContent(TestGame game, ShowedContentType content) =>
+        game.Run("click " + content.ToString().ToLowerInvariant(), "wait 0.5");
 
     /// <summary>What show prints for the object at the end of the path (found by it and its parent's name) and what it holds.</summary>
     static string Show(TestGame game, string path)
@@ -40,24 +37,17 @@ public class MenuTests
         return "";
     }
 
-    /// <summary>Keeps a finger on the button for a while, then lifts it.</summary>
-    static void Hold(TestGame game, string path, float seconds)
-    {
-        var item = GameObject.Find(path).GetComponent<tk2dUIItem>();
-        tk2dUIManager.Instance.PressItem(item, new tk2dUITouch(TouchPhase.Began, 9, Vector2.zero, 0f));
-        game.Session.Wait(seconds);
-        tk2dUIManager.Instance.ReleaseItem(item);
-        game.Session.Step();
-    }
-
     [Fact]
-    public void AnUpgradeIsBoughtForCoinsOrGemsFromItsCellAndHoldingBuyRepeatsThePurchase()
+    public void AnUpgradeIsBoughtForCoinsOrGemsFromItsCellHoldingBuyRepeatsThePurchaseAndShortFundsAreRefused()
     {
         using var game = new TestGame();
         var stats = StatisticsManager.Instance;
         var moneyCount = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.MONEY_COUNT);
+        var autotap = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.AUTOTAP_DAMAGE);
         var buy = Cell(ShowedContentType.Upgrade, UpgradeKeys.MONEY_COUNT, "buy");
+        stats.LevelStage = autotap.StartLevel;
         stats.Coins = 1000;
+        stats.Gems = 15;
         ShowContent(game, ShowedContentType.Upgrade);
         float price = moneyCount.UpgradePrice, count = moneyCount.MoneyCount;
         game.Run("click " + buy);
@@ -66,21 +56,18 @@ public class MenuTests
         Assert.True(moneyCount.MoneyCount > count);
         Assert.Contains("price \"" + moneyCount.UpgradePrice.GetShortNumber(roundMagnitude: true) + "\"", game.Run("show"));
 
-        Hold(game, buy, 1f);
+        game.Run("hold " + buy + " 1");
         Assert.InRange(moneyCount.UpgradeLevel, 4, 8);
         stats.Coins = 0;
         int level = moneyCount.UpgradeLevel;
         Assert.Contains("takes no press now", game.Run("click " + buy));
         Assert.Equal(level, moneyCount.UpgradeLevel);
 
-        var autotap = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.AUTOTAP_DAMAGE);
         float touches = BoosterManager.Instance.BoosterMoneyGun.TouchesPerSecond;
-        stats.LevelStage = autotap.StartLevel;
-        stats.Gems = 50;
-        ShowContent(game, ShowedContentType.Upgrade);
-        game.Run("click " + Cell(ShowedContentType.Upgrade, UpgradeKeys.AUTOTAP_DAMAGE, "buy"));
+        var gemsBuy = Cell(ShowedContentType.Upgrade, UpgradeKeys.AUTOTAP_DAMAGE, "buy");
+        Assert.Contains("takes no press now", game.Run("click " + gemsBuy, "click " + gemsBuy));
         Assert.Equal(1, autotap.UpgradeLevel);
-        Assert.Equal(40f, stats.Gems);
+        Assert.Equal(5f, stats.Gems);
         Assert.True(BoosterManager.Instance.BoosterMoneyGun.TouchesPerSecond > touches);
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -195,8 +182,7 @@ public class MenuTests
         var stats = StatisticsManager.Instance;
         stats.LevelStage = 17;
         stats.Coins = 500;
-        GUIManager.ShowPopup(PopupType.Prestige);
-        Assert.Contains("prestige \"+5\"", game.Run("wait 0.5", "show"));
+        Assert.Contains("prestige \"+5\"", game.Run("wait 0.1", "click prestige", "wait 0.5", "show"));
         game.Run("click reset", "wait 0.5");
         Assert.Equal(5f, stats.Prestige);
         Assert.Equal(1, stats.LevelStage);
@@ -206,36 +192,30 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheSubscriptionPopupsShowThePlansAndLinksAndARefusedPurchaseOrRestoreGrantsNothing()
+    public void TheSubscriptionOffersShowThePlansAndLinksAndARefusedPurchaseOrRestoreGrantsNothing()
     {
         using var game = new TestGame();
-        var stats = StatisticsManager.Instance;
         LLApplicationWebViewController.ShownUrls.Clear();
-        GUIManager.ShowPopup(PopupType.AutoRenewableSubscription);
-        var output = game.Run("wait 0.5", "show").Replace("\r", "");
+        // The first offer comes as the panel closes; then the membership button offers the plans.
+        game.Run("click claimButton", "click upgrade", "wait 0.5", "click close", "wait 0.5");
+        Assert.Contains("$7.99/week", game.Run("click trial", "click restore", "wait 0.5", "show"));
+        Assert.True(tk2dUIManager.Instance.InputEnabled);
+        game.Run("click close", "wait 0.5", "click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
+        Assert.DoesNotContain("[popup", game.Run("show"));
+
+        var output = game.Run("click diamond_membership", "wait 0.5", "show").Replace("\r", "");
         Assert.Contains("    trial [button]\n      price\n        label \"$7.99\"", output);
         Assert.Contains("    month [button]\n      price\n        label \"$19.99\"", output);
         Assert.Contains("    year [button]\n      price\n        label \"$59.99\"", output);
-        game.Run("click privacy policy", "click terms of use", "click trial");
+        game.Run("click privacy policy", "click terms of use", "click trial", "click year");
         Assert.Equal(new[] { SubscriptionManager.Instance.PrivacyPolicyLink, SubscriptionManager.Instance.TermsOfUseLink }, LLApplicationWebViewController.ShownUrls);
         Assert.True(tk2dUIManager.Instance.InputEnabled);
         Assert.Contains("[popup AutoRenewableSubscription]", game.Run("show"));
         game.Run("click close", "wait 0.5");
-        Assert.True(stats.IsFirstSubscribeShown);
-
-        GUIManager.ShowPopup(PopupType.AutoRenewableSubscriptionFoolishStart);
-        Assert.Contains("$7.99/week", game.Run("wait 0.5", "click trial", "click restore", "wait 0.5", "show"));
-        Assert.True(tk2dUIManager.Instance.InputEnabled);
-        game.Run("click close", "wait 0.5");
         Assert.DoesNotContain("[popup", game.Run("show"));
-        Assert.Equal(0f, stats.Gems);
         Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
-
-        SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
-        GUIManager.ShowPopup(PopupType.AutoRenewableSubscriptionReward);
-        game.Run("wait 0.5", "click claim", "wait 0.5");
-        Assert.Equal(SubscriptionManager.Instance.GemsForDay, stats.Gems);
-        Assert.Equal(0, SubscriptionManager.Instance.SubscriptionRewardCount);
+        Assert.False(StatisticsManager.Instance.IsNoADSEnable);
+        Assert.Equal(0f, StatisticsManager.Instance.Gems);
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -77,9 +77,13 @@ public class OffersTests
         {
             AdNetwork.VideoReady = false;
             game.Run($"tap {chest.x} {chest.y}", "wait 2");
-            Assert.Equal(new[] { PopupType.Message }, Popups);
-            Assert.Equal(0f, Stats.Gems);
+            Assert.Contains("No video is available", game.Run("show"));
             AdNetwork.VideoReady = true;
+            Application.internetReachability = NetworkReachability.NotReachable;
+            game.Run("click close", $"tap {chest.x} {chest.y}", "wait 2");
+            Assert.Contains("No internet connection", game.Run("show"));
+            Assert.Equal(0f, Stats.Gems);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             game.Run("click close", $"tap {chest.x} {chest.y}", "wait 2");
             Assert.Equal(5f, Stats.Gems);
             Assert.DoesNotContain("GiftChest(Clone)", game.Run("wait 1", "show"));
@@ -88,6 +92,7 @@ public class OffersTests
         finally
         {
             AdNetwork.VideoReady = true;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
     }
 
@@ -128,9 +133,7 @@ public class OffersTests
         game.Run("click claimButton");
         Stats.LevelCurrentProgress = 4;
         game.Restart();
-        game.Run("click claimButton", "wait 0.1");
-        LevelsManager.Instance.CurrentLevel.BossFightButtonClick();
-        game.Run("wait 3", "click continueWithoutAdsButton", "wait 4");
+        game.Run("click claimButton", "wait 0.1", "click fight", "wait 3", "click continueWithoutAdsButton", "wait 4");
         Assert.Empty(Popups);
         Assert.Equal(1, Stats.FreeChestBeforeBossOpenedCount);
         Assert.True(new[] { ActionBoosterType.GoldenBucks, ActionBoosterType.Autotap, ActionBoosterType.MoneyRain }.Sum(Stats.GetBoosterCount) + Stats.DoubleDamageBoosterDuration > 0);
@@ -149,7 +152,7 @@ public class OffersTests
     }
 
     [Fact]
-    public void RatingOpensTheStorePageAndDecliningIsCounted()
+    public void RatingOpensTheStorePageAndIsRememberedAndDecliningIsCounted()
     {
         using var game = new TestGame();
         game.Run("click claimButton");
@@ -161,6 +164,8 @@ public class OffersTests
             GUIManager.ShowPopup(PopupType.Rate);
             game.Run("wait 1", "click rateUsButton", "wait 1");
             Assert.Equal(new[] { true }, rated);
+            Assert.Equal("market://details?id=" + Application.identifier, Application.OpenedUrls.Last());
+            game.Restart();
             Assert.False(RateMeManager.Instance.IsRateItunesAvailable);
             GUIManager.ShowPopup(PopupType.Rate);
             game.Run("wait 1", "click close", "wait 1");
@@ -175,46 +180,65 @@ public class OffersTests
     }
 
     [Fact]
-    public void TheBannerWaitsForForcedAdsAndNeverShowsForSubscribers()
+    public void NoInterstitialOrBannerWhileNoAdsIsOnAndTheBannerWaitsForForcedAdsAndSkipsSubscribers()
     {
         using var game = new TestGame();
-        var proposals = ProposalManager.Instance;
+        var interstitials = new List<bool>();
+        Action<bool> onInterstitial = interstitials.Add;
+        LLAppodealManager.OnAppodealInterstitialShow += onInterstitial;
         try
         {
-            proposals.ShowBanner();
+            // The banner comes back as the sliding panel closes, once forced ads have started.
+            game.Run("click claimButton", "click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
             Assert.False(AdNetwork.BannerShown);
-            CustomPlayerPrefs.SetBool(GamePrefs.IS_NEED_SHOW_ADS, true);
-            proposals.ShowBanner();
+            Stats.LevelStage = 11;
+            game.Run("click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
             Assert.True(AdNetwork.BannerShown);
-            proposals.HideBanner();
-            SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
-            proposals.ShowBanner();
+            AdvertisingManager.Instance.ShowInterstitial(string.Empty);
+            Assert.Equal(new[] { true }, interstitials);
+
+            ProposalManager.Instance.HideBanner();
+            Stats.IsNoADSEnable = true;
+            game.Run("click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
+            AdvertisingManager.Instance.ShowInterstitial(string.Empty);
             Assert.False(AdNetwork.BannerShown);
+            Assert.Single(interstitials);
+
+            Stats.IsNoADSEnable = false;
+            SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
+            ProposalManager.Instance.ShowBanner();
+            Assert.False(AdNetwork.BannerShown);
+            Assert.Empty(EngineLoop.Exceptions);
         }
         finally
         {
-            AdNetwork.LLAppodealHideBanner();
+            LLAppodealManager.OnAppodealInterstitialShow -= onInterstitial;
         }
     }
 
     [Fact]
-    public void TheSocialBoosterPopupStartsTheBoosterOnceFollowedOrInvited()
+    public void FollowingAndInvitingGiveTheirRewardsOnce()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
+        var follow = "GUI Camera/GUI/Game Screen/Sliding Menu/Booster/" + ShopContentKeys.GEMS_INST + "/get";
+        game.Run("click claimButton", "click booster", "wait 0.5", "click " + follow, "wait 0.5");
+        Assert.Equal(new[] { PopupType.Subscribe }, Popups);
+        game.Run("click subscribeButton", "wait 0.5", "click " + follow, "wait 0.5");
+        Assert.True(SubscribeManager.Instance.IsUserSubscribe);
+        Assert.Empty(Popups);
+
+        // The booster offered for an invite starts once it is sent.
         var started = new List<ActionBoosterType>();
         Action<ActionBoosterType> onStart = started.Add;
         BoosterChecker.OnBoosterStart += onStart;
         try
         {
-            GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.MoneyRain, BoosterCurrencyType.Sharing));
-            Assert.Contains("Follow us and get a booster!", game.Run("wait 1", "show"));
-            game.Run("click getButton", "wait 1");
-            Assert.True(SubscribeManager.Instance.IsUserSubscribe);
             GUIManager.ShowPopup(PopupType.Social, null, p => ((SocialBoosterPopup)p).Initialize(ActionBoosterType.Autotap, BoosterCurrencyType.Invite));
-            game.Run("wait 1", "click getButton", "wait 1");
+            Assert.Contains("Invite a friend and get a booster!", game.Run("wait 1", "show"));
+            game.Run("click getButton", "wait 1");
             Assert.Equal(1, Stats.InvitesCount);
-            Assert.Equal(new[] { ActionBoosterType.MoneyRain, ActionBoosterType.Autotap }, started);
+            Assert.Equal(new[] { ActionBoosterType.Autotap }, started);
+            Assert.False(((SocialContent)ScriptableSingleton<ShopContentList>.Instance.ShopContents.Find(c => c.ContentKey == ShopContentKeys.GEMS_INVITE)).CanBuy);
             Assert.Empty(Popups);
             Assert.Empty(EngineLoop.Exceptions);
         }

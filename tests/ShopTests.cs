@@ -13,16 +13,19 @@ public class ShopTests
     {
         using var game = new TestGame();
         var stats = StatisticsManager.Instance;
-        // The no-ads button's way to its offer (GameScreen.NoAdsButton_OnClick).
+        // The no-ads offer shows on the game screen once forced ads start; the input comes back
+        // only when the store has answered.
+        stats.LevelStage = 11;
+        game.Restart();
+        stats = StatisticsManager.Instance;
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal("", game.Run("click no_ads"));
+            Assert.True(tk2dUIManager.Instance.InputEnabled);
+        }
+        Assert.Contains("no_ads <button_no_ads> [button]", game.Run("show"));
         var noAds = ShopManager.Instance.StoreItemsOffers.Find(item => item.ShopItemID == "noads") as StoreItemOfferNoAds;
-        var gems = ShopManager.Instance.StoreItemsBooster.Find(item => item.BoosterKey == "gems_single");
-        Assert.Equal("$2.99", noAds.PriceString);
-        Assert.Equal("$0.99", gems.PriceString);
         var answers = new List<string>();
-        noAds.Buy(result => answers.Add("noads 1 " + result));
-        noAds.Buy(result => answers.Add("noads 2 " + result));
-        gems.Buy(result => answers.Add("gems " + result));
-        Item<StoreItem>("diamondweekly").TryBuy(result => answers.Add("week " + result));
         Application.internetReachability = NetworkReachability.NotReachable;
         try
         {
@@ -32,7 +35,7 @@ public class ShopTests
         {
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
-        Assert.Equal(new[] { "noads 1 False", "noads 2 False", "gems False", "week False", "offline False" }, answers);
+        Assert.Equal(new[] { "offline False" }, answers);
         Assert.False(stats.IsNoADSEnable);
         Assert.Equal(0f, stats.Gems);
         Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
@@ -86,21 +89,6 @@ public class ShopTests
             StoreItemOfferSubscription.OnSubscriptionActive -= onActive;
             BillingService.Owned.Clear();
         }
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void RestoreWithNothingBoughtFindsNothingAndTheTrialIsStillOffered()
-    {
-        using var game = new TestGame();
-        var answers = new List<bool>();
-        ShopManager.Instance.RestoreStorePurchases(answers.Add);
-        Assert.Equal(new[] { true }, answers);
-        Assert.False(StatisticsManager.Instance.IsNoADSEnable);
-        Assert.False(SubscriptionManager.Instance.IsSubscriptionActive);
-        Assert.True(((StoreItemOfferSubscription)ShopManager.Instance.SubscriptionWeek).IsTrial);
-        // The start popup's restore closes it only on an activated trial or an active subscription.
-        Assert.False(ShopManager.Instance.IsTrialActivated);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

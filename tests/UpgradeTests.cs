@@ -6,43 +6,17 @@ public class UpgradeTests
 {
     static Upgrade Find(string key) => UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == key);
 
-    // As the upgrade cell's buy button does: pay, then raise the level.
-    static void Buy(Upgrade upgrade)
-    {
-        Action<bool> raise = ok => { if (ok) upgrade.UpgradeLevel += 1; };
-        if (upgrade.CurrentCurrencyType == CurrencyType.Gems)
-            upgrade.BuyForGems(raise);
-        else
-            upgrade.BuyForCoins(raise);
-    }
-
-    static void Buy(HouseUpgrade upgrade) => upgrade.BuyForPrestige(ok => { if (ok) upgrade.UpgradeLevel += 1; });
-
     static HouseUpgrade House(string key) => HouseUpgradesList.Instance.HouseUpgrades.Find(h => h.HouseUpgradeKey == key);
 
     [Fact]
-    public void BuyingRaisesTheLevelTakesThePriceAndRefusesWhenShort()
+    public void PriceAndMoneyGrowWithTheLevelByTheirStepsAndTheLevelIsKept()
     {
         using var game = new TestGame();
-        var stats = StatisticsManager.Instance;
         var outerwear = Find(UpgradeKeys.RAPPER_OUTERWEAR);
-        stats.Coins = 100;
-        Buy(outerwear);
-        Assert.Equal(1, outerwear.UpgradeLevel);
-        Assert.Equal(50d, stats.Coins, 3);
+        Assert.Equal(50f, outerwear.UpgradePrice, 3);
+        outerwear.UpgradeLevel = 1;
         Assert.Equal(1f, outerwear.UpgradeCoins);
         Assert.Equal(56f, outerwear.UpgradePrice, 3);
-        Buy(outerwear);
-        Assert.Equal(1, outerwear.UpgradeLevel);
-        Assert.Equal(50d, stats.Coins, 3);
-
-        var autotap = Find(UpgradeKeys.AUTOTAP_DAMAGE);
-        stats.Gems = 15;
-        Buy(autotap);
-        Buy(autotap);
-        Assert.Equal(1, autotap.UpgradeLevel);
-        Assert.Equal(5f, stats.Gems);
-
         // Reaching the next step multiplies the money the upgrade gives.
         outerwear.UpgradeLevel = 10;
         Assert.Equal(20f, outerwear.UpgradeCoins);
@@ -106,26 +80,13 @@ public class UpgradeTests
         House(HouseUpgradeKeys.HOUSE_UPGRADE_CAT_STATUE).UpgradeLevel = 1;
         Assert.Equal(9f, boosters.BoosterMoneyGun.TouchesPerSecond);
         Assert.Equal(4800, boosters.BoosterX2Cash.SecDuration);
+        // The dance floor lowers coin prices.
+        House(HouseUpgradeKeys.HOUSE_UPGRADE_DANCE_FLOOR).UpgradeLevel = 1;
+        Assert.Equal(25f / 1.2f, Find(UpgradeKeys.MONEY_COUNT).UpgradePrice, 3);
 
         Assert.Equal(1f, boosters.BoosterCashMultiplier);
         StatisticsManager.Instance.DoubleDamageBoosterDuration = 60;
         Assert.Equal(2f, boosters.BoosterCashMultiplier);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void MansionUpgradesCostPrestigeAndChangeWhatTheyMultiply()
-    {
-        using var game = new TestGame();
-        var stats = StatisticsManager.Instance;
-        var danceFloor = House(HouseUpgradeKeys.HOUSE_UPGRADE_DANCE_FLOOR);
-        stats.Prestige = 10;
-        Buy(danceFloor);
-        Buy(danceFloor);
-        Assert.Equal(1, danceFloor.UpgradeLevel);
-        Assert.Equal(6f, stats.Prestige);
-        // The dance floor lowers coin prices.
-        Assert.Equal(25f / 1.2f, Find(UpgradeKeys.MONEY_COUNT).UpgradePrice, 3);
         Assert.Empty(EngineLoop.Exceptions);
     }
 

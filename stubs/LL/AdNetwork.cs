@@ -23,6 +23,7 @@ namespace com.game.plugins
         public static void LLAppodealInit(string appKey, bool debug)
         {
             initialized = true;
+            BannerShown = false;
             if (debug)
                 Debug.Log("ad network started with key " + appKey);
         }

@@ -146,9 +146,15 @@ public static class CoreScene
         Set(screen, "noAdsButton", noAdsButton);
         Set(screen, "noAdsTween", Tween<TweenPosition>(noAdsButton.gameObject, 0.5f));
 
+        // An announcer plays out with its show (GameScreen never hides it): its sprite fades away.
         var announcer = Child(root, "announcer");
-        Set(screen, "announcerControl", announcer.AddComponent<GUIControl>());
-        Set(screen, "announcerSprite", Sprite(announcer, "sprite", ""));
+        var announcerControl = announcer.AddComponent<GUIControl>();
+        Set(screen, "announcerControl", announcerControl);
+        var announcerSprite = Sprite(announcer, "sprite", "");
+        Set(screen, "announcerSprite", announcerSprite);
+        var playOut = Tween<TweenColor>(announcerSprite.gameObject, 1.2f);
+        playOut.to = Color.clear;
+        announcerControl.TweensData.Add(new GUIControl.TweenData { tween = playOut });
         // The tutorial announcer comes in with its control's show and fades out with the other's.
         var tutorialAnnouncer = Child(root, "tutorial_announcer");
         var tutorialSprite = Sprite(tutorialAnnouncer, "sprite", "");

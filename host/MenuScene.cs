@@ -223,10 +223,13 @@ public static class MenuScene
         Set(menu, "slidingMenu", screen.GetComponentInChildren<GUISlidingMenu>(true));
         Set(menu, "boosterButtons", new List<GUIBoosterButton>(screen.GetComponentsInChildren<GUIBoosterButton>(true)));
 
-        var house = Child(root, "house_control");
-        house.transform.localPosition = new Vector3(-240, 420);
-        Set(menu, "houseControl", house.AddComponent<GUIControl>());
-        var prestige = Button(house, "prestige");
+        Set(menu, "houseControl", Child(root, "house_control").AddComponent<GUIControl>());
+        // The prestige button stays in sight on the game screen and over the mansion panel, where
+        // the mansion tutorial points at it.
+        var reputation = Child(root, "reputation_control");
+        reputation.transform.localPosition = new Vector3(-240, 420);
+        Set(menu, "reputationControl", reputation.AddComponent<GUIControl>());
+        var prestige = Button(reputation, "prestige");
         Set(menu, "prestigeButton", prestige);
         Set(menu, "prestigeButtonSprite", Child(prestige.gameObject, "back").AddComponent<tk2dSlicedSprite>());
         Set(menu, "prestigeButtonLabel", Label(prestige.gameObject, "label"));
@@ -237,7 +240,6 @@ public static class MenuScene
         bounce.enabled = false;
         Set(menu, "prestigeButtonTween", bounce);
         Set(menu, "prestigeFingerTransform", Child(prestige.gameObject, "finger").transform);
-        Set(menu, "reputationControl", Child(root, "reputation_control").AddComponent<GUIControl>());
         Set(menu, "diamondMembershipControl", Get(screen, "diamondMembershipControl"));
         var hud = screen.transform.Find("hud").gameObject;
         Set(menu, "coinsBarControl", hud.transform.Find("coins").gameObject.AddComponent<GUIControl>());

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Holds the boosters: a copy of each BoostersList prefab under this object, one per type,
 /// initialized on wake once UpgradeManager holds the upgrades. A booster works its values out
-/// again when its own upgrade changes (Booster) and when a mansion upgrade changes (here).
+/// again when its own upgrade changes (Booster), and when a mansion upgrade changes or progress is
+/// restored (here).
 /// </summary>
 public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
 {
@@ -92,6 +93,7 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
     private void OnEnable()
     {
         HouseUpgrade.OnUpgrade += HouseUpgrade_OnUpgrade;
+        RestoreProgressPopup.OnProgressRestored += InitializeBoosters;
         BoosterChecker.OnBoosterStart += BoosterChecker_OnBoosterStart;
         BoosterChecker.OnBoosterFinish += BoosterChecker_OnBoosterFinish;
     }
@@ -99,6 +101,7 @@ public class BoosterManager : SingletonMonoBehaviour<BoosterManager>
     private void OnDisable()
     {
         HouseUpgrade.OnUpgrade -= HouseUpgrade_OnUpgrade;
+        RestoreProgressPopup.OnProgressRestored -= InitializeBoosters;
         BoosterChecker.OnBoosterStart -= BoosterChecker_OnBoosterStart;
         BoosterChecker.OnBoosterFinish -= BoosterChecker_OnBoosterFinish;
     }

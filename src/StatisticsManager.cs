@@ -198,18 +198,6 @@ public class StatisticsManager : SingletonMonoBehaviour<StatisticsManager>
         }
     }
 
-    public LevelState CurrentLevelState
-    {
-        get { return (LevelState)CustomPlayerPrefs.GetInt(GamePrefs.LEVEL_STATE, (int)LevelState.Alive); }
-        set { CustomPlayerPrefs.SetInt(GamePrefs.LEVEL_STATE, (int)value); }
-    }
-
-    public DancingState LevelDancerState
-    {
-        get { return (DancingState)CustomPlayerPrefs.GetInt(GamePrefs.LEVEL_DANCER_STATE, (int)DancingState.Idle); }
-        set { CustomPlayerPrefs.SetInt(GamePrefs.LEVEL_DANCER_STATE, (int)value); }
-    }
-
     /// <summary>
     /// Setting it raises OnLevelProgressChanged with the total.
     /// </summary>

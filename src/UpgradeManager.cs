@@ -43,11 +43,13 @@ public class UpgradeManager : SingletonMonoBehaviour<UpgradeManager>
     private void OnEnable()
     {
         StatisticsManager.OnLevelStageChanged += StatisticsManager_OnLevelStageChanged;
+        RestoreProgressPopup.OnProgressRestored += RestoreProgressPopup_OnProgressRestored;
     }
 
     private void OnDisable()
     {
         StatisticsManager.OnLevelStageChanged -= StatisticsManager_OnLevelStageChanged;
+        RestoreProgressPopup.OnProgressRestored -= RestoreProgressPopup_OnProgressRestored;
     }
 
     /// <summary>
@@ -75,5 +77,17 @@ public class UpgradeManager : SingletonMonoBehaviour<UpgradeManager>
     private void StatisticsManager_OnLevelStageChanged(int levelStage)
     {
         OpenUpgrades(levelStage);
+    }
+
+    /// <summary>
+    /// A restore writes the levels straight into the prefs: what each upgrade derives from its level
+    /// (price, coins, bills) is worked out again.
+    /// </summary>
+    private void RestoreProgressPopup_OnProgressRestored()
+    {
+        for (int i = 0, count = upgrades.Count; i < count; i++)
+        {
+            upgrades[i].Initialize();
+        }
     }
 }

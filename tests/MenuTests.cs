@@ -119,20 +119,57 @@ public class MenuTests
     }
 
     [Fact]
-    public void AnAchievementLevelReachedIsReportedAndItsGemsAreTakenOnce()
+    public void PlayMovesTheAchievementsAndALevelReachedIsReportedBadgedAndItsGemsAreTakenOnce()
     {
         using var game = new TestGame();
-        OpenAllBoosters(game);
+        var stats = StatisticsManager.Instance;
+        double Progress(string key) => AchievementManager.Instance.GetAchievement(key).Progress;
         GameCenterManager.Instance.Reported.Clear();
+        // The last dancer of stage 2, then its boss, whose defeat opens a new location.
+        stats.LevelStage = 2;
+        stats.LevelCurrentProgress = 3;
+        UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.DENOMINATION).UpgradeLevel = 200;
+        game.Run("wait 0.5", "tap 100 500", "tap 500 500", "wait 1.5", "tap 300 500", "wait 4", "swipe 100 500 300 500");
+        Assert.Equal(3, stats.LevelStage);
+        Assert.Equal(6, Progress("tap_achievement"));
+        // The stage's last dancer, and two of the next stage's at the swipe.
+        Assert.Equal(3, Progress("standard_victory_achievement"));
+        Assert.Equal(1, Progress("boss_victory_achievement"));
+        Assert.Equal(1, Progress("location_opening_achievement"));
+        Assert.Equal(new[] { AchievementsID.BOSS_VICTORY, AchievementsID.LOCATION_OPENING }, GameCenterManager.Instance.Reported);
+        Assert.Contains("achievements [button]\n          badge <icon_badge>", game.Run("show").Replace("\r", ""));
+
+        stats.Coins = 1000;
+        ShowContent(game, ShowedContentType.Upgrade);
+        game.Run("click " + Cell(ShowedContentType.Upgrade, UpgradeKeys.RAPPER_OUTERWEAR, "buy"));
+        Assert.Equal(1, Progress("clothes_upgrade_achievement"));
+        OpenAllBoosters(game);
         game.Run("click " + Boosters + "Autotap");
-        Assert.Equal(new[] { AchievementsID.MONEYGUN_COUNT }, GameCenterManager.Instance.Reported);
-        ShowContent(game, ShowedContentType.Achievements);
+        Assert.Equal(AchievementsID.MONEYGUN_COUNT, GameCenterManager.Instance.Reported.Last());
+
+        game.Run("click achievements", "wait 0.5");
         var reward = Cell(ShowedContentType.Achievements, "moneygun_count_achievement", "reward");
-        Assert.Contains("label \"Reward: 5\"", game.Run("show"));
+        Assert.Contains("label \"Reward: 5\"", Show(game, reward));
         game.Run("click " + reward, "click " + reward);
-        Assert.Equal(5f, StatisticsManager.Instance.Gems);
+        Assert.Equal(5f, stats.Gems);
         Assert.Contains("progress \"1/5\"", Show(game, Cell(ShowedContentType.Achievements, "moneygun_count_achievement", "")));
         Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AnAchievementPaysTheGemsOfEveryLevelReachedOnce()
+    {
+        using var game = new TestGame();
+        var achievement = AchievementManager.Instance.GetAchievement("moneygun_count_achievement");
+        achievement.Progress = 5;
+        Assert.Equal(1, achievement.AchievementLevel);
+        achievement.Progress = 5;
+        Assert.Equal(2, achievement.AchievementLevel);
+        Assert.Equal(15f, achievement.GetReward());
+        Assert.False(achievement.IsRewardAvailable);
+        Assert.Equal(0f, achievement.GetReward());
+        achievement.Progress = 20;
+        Assert.Equal(15f, achievement.GetReward());
     }
 
     [Fact]

@@ -47,6 +47,14 @@ public class PlayTests
         Assert.Contains("counter \"2\"", output);
         Assert.Contains("counter \"1/4\"", output);
         Assert.Equal("7", Health(output, "left_health"));
+
+        // A critical hit (here 5% of hits) does 2-3 times the damage, its number drawn larger.
+        Random.InitState(14);
+        output = game.Run("tap 300 500", "show").Replace("\r", "");
+        var critical = Object.FindObjectsOfType<GUIDamageLabel>().Single(label => label.Label.scale.x > 1).Label;
+        Assert.Equal(1.5f, critical.scale.y);
+        Assert.Contains("damage \"" + critical.text + "\"", output);
+        Assert.InRange(7 - float.Parse(Health(output, "left_health"), System.Globalization.CultureInfo.InvariantCulture), 2f, 3f);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -71,7 +79,9 @@ public class PlayTests
         Assert.Contains("sprite <announcer_newlevel>", output);
         Assert.Contains("counter \"0/4\"", output);
         Assert.DoesNotContain("leave <button_leave>", output);
-        Assert.Contains("current \"2\"", game.Run("wait 3", "show"));
+        output = game.Run("wait 3", "show");
+        Assert.Contains("current \"2\"", output);
+        Assert.DoesNotContain("announcer_newlevel", output);
         Assert.Equal(coins + 20, StatisticsManager.Instance.Coins, 3);
 
         game.Restart();

@@ -41,9 +41,12 @@ public class SettingsTests
         LLSavedGamesGPGS.LoadGameProgress();
         var stats = StatisticsManager.Instance;
         var outerwear = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.RAPPER_OUTERWEAR);
+        var critical = UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == "golden_bucks_critical_chance");
         stats.Coins = 500;
         outerwear.UpgradeLevel = 2;
+        critical.UpgradeLevel = 20;
         stats.LevelStage = 3;
+        float outerwearCoins = outerwear.UpgradeCoins, criticalChance = BoosterManager.Instance.BoosterX2Damage.CurrentCritChance;
 
         OpenSettings(game);
         var output = game.Run("click restore_progress", "wait 0.5", "show");
@@ -55,11 +58,15 @@ public class SettingsTests
         Assert.Contains("load_from_cloud [button]", output);
         stats.Coins = 7;
         outerwear.UpgradeLevel = 0;
+        critical.UpgradeLevel = 0;
         stats.LevelStage = 1;
         output = game.Run("click load_from_cloud", "wait 0.5", "show");
         Assert.Equal(500, stats.Coins);
         Assert.Equal(3, stats.LevelStage);
         Assert.Equal(2, outerwear.UpgradeLevel);
+        // What the upgrades give comes back with them.
+        Assert.Equal(outerwearCoins, outerwear.UpgradeCoins);
+        Assert.Equal(criticalChance, BoosterManager.Instance.BoosterX2Damage.CurrentCritChance);
         Assert.Contains("<location_discoclub>", output);
         Assert.Empty(EngineLoop.Exceptions);
     }

@@ -47,6 +47,8 @@ public sealed class TestGame : IDisposable
     public void Dispose()
     {
         UnityEngine.EngineLoop.Reset();
+        // The ad plug-in's banner goes with the game (the next test's game starts without one).
+        com.game.plugins.LLAppodealManager.LLAppodealHideBanner();
         if (Directory.Exists(SaveFolder))
             Directory.Delete(SaveFolder, true);
     }

@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// What `show` prints: each visible text (in quotes), sprite (in angle brackets), Spine animation
-/// playing (in braces) and button (marked
+/// What `show` prints: each visible text (in quotes), sprite (in angle brackets) with a bar's fill
+/// (a percentage), Spine animation playing (in braces) and button (marked
 /// [button], with the name `click` takes) on the active objects, indented under the objects that hold them.
 /// Each shown screen and then each shown popup (the front one last) come under a header of their own
 /// ("[screen Game]", "[popup Message]") after the rest; last, what the engine's immediate GUI drew
@@ -67,6 +67,9 @@ public static class ScreenPrinter
         var sprite = go.GetComponent<tk2dBaseSprite>();
         if (sprite != null && sprite.IsVisible && sprite.CurrentSprite != null)
             text += " <" + sprite.CurrentSprite.name + ">";
+        var bar = go.GetComponent<tk2dProgressBar>();
+        if (bar != null && bar.isActiveAndEnabled)
+            text += " " + Mathf.RoundToInt(bar.fillAmount * 100) + "%";
         var skeleton = go.GetComponent<Spine.Unity.SkeletonAnimation>();
         if (skeleton != null && skeleton.AnimationName != null)
             text += " {" + skeleton.AnimationName + "}";

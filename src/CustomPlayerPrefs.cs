@@ -15,11 +15,6 @@ public static class CustomPlayerPrefs
         return PlayerPrefs.HasKey(key);
     }
 
-    public static void DeleteKey(string key)
-    {
-        PlayerPrefs.DeleteKey(key);
-    }
-
     public static void Save()
     {
         PlayerPrefs.Save();

@@ -7,8 +7,8 @@ using UnityEngine;
 /// A part of the GUI that is shown and hidden by playing its tweens: a show plays each tween to its
 /// end state after its showDelay, a hide plays them back to their begin state, and the object is
 /// active only while it is not hidden. The callback of a show or hide always comes: when its
-/// tweens are done, at once for an immediate one, and at once when another show or hide cuts it
-/// short.
+/// tweens are done, at once for an immediate one, at once when the opposite request cuts it
+/// short, and with the running one for a second request of the same kind.
 /// </summary>
 public class GUIControl : MonoBehaviour
 {
@@ -120,6 +120,12 @@ public class GUIControl : MonoBehaviour
 
 	private void Play(bool show, Action<GUIControl> onFinished, bool immediately, float delay)
 	{
+		// A second show while showing (or hide while hiding) joins the one that runs.
+		if (isAnimating && isTargetShown == show && !immediately)
+		{
+			pendingCallback += onFinished;
+			return;
+		}
 		if (isAnimating)
 		{
 			Complete(operation);

@@ -67,6 +67,13 @@ public class GUIPopup : GUIControl
 
 	public override void Hide(Action<GUIControl> onFinished, bool immediately, float delay, bool callInvokes)
 	{
+		// A second hide while hiding (a close button heard twice) waits for the first, which lets the
+		// popup go once.
+		if (IsHidden && IsAnimating && !immediately)
+		{
+			base.Hide(onFinished, false, delay, callInvokes);
+			return;
+		}
 		GUIManager.InputDisable(this);
 
 		base.Hide(control =>

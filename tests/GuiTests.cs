@@ -6,27 +6,24 @@ using Xunit;
 public class GuiTests
 {
     [Fact]
-    public void APopupShowsWithInputOffUntilItIsUpAndItsCloseButtonHidesIt()
+    public void TheSettingsButtonsPopupShowsWithInputOffUntilItIsUpAndItsCloseButtonHidesIt()
     {
         using var game = new TestGame();
-        var shown = 0;
         var hidden = new List<PopupType>();
         Action<GUIPopup> onHide = popup => hidden.Add(popup.TypePopup);
         GUIPopup.OnHide += onHide;
         try
         {
-            GUIManager.ShowPopup(PopupType.MiniShop, control => shown++);
-            game.Session.Step();
+            game.Run("wait 0.5", "click settings");
             Assert.False(tk2dUIManager.Instance.InputEnabled);
-            Assert.Equal(0, shown);
-
             game.Session.Wait(0.5f);
             Assert.True(tk2dUIManager.Instance.InputEnabled);
-            Assert.Equal(1, shown);
-            Assert.Contains("[popup MiniShop]\n  MiniShopPopup\n    close [button]", game.Run("show").Replace("\r", ""));
+            Assert.Contains("[popup Settings]\n  SettingsPopup\n    close [button]", game.Run("show").Replace("\r", ""));
 
-            game.Run("click close", "wait 0.5");
-            Assert.Equal(new[] { PopupType.MiniShop }, hidden);
+            game.Run("click close");
+            Assert.False(tk2dUIManager.Instance.InputEnabled);
+            game.Session.Wait(0.5f);
+            Assert.Equal(new[] { PopupType.Settings }, hidden);
             Assert.DoesNotContain("[popup", game.Run("show"));
             Assert.True(tk2dUIManager.Instance.InputEnabled);
             Assert.Empty(EngineLoop.Exceptions);
@@ -87,7 +84,7 @@ public class GuiTests
     }
 
     [Fact]
-    public void AShowOrHideCallbackAlwaysComesAlsoWhenImmediateOrCutShort()
+    public void AShowOrHideCallbackAlwaysComesAlsoWhenImmediateCutShortOrRepeated()
     {
         using var game = new TestGame();
         var control = new GameObject("control").AddComponent<GUIControl>();
@@ -103,72 +100,93 @@ public class GuiTests
         Assert.True(control.IsAnimating);
         Assert.Equal(0.5f, tween.Factor, 1);
         control.Hide(c => calls.Add("hide"));
+        control.Hide(c => calls.Add("hide too"));
         Assert.Equal(new[] { "show" }, calls);
         Assert.True(control.IsHidden && control.IsAnimating);
         game.Session.Wait(1.1f);
-        Assert.Equal(new[] { "show", "hide" }, calls);
+        Assert.Equal(new[] { "show", "hide", "hide too" }, calls);
         Assert.False(control.gameObject.activeSelf);
 
         control.Hide(c => calls.Add("hidden again"));
         control.Show(c => calls.Add("immediate"), true);
-        Assert.Equal(new[] { "show", "hide", "hidden again", "immediate" }, calls);
+        Assert.Equal(new[] { "show", "hide", "hide too", "hidden again", "immediate" }, calls);
         Assert.True(control.IsShown && !control.IsAnimating && tween.IsEndStateSet);
         Assert.Equal(Vector3.one, control.transform.localScale);
     }
 
+    /// <summary>The content on the sliding panel and its first cell, or "" with the panel away.</summary>
+    static string Panel(TestGame game)
+    {
+        var match = System.Text.RegularExpressions.Regex.Match(game.Run("show").Replace("\r", ""), "\n    Sliding Menu\n      (\\w+)\n        (\\w+)");
+        return match.Success ? match.Groups[1].Value + " " + match.Groups[2].Value : "";
+    }
+
     [Fact]
-    public void TheSlidingMenuSwapsItsContentInPlaceAndItsCloseButtonSlidesItAway()
+    public void EachMenuButtonOpensThePanelWithItsCellsWhichItsButtonAgainOrTheCloseButtonSlidesAway()
     {
         using var game = new TestGame();
-        var panel = new GameObject("panel");
-        panel.SetActive(false);
-        var menu = panel.AddComponent<GUISlidingMenu>();
-        var upgrade = new GameObject("upgrade");
-        var house = new GameObject("house");
-        upgrade.transform.SetParent(panel.transform);
-        house.transform.SetParent(panel.transform);
-        GuiScene.Set(menu, "contents", new List<GUISlidingMenu.ContentInfo>
+        game.Run("wait 1");
+        var opened = new List<string>();
+        foreach (var button in new[] { "upgrade", "house", "booster", "achievements" })
         {
-            new GUISlidingMenu.ContentInfo { type = ShowedContentType.Booster, root = upgrade },
-            new GUISlidingMenu.ContentInfo { type = ShowedContentType.Achievements, root = house },
-        });
-        var tween = panel.AddComponent<TweenPosition>();
-        tween.enabled = false;
-        tween.duration = 0.3f;
-        menu.TweensData.Add(new GUIControl.TweenData { tween = tween });
-        panel.SetActive(true);
-        menu.HideImmediately();
-
-        var events = new List<string>();
-        Action<GUISlidingMenu, ShowedContentType> onShow = (m, t) => events.Add("show " + t), onShowFinish = (m, t) => events.Add("shown " + t);
-        Action<GUISlidingMenu> onHideFinish = m => events.Add("hidden");
-        Action onClose = () => events.Add("close");
-        GUISlidingMenu.OnShow += onShow;
-        GUISlidingMenu.OnShowFinish += onShowFinish;
-        GUISlidingMenu.OnHideFinish += onHideFinish;
-        GUISlidingMenu.OnCloseSlidingMenu += onClose;
-        try
-        {
-            menu.ShowContent(ShowedContentType.Booster);
-            Assert.Equal(new[] { "show Booster" }, events);
-            game.Session.Wait(0.5f);
-            menu.ShowContent(ShowedContentType.Achievements);
-            Assert.Equal(new[] { "show Booster", "shown Booster", "show Achievements", "shown Achievements" }, events);
-            Assert.True(house.activeSelf && !upgrade.activeSelf);
-
-            game.Run("click closeButton", "wait 0.5");
-            Assert.Equal(new[] { "close", "hidden" }, events.GetRange(4, 2));
-            Assert.Equal(ShowedContentType.None, menu.CurrentShowedContentType);
-            Assert.False(panel.activeSelf || house.activeSelf);
-            Assert.Empty(EngineLoop.Exceptions);
+            game.Run("click " + button, "wait 0.5");
+            opened.Add(Panel(game));
         }
-        finally
-        {
-            GUISlidingMenu.OnShow -= onShow;
-            GUISlidingMenu.OnShowFinish -= onShowFinish;
-            GUISlidingMenu.OnHideFinish -= onHideFinish;
-            GUISlidingMenu.OnCloseSlidingMenu -= onClose;
-        }
+        Assert.Equal(new[] { "Upgrade money_count", "House house", "Booster autotap_duration", "Achievements tap_achievement" }, opened);
+        Assert.DoesNotContain("      progress_bar", game.Run("show"));
+
+        game.Run("click achievements", "wait 0.5");
+        Assert.Equal("", Panel(game));
+        Assert.Contains("      progress_bar", game.Run("show"));
+        game.Run("click booster");
+        Assert.False(tk2dUIManager.Instance.InputEnabled);
+        game.Run("wait 0.5", "click GUI Camera/GUI/Game Screen/Sliding Menu/close", "wait 0.5");
+        Assert.Equal("", Panel(game));
+        Assert.True(tk2dUIManager.Instance.InputEnabled);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheMenuButtonsStayLockedUntilTheUpgradeTutorialAndTheBadgeMarksNewUpgrades()
+    {
+        using var game = new TestGame();
+        CustomPlayerPrefs.SetBool(GamePrefs.TUTORIAL_STEP_PASS_PREFIX + TutorialKeys.CHARACTER_UPGRADE, false);
+        StatisticsManager.Instance.Coins = 100;
+        game.Restart();
+        var output = game.Run("wait 2", "show").Replace("\r", "");
+        Assert.Contains("upgrade [button]\n          upgrade_button_finger", output);
+        Assert.Contains("house\n          lock <icon_lock>", output);
+        Assert.Contains("takes no press now", game.Run("click house"));
+        game.Run("click upgrade", "wait 1", "click cat", "wait 1", "click GUI Camera/GUI/Game Screen/Sliding Menu/Upgrade/money_count/buy", "wait 1");
+        Assert.True(TutorialManager.Instance.IsTutorialPass(TutorialKeys.CHARACTER_UPGRADE));
+        Assert.DoesNotContain("lock <icon_lock>", game.Run("show"));
+
+        game.Restart();
+        Assert.Contains("upgrade [button]\n          badge <icon_badge>", game.Run("wait 1.5", "show").Replace("\r", ""));
+        StatisticsManager.Instance.Coins = 1000;
+        game.Run("click upgrade", "wait 0.5", "click GUI Camera/GUI/Game Screen/Sliding Menu/Upgrade/denomination/buy");
+        Assert.DoesNotContain("upgrade [button]\n          badge", game.Run("show").Replace("\r", ""));
+        StatisticsManager.Instance.LevelStage = 2;
+        Assert.Contains("upgrade [button]\n          badge", game.Run("show").Replace("\r", ""));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheHudShowsThePlayersCoinsLevelProgressRageAndHealthAndFollowsThem()
+    {
+        using var game = new TestGame();
+        game.Run("wait 0.5");
+        StatisticsManager.Instance.Coins = 1234;
+        StatisticsManager.Instance.LevelCurrentProgress = 2;
+        var output = game.Run("tap 300 500", "tap 300 500", "show").Replace("\r", "");
+        Assert.Matches("rage <rage_progress_bar> [1-9]%", output);
+        Assert.Contains("bar <bar_fill> 60%\n        health \"3\"", output);
+        output = game.Run("wait 2", "show").Replace("\r", "");
+        Assert.Contains("counter \"1.23K\"", output);
+        Assert.Contains("counter \"2/4\"", output);
+        Assert.Matches("bar <bar_fill> 5[01]%\n        level \"1\"", output);
+        Assert.Contains("rage <rage_progress_bar> 0%", output);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]

@@ -10,7 +10,7 @@ public class PlayTests
         UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.DENOMINATION).UpgradeLevel = 200;
 
     static string Health(string output, string bar) =>
-        Regex.Match(output, bar + "\\n      show\\n        bar <bar_fill>\\n        health \"([^\"]*)\"").Groups[1].Value;
+        Regex.Match(output, bar + "\\n      show\\n        bar <bar_fill> \\d+%\\n        health \"([^\"]*)\"").Groups[1].Value;
 
     /// <summary>Beats what is on the stage with a tap on each side, and lets the deaths play.</summary>
     static string KillAll(TestGame game) => game.Run("tap 100 500", "tap 500 500", "wait 1.5", "show");
@@ -62,7 +62,7 @@ public class PlayTests
         var output = KillAll(game);
         Assert.Contains("counter \"4/4\"", output);
         Assert.Contains("leave <button_leave> [button]", output);
-        Assert.Matches("boss_health\\n      show\\n        bar <bar_fill>\\n        health \"40\"\\n        timer_bar <timer_bar_fill>\\n        timer \"0:2", output.Replace("\r", ""));
+        Assert.Matches("boss_health\\n      show\\n        bar <bar_fill> 100%\\n        health \"40\"\\n        timer_bar <timer_bar_fill> \\d+%\\n        timer \"0:2", output.Replace("\r", ""));
         Assert.Contains("  Grandma {", output);
 
         var coins = StatisticsManager.Instance.Coins;

@@ -70,4 +70,22 @@ public class ServicesTests
         Assert.Same(effect, GameObject.Find("FX_Dancer_Music"));
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void AHitsDamageLabelFliesUpAndReturnsToItsPoolForTheNextHit()
+    {
+        using var game = new TestGame();
+        game.Run("wait 0.5", "tap 300 500");
+        var label = GameObject.Find("DamageLabel");
+        float y = label.transform.position.y;
+        Assert.Contains("damage \"1\"", game.Run("wait 0.25", "show"));
+        Assert.True(label.transform.position.y > y);
+
+        game.Session.Wait(0.5f);
+        Assert.False(label.activeSelf);
+        Assert.Equal(PoolManager.Instance.transform, label.transform.parent);
+        game.Run("tap 300 500");
+        Assert.Same(label, GameObject.Find("DamageLabel"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }

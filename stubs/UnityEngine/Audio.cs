@@ -39,11 +39,5 @@ namespace UnityEngine
         public void Stop() => playStart = float.NegativeInfinity;
 
         public void Pause() => Stop();
-
-        public void PlayOneShot(AudioClip oneShot)
-        {
-            if (oneShot != null)
-                Played.Add(oneShot.name);
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's particle effects, trails, gradients and curves. Nothing is drawn:
+// Stand-in for the Unity engine's particle effects, trails and gradients. Nothing is drawn:
 // a particle system keeps its settings and knows whether it is still playing (a looping one until
 // stopped, another for its duration plus its particles' lifetime).
 using System;
@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public bool isPlaying => playing && (mainData.loop || Time.time - playStart < mainData.duration + mainData.startLifetime.constantMax);
 
-        public bool isStopped => !isPlaying;
-
         public void Play() => Play(true);
 
         public void Play(bool withChildren)
@@ -38,10 +36,6 @@ namespace UnityEngine
         {
             foreach (var system in Systems(withChildren))
                 system.playing = false;
-        }
-
-        public void Clear(bool withChildren = true)
-        {
         }
 
         ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -110,40 +104,6 @@ namespace UnityEngine
     {
         [field: SerializeField] public float startWidth { get; set; } = 1f;
         [field: SerializeField] public float endWidth { get; set; } = 1f;
-        [field: SerializeField] public float time { get; set; } = 1f;
-    }
-
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
-    /// <summary>Linear between its keys, flat outside them.</summary>
-    [Serializable]
-    public class AnimationCurve
-    {
-        public Keyframe[] keys = new Keyframe[0];
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0)
-                return 0f;
-            var sorted = keys.OrderBy(k => k.time).ToArray();
-            if (time <= sorted[0].time)
-                return sorted[0].value;
-            for (int i = 1; i < sorted.Length; i++)
-                if (time <= sorted[i].time)
-                    return Mathf.Lerp(sorted[i - 1].value, sorted[i].value, Mathf.InverseLerp(sorted[i - 1].time, sorted[i].time, time));
-            return sorted[sorted.Length - 1].value;
-        }
     }
 
     [Serializable]
@@ -167,12 +127,6 @@ namespace UnityEngine
     {
         public GradientColorKey[] colorKeys = new GradientColorKey[0];
         public GradientAlphaKey[] alphaKeys = new GradientAlphaKey[0];
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
 
         public Color Evaluate(float time)
         {

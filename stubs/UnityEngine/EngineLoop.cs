@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop (not part of Unity's API): the scene's root objects,
-// the engine messages in Unity's order, coroutines, Invoke and delayed Destroy. The start and the
+// the engine messages in Unity's order, coroutines and delayed Destroy. The start and the
 // tests drive it with Step; nothing else in the game calls it.
 using System;
 using System.Collections;
@@ -18,18 +18,9 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> liveSet = new HashSet<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object target, float time)> destroyQueue = new List<(Object, float)>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        class InvokeEntry
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float time;
-            public float repeat;
-        }
-
-        /// <summary>Every exception an engine message, coroutine or Invoke threw (Unity logs them and goes on).</summary>
+        /// <summary>Every exception an engine message or coroutine threw (Unity logs them and goes on).</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         /// <summary>Raised after each frame, once LateUpdate, OnGUI and the end-of-frame work are done.</summary>
@@ -57,7 +48,6 @@ namespace UnityEngine
                 if (b.startCalled && b.onEnableCalled && IsLive(b))
                     Send(b, "Update");
 
-            RunInvokes();
             ResumeCoroutines(frame, false);
 
             foreach (var b in Snapshot())
@@ -113,12 +103,11 @@ namespace UnityEngine
             liveSet.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
-            invokes.Clear();
             Exceptions.Clear();
             FrameEnded = null;
             IsQuitRequested = false;
             Time.ResetClock();
-            Input.Clear();
+            Input.EndFrame();
             GUI.Clear();
         }
 
@@ -146,8 +135,6 @@ namespace UnityEngine
         }
 
         internal static void RemoveRoot(GameObject go) => roots.Remove(go);
-
-        internal static int RootIndex(GameObject go) => roots.IndexOf(go);
 
         static List<MonoBehaviour> Snapshot() => live.ToList();
 
@@ -351,7 +338,6 @@ namespace UnityEngine
         {
             Unregister(b);
             StopAllCoroutines(b);
-            invokes.RemoveAll(i => i.owner == (object)b);
         }
 
         // ---- coroutines ----
@@ -441,10 +427,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine)
+        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co)
         {
             foreach (var c in coroutines.ToArray())
-                if (c.owner == (object)owner && (c == co || routine != null && c.routine == routine))
+                if (c.owner == (object)owner && c == co)
                     Finish(c);
         }
 
@@ -453,32 +439,6 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray())
                 if (c.owner == (object)owner)
                     Finish(c);
-        }
-
-        // ---- Invoke ----
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat) =>
-            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        static void RunInvokes()
-        {
-            foreach (var entry in invokes.ToArray())
-            {
-                if (entry.time > Time.time + 1e-6f || !invokes.Contains(entry))
-                    continue;
-                if (entry.repeat > 0)
-                    entry.time += entry.repeat;
-                else
-                    invokes.Remove(entry);
-                if (!entry.owner.isDestroyed)
-                    Send(entry.owner, entry.method);
-            }
         }
     }
 }

@@ -42,8 +42,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public bool isStatic { get; set; }
-
         public bool CompareTag(string value) => tag == value;
 
         public bool activeSelf => activeSelfValue;

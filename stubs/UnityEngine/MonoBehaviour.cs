@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         internal bool awakeCalled, onEnableCalled, startCalled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -23,31 +21,9 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var method = GetType().GetMethod(methodName, EngineLoop.AnyInstance, null, Type.EmptyTypes, null);
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(this, routine, null);
-
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutine(this, null, routine);
+        public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(this, routine);
 
         public void StopAllCoroutines() => EngineLoop.StopAllCoroutines(this);
-
-        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-
-        public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
-
-        public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
-
-        public bool IsInvoking() => EngineLoop.IsInvoking(this, null);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction
@@ -75,10 +51,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -89,27 +61,11 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        float waitUntil;
-        public float waitTime { get; set; }
+        readonly float waitUntil;
         public WaitForSecondsRealtime(float time)
         {
-            waitTime = time;
             waitUntil = Time.realtimeSinceStartup + time;
         }
         public override bool keepWaiting => Time.realtimeSinceStartup < waitUntil;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 }

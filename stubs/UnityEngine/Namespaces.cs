@@ -1,8 +1,10 @@
-// Stand-in for the Unity engine's event delegates; also the namespaces that only `using` lines in
-// the game name (UnityEngine.UI, UnityEngine.SceneManagement).
+// Stand-in for the Unity engine's namespaces that only `using` lines in the game name
+// (UnityEngine.Events, UnityEngine.UI, UnityEngine.SceneManagement).
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
+    internal static class NamespaceMarker
+    {
+    }
 }
 
 namespace UnityEngine.UI

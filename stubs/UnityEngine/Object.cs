@@ -18,8 +18,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID() => instanceId;
-
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.isDestroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -64,18 +62,6 @@ namespace UnityEngine
             if (IsNull(obj))
                 return;
             EngineLoop.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            EngineLoop.DestroyNow(obj);
-        }
-
-        /// <summary>Scenes are never unloaded here, so every object already lives on.</summary>
-        public static void DontDestroyOnLoad(Object target)
-        {
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -19,8 +19,6 @@ namespace UnityEngine
             set { rendererEnabled = value; }
         }
 
-        public bool isVisible => rendererEnabled && gameObject.activeInHierarchy;
-
         public string sortingLayerName
         {
             get { return layerName; }
@@ -38,51 +36,21 @@ namespace UnityEngine
             get { return order; }
             set { order = value; }
         }
-
-        public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
     }
 
     public class MeshRenderer : Renderer
     {
     }
 
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-    }
-
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-    }
-
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
-        public int vertexCount => vertices.Length;
     }
 
     public class MeshFilter : Component
     {
         [SerializeField] Mesh sharedMeshValue;
-
-        public Mesh sharedMesh
-        {
-            get { return sharedMeshValue; }
-            set { sharedMeshValue = value; }
-        }
 
         public Mesh mesh
         {
@@ -116,23 +84,12 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] float size = 5f;
-        [SerializeField] bool ortho = true;
 
         public float orthographicSize
         {
             get { return size; }
             set { size = value; }
         }
-
-        public bool orthographic
-        {
-            get { return ortho; }
-            set { ortho = value; }
-        }
-
-        public Color backgroundColor { get; set; }
-
-        public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 

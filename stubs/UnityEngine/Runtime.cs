@@ -14,9 +14,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -50,28 +47,17 @@ namespace UnityEngine
     /// <summary>Prints to the standard error stream, so what `show` prints stays apart.</summary>
     public static class Debug
     {
-        /// <summary>Stand-in setting: false keeps plain logs quiet (warnings and errors still print).</summary>
-        public static bool PrintLogs { get; set; } = true;
-
-        public static event Action<string, LogType> LogWritten;
-
         static void Write(LogType type, object message)
         {
-            var text = message?.ToString() ?? "Null";
-            LogWritten?.Invoke(text, type);
-            if (type != LogType.Log || PrintLogs)
-                Console.Error.WriteLine("[" + type.ToString().ToLowerInvariant() + "] " + text);
+            Console.Error.WriteLine("[" + type.ToString().ToLowerInvariant() + "] " + (message?.ToString() ?? "Null"));
         }
 
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
     }
 
@@ -108,15 +94,9 @@ namespace UnityEngine
         public static string identifier { get; set; } = "com.game.tap";
         public static string productName { get; set; } = "Game";
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string persistentDataPath => PlayerPrefs.Folder;
-        public static string dataPath => AppContext.BaseDirectory;
 
         /// <summary>Every address the game asked the device to open, in order.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
@@ -146,15 +126,6 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 640;
         public static int height { get; set; } = 1136;
-        public static float dpi { get; set; } = 326;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum TouchPhase
@@ -191,59 +162,29 @@ namespace UnityEngine
     public static class Input
     {
         static Touch[] current = new Touch[0];
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static bool mouseHeld, mouseDown, mouseUp;
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
         public static Touch[] touches => current.ToArray();
         public static int touchCount => current.Length;
         public static Touch GetTouch(int index) => current[index];
-        public static Vector3 mousePosition { get; private set; }
-        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool anyKeyDown => down.Count > 0 || mouseDown;
 
         /// <summary>Stand-in: the fingers on the screen for the next frame only (set them again for each frame they stay).</summary>
         public static void SetTouches(params Touch[] touchesThisFrame)
         {
             current = touchesThisFrame ?? new Touch[0];
-            var first = current.FirstOrDefault();
-            if (current.Length > 0)
-            {
-                mouseDown |= first.phase == TouchPhase.Began;
-                mouseHeld = first.phase != TouchPhase.Ended && first.phase != TouchPhase.Canceled;
-                mouseUp |= !mouseHeld;
-                mousePosition = first.position;
-            }
         }
 
         /// <summary>Stand-in: a key pressed for the next frame.</summary>
         public static void PressKey(KeyCode key)
         {
             down.Add(key);
-            up.Add(key);
         }
 
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
-            mouseDown = mouseUp = false;
             current = new Touch[0];
-        }
-
-        internal static void Clear()
-        {
-            current = new Touch[0];
-            held.Clear();
-            down.Clear();
-            up.Clear();
-            mouseHeld = mouseDown = mouseUp = false;
         }
     }
 }

@@ -8,38 +8,35 @@ public class tk2dSpriteDefinition
     public string name;
 }
 
-public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler, ITweenColor
+/// <summary>
+/// What tk2d's sprites and text meshes share here (not a tk2d class): colour, scale, whether they are
+/// shown, and their place in a layout cell.
+/// </summary>
+public abstract class tk2dDrawn : MonoBehaviour, ILayoutCellHandler, ITweenColor
 {
-    [SerializeField] string spriteName = "";
-    [SerializeField] Color spriteColor = Color.white;
-    [SerializeField] Vector3 spriteScale = Vector3.one;
-    Renderer cachedRenderer;
-
-    public tk2dSpriteDefinition CurrentSprite => string.IsNullOrEmpty(spriteName) ? null : new tk2dSpriteDefinition { name = spriteName };
+    [SerializeField] Color drawnColor = Color.white;
+    [SerializeField] Vector3 drawnScale = Vector3.one;
 
     public Color color
     {
-        get { return spriteColor; }
-        set { spriteColor = value; }
+        get { return drawnColor; }
+        set { drawnColor = value; }
     }
 
-    /// <summary>The game's tween colour hook (the studio's tk2d sprites take colour tweens).</summary>
+    /// <summary>The game's tween colour hook (the studio's tk2d sprites and text meshes take colour tweens).</summary>
     public Color Color
     {
-        get { return spriteColor; }
-        set { spriteColor = value; }
+        get { return drawnColor; }
+        set { drawnColor = value; }
     }
 
     public Vector3 scale
     {
-        get { return spriteScale; }
-        set { spriteScale = value; }
+        get { return drawnScale; }
+        set { drawnScale = value; }
     }
 
     public Transform CachedTransform => transform;
-
-    public Renderer CachedRenderer => cachedRenderer != null ? cachedRenderer
-        : (cachedRenderer = GetComponent<Renderer>() ?? gameObject.AddComponent<MeshRenderer>());
 
     /// <summary>Shown when its object is active, its renderer (if any) on and its colour not fully clear.</summary>
     public bool IsVisible
@@ -47,18 +44,29 @@ public class tk2dBaseSprite : MonoBehaviour, ILayoutCellHandler, ITweenColor
         get
         {
             var meshRenderer = GetComponent<Renderer>();
-            return isActiveAndEnabled && (meshRenderer == null || meshRenderer.enabled) && spriteColor.a > 0f;
+            return isActiveAndEnabled && (meshRenderer == null || meshRenderer.enabled) && drawnColor.a > 0f;
         }
-    }
-
-    public void SetSprite(string newSpriteName)
-    {
-        spriteName = newSpriteName ?? "";
     }
 
     public virtual void RepositionForCell(LayoutCellInfo info)
     {
         transform.localPosition = CellPosition.For(info, transform.localPosition);
+    }
+}
+
+public class tk2dBaseSprite : tk2dDrawn
+{
+    [SerializeField] string spriteName = "";
+    Renderer cachedRenderer;
+
+    public tk2dSpriteDefinition CurrentSprite => string.IsNullOrEmpty(spriteName) ? null : new tk2dSpriteDefinition { name = spriteName };
+
+    public Renderer CachedRenderer => cachedRenderer != null ? cachedRenderer
+        : (cachedRenderer = GetComponent<Renderer>() ?? gameObject.AddComponent<MeshRenderer>());
+
+    public void SetSprite(string newSpriteName)
+    {
+        spriteName = newSpriteName ?? "";
     }
 }
 
@@ -77,49 +85,16 @@ public class tk2dSlicedSprite : tk2dBaseSprite
     }
 }
 
-public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler, ITweenColor
+public class tk2dTextMesh : tk2dDrawn
 {
     const float CharacterWidth = 20f, LineHeight = 30f;
 
     [SerializeField] string textValue = "";
-    [SerializeField] Color textColor = Color.white;
-    [SerializeField] Vector3 textScale = Vector3.one;
 
     public string text
     {
         get { return textValue; }
         set { textValue = value ?? ""; }
-    }
-
-    public Color color
-    {
-        get { return textColor; }
-        set { textColor = value; }
-    }
-
-    /// <summary>The game's tween colour hook (the studio's tk2d text meshes take colour tweens).</summary>
-    public Color Color
-    {
-        get { return textColor; }
-        set { textColor = value; }
-    }
-
-    public Vector3 scale
-    {
-        get { return textScale; }
-        set { textScale = value; }
-    }
-
-    public Transform CachedTransform => transform;
-
-    /// <summary>Shown when its object is active, its renderer (if any) on and its colour not fully clear.</summary>
-    public bool IsVisible
-    {
-        get
-        {
-            var meshRenderer = GetComponent<Renderer>();
-            return isActiveAndEnabled && (meshRenderer == null || meshRenderer.enabled) && textColor.a > 0f;
-        }
     }
 
     /// <summary>The size the text would take: a fixed width per character and height per line, times the scale.</summary>
@@ -129,12 +104,7 @@ public class tk2dTextMesh : MonoBehaviour, ILayoutCellHandler, ITweenColor
         float longest = 0;
         foreach (var line in lines)
             longest = Mathf.Max(longest, line.Length);
-        return new Bounds(Vector3.zero, new Vector3(longest * CharacterWidth * textScale.x, lines.Length * LineHeight * textScale.y, 0));
-    }
-
-    public void RepositionForCell(LayoutCellInfo info)
-    {
-        transform.localPosition = CellPosition.For(info, transform.localPosition);
+        return new Bounds(Vector3.zero, new Vector3(longest * CharacterWidth * scale.x, lines.Length * LineHeight * scale.y, 0));
     }
 }
 

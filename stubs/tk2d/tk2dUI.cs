@@ -31,14 +31,11 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnDown;
     public event Action OnUp;
     public event Action OnClick;
-    public event Action OnRelease;
 
     bool isPressed;
     tk2dUITouch touch;
 
     public tk2dUITouch Touch => touch;
-
-    public bool IsPressed => isPressed;
 
     /// <summary>A finger comes down on the item: OnDown. A disabled item or object takes nothing.</summary>
     public virtual bool Press(tk2dUITouch touch)
@@ -56,7 +53,7 @@ public class tk2dUIItem : MonoBehaviour
         this.touch = touch;
     }
 
-    /// <summary>The finger leaves the screen: OnUp, then OnClick (still over the item), then OnRelease.</summary>
+    /// <summary>The finger leaves the screen: OnUp, then OnClick (still over the item).</summary>
     public virtual void Release()
     {
         if (!isPressed)
@@ -65,7 +62,6 @@ public class tk2dUIItem : MonoBehaviour
         OnUp?.Invoke();
         if (isActiveAndEnabled)
             OnClick?.Invoke();
-        OnRelease?.Invoke();
     }
 
     /// <summary>The touch is taken away (the item went off or input was turned off): OnUp only.</summary>

@@ -175,6 +175,7 @@ public class GuiTests
     public void TheHudShowsThePlayersCoinsLevelProgressRageAndHealthAndFollowsThem()
     {
         using var game = new TestGame();
+        UnityEngine.Random.InitState(3);
         game.Run("wait 0.5");
         StatisticsManager.Instance.Coins = 1234;
         StatisticsManager.Instance.LevelCurrentProgress = 2;

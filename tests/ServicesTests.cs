@@ -75,6 +75,7 @@ public class ServicesTests
     public void AHitsDamageLabelFliesUpAndReturnsToItsPoolForTheNextHit()
     {
         using var game = new TestGame();
+        Random.InitState(3);
         game.Run("wait 0.5", "tap 300 500");
         var label = GameObject.Find("DamageLabel");
         float y = label.transform.position.y;

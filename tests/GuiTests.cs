@@ -19,6 +19,11 @@ public class GuiTests
             game.Session.Wait(0.5f);
             Assert.True(tk2dUIManager.Instance.InputEnabled);
             Assert.Contains("[popup Settings]\n  SettingsPopup\n    close [button]", game.Run("show").Replace("\r", ""));
+            // The popup covers the play field: a tap there hits no dancer.
+            var taps = AchievementManager.Instance.GetAchievement(AchievementKeys.TAP);
+            double hits = taps.Progress;
+            game.Run("tap 300 500");
+            Assert.Equal(hits, taps.Progress);
 
             game.Run("click close");
             Assert.False(tk2dUIManager.Instance.InputEnabled);

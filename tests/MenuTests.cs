@@ -116,7 +116,7 @@ public class MenuTests
         stats.LevelStage = 2;
         stats.LevelCurrentProgress = 3;
         UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.DENOMINATION).UpgradeLevel = 200;
-        game.Run("wait 0.5", "tap 100 500", "tap 500 500", "wait 1.5", "tap 300 500", "wait 4", "swipe 100 500 300 500");
+        game.Run("wait 0.5", "tap 100 500", "tap 500 500", "wait 1.5", "click continueWithoutAdsButton", "wait 3", "tap 300 500", "wait 4", "swipe 100 500 300 500");
         Assert.Equal(3, stats.LevelStage);
         Assert.Equal(6, Progress("tap_achievement"));
         // The stage's last dancer, and two of the next stage's at the swipe.
@@ -234,7 +234,7 @@ public class MenuTests
         using var game = new TestGame();
         LLApplicationWebViewController.ShownUrls.Clear();
         // The first offer comes as the panel closes; then the membership button offers the plans.
-        game.Run("click claimButton", "click upgrade", "wait 0.5", "click close", "wait 0.5");
+        game.Run("click upgrade", "wait 0.5", "click close", "wait 0.5");
         Assert.Contains("$7.99/week", game.Run("click trial", "click restore", "wait 0.5", "show"));
         Assert.True(tk2dUIManager.Instance.InputEnabled);
         game.Run("click close", "wait 0.5", "click upgrade", "wait 0.5", "click upgrade", "wait 0.5");

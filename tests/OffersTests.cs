@@ -15,6 +15,8 @@ public class OffersTests
     public void TheDailyGiftScreenPaysTheDaysGiftOnceADay()
     {
         using var game = new TestGame();
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_DAILY_GIFT_DATE_KEY, CustomPlayerPrefs.DEFAULT_DATE);
+        game.Restart();
         float coins = ProposalManager.Instance.GetChestCoinsValue(GiftManager.Instance.DailyGifts[0].rewardCount);
         Assert.Contains("descriptionLabel \"Day 1\"", game.Run("show"));
         game.Run("click claimButton");
@@ -35,7 +37,6 @@ public class OffersTests
     public void TheGiftButtonAppearsAndItsGiftPaysOnceWhileTheX2CashTimeRunsDown()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
         var clicks = new List<GiftType>();
         var timer = new List<int>();
         Action<GiftType> onClick = clicks.Add;
@@ -66,7 +67,6 @@ public class OffersTests
     public void AGiftChestOpensForAVideoAndPaysItsGemsButNotWithoutOne()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
         // Rated, invited and followed: only the video chest is left.
         RateMeManager.Instance.RateItunes();
         InviteManager.Instance.InviteForBooster(null);
@@ -100,7 +100,6 @@ public class OffersTests
     public void TheReturnRewardIsDoubledForAVideoButNotPaidWithoutOne()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
         Assert.Empty(Popups);
         CustomPlayerPrefs.SetDate(GamePrefs.LAST_REWARD_DATE_KEY, DateTime.Now.AddDays(-1));
         game.Restart();
@@ -130,10 +129,9 @@ public class OffersTests
     public void TheBeforeBossChestOpensFreeThenForGemsWhichAreRefusedWhenShort()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
         Stats.LevelCurrentProgress = 4;
         game.Restart();
-        game.Run("click claimButton", "wait 0.1", "click fight", "wait 3", "click continueWithoutAdsButton", "wait 4");
+        game.Run("wait 0.1", "click fight", "wait 3", "click continueWithoutAdsButton", "wait 4");
         Assert.Empty(Popups);
         Assert.Equal(1, Stats.FreeChestBeforeBossOpenedCount);
         Assert.True(new[] { ActionBoosterType.GoldenBucks, ActionBoosterType.Autotap, ActionBoosterType.MoneyRain }.Sum(Stats.GetBoosterCount) + Stats.DoubleDamageBoosterDuration > 0);
@@ -155,7 +153,6 @@ public class OffersTests
     public void RatingOpensTheStorePageAndIsRememberedAndDecliningIsCounted()
     {
         using var game = new TestGame();
-        game.Run("click claimButton");
         var rated = new List<bool>();
         Action<bool> onRate = rated.Add;
         RateUsPopup.OnRate += onRate;
@@ -189,7 +186,7 @@ public class OffersTests
         try
         {
             // The banner comes back as the sliding panel closes, once forced ads have started.
-            game.Run("click claimButton", "click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
+            game.Run("click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
             Assert.False(AdNetwork.BannerShown);
             Stats.LevelStage = 11;
             game.Run("click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
@@ -221,7 +218,7 @@ public class OffersTests
     {
         using var game = new TestGame();
         var follow = "GUI Camera/GUI/Game Screen/Sliding Menu/Booster/" + ShopContentKeys.GEMS_INST + "/get";
-        game.Run("click claimButton", "click booster", "wait 0.5", "click " + follow, "wait 0.5");
+        game.Run("click booster", "wait 0.5", "click " + follow, "wait 0.5");
         Assert.Equal(new[] { PopupType.Subscribe }, Popups);
         game.Run("click subscribeButton", "wait 0.5", "click " + follow, "wait 0.5");
         Assert.True(SubscribeManager.Instance.IsUserSubscribe);

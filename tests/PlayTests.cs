@@ -72,6 +72,8 @@ public class PlayTests
         Assert.Contains("leave <button_leave> [button]", output);
         Assert.Matches("boss_health\\n      show\\n        bar <bar_fill> 100%\\n        health \"40\"\\n        timer_bar <timer_bar_fill> \\d+%\\n        timer \"0:2", output.Replace("\r", ""));
         Assert.Contains("  Grandma {", output);
+        Assert.Contains("[popup BeforeBossProposal]", output);
+        game.Run("click continueWithoutAdsButton", "wait 3");
 
         var coins = StatisticsManager.Instance.Coins;
         output = game.Run("tap 300 500", "wait 1.5", "show");

@@ -13,8 +13,8 @@ public sealed class TestGame : IDisposable
     public GameSession Session { get; private set; }
 
     /// <summary>
-    /// A player who has been through the tutorials (they would start over every test), unless
-    /// newPlayer is set.
+    /// A player who has been through the tutorials (they would start over every test) and has taken
+    /// today's daily gift (its screen would cover the game), unless newPlayer is set.
     /// </summary>
     public TestGame(bool debug = false, bool newPlayer = false)
     {
@@ -23,6 +23,7 @@ public sealed class TestGame : IDisposable
             UnityEngine.PlayerPrefs.Folder = SaveFolder;
             foreach (var key in new[] { TutorialKeys.FIRST_CAT, TutorialKeys.TAP, TutorialKeys.SWIPE, TutorialKeys.CHARACTER_UPGRADE, TutorialKeys.HOUSE })
                 CustomPlayerPrefs.SetBool(GamePrefs.TUTORIAL_STEP_PASS_PREFIX + key, true);
+            CustomPlayerPrefs.SetDate(GamePrefs.LAST_DAILY_GIFT_DATE_KEY, DateTime.Now);
             UnityEngine.PlayerPrefs.Save();
         }
         Session = new GameSession(SaveFolder, debug);

@@ -98,6 +98,14 @@ namespace UnityEngine
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
 
+        public bool IsChildOf(Transform other)
+        {
+            for (var t = this; t != null; t = t.parentTransform)
+                if (t == other)
+                    return true;
+            return false;
+        }
+
         /// <summary>Finds a child by name, or a descendant by a path of names separated by '/'.</summary>
         public Transform Find(string path)
         {

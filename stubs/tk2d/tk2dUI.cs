@@ -72,22 +72,6 @@ public class tk2dUIItem : MonoBehaviour
         isPressed = false;
         OnUp?.Invoke();
     }
-
-    /// <summary>Whether a screen point falls inside the item's collider box (seen through the UI camera).</summary>
-    internal bool Contains(Camera uiCamera, Vector2 screenPoint)
-    {
-        var world = uiCamera != null ? uiCamera.ScreenToWorldPoint(screenPoint) : (Vector3)screenPoint;
-        var box2D = GetComponent<BoxCollider2D>();
-        if (box2D != null && box2D.enabled)
-            return box2D.OverlapPoint(world);
-        var box = GetComponent<BoxCollider>();
-        if (box == null || !box.enabled)
-            return false;
-        var center = transform.TransformPoint(box.center);
-        var scale = transform.lossyScale;
-        return Mathf.Abs(world.x - center.x) <= Mathf.Abs(box.size.x * scale.x) / 2f
-            && Mathf.Abs(world.y - center.y) <= Mathf.Abs(box.size.y * scale.y) / 2f;
-    }
 }
 
 public class tk2dUIManager : MonoBehaviour
@@ -159,16 +143,32 @@ public class tk2dUIManager : MonoBehaviour
         }
     }
 
-    /// <summary>The front item (smallest z, then last drawn) whose collider holds the point.</summary>
+    /// <summary>
+    /// What the finger is on: the front collider (smallest z, then last drawn) under the UI camera that
+    /// holds the point, and that collider's item; a collider with no item (a popup's back) takes the
+    /// touch for nothing.
+    /// </summary>
     tk2dUIItem ItemAt(Vector2 screenPoint)
     {
         var camera = uiCamera != null && uiCamera.isActiveAndEnabled ? uiCamera : null;
-        return FindObjectsOfType<tk2dUIItem>()
-            .Where(i => i.isActiveAndEnabled && i.Contains(camera, screenPoint))
-            .Select((item, order) => (item, order))
-            .OrderBy(x => x.item.transform.position.z).ThenByDescending(x => x.order)
-            .Select(x => x.item)
+        var world = camera != null ? camera.ScreenToWorldPoint(screenPoint) : (Vector3)screenPoint;
+        var front = FindObjectsOfType<BoxCollider>().Where(box => box.enabled && Holds(box, world)).Select(box => box.gameObject)
+            .Concat(FindObjectsOfType<BoxCollider2D>().Where(box => box.enabled && box.OverlapPoint(world)).Select(box => box.gameObject))
+            .Where(go => camera == null || go.transform.IsChildOf(camera.transform))
+            .Select((go, order) => (go, order))
+            .OrderBy(x => x.go.transform.position.z).ThenByDescending(x => x.order)
+            .Select(x => x.go)
             .FirstOrDefault();
+        var item = front != null ? front.GetComponent<tk2dUIItem>() : null;
+        return item != null && item.isActiveAndEnabled ? item : null;
+    }
+
+    static bool Holds(BoxCollider box, Vector3 world)
+    {
+        var center = box.transform.TransformPoint(box.center);
+        var scale = box.transform.lossyScale;
+        return Mathf.Abs(world.x - center.x) <= Mathf.Abs(box.size.x * scale.x) / 2f
+            && Mathf.Abs(world.y - center.y) <= Mathf.Abs(box.size.y * scale.y) / 2f;
     }
 
     /// <summary>

@@ -95,6 +95,7 @@ namespace UnityEngine
             return result;
         }
 
+        /// <summary>No art is loaded here, and the data assets stay in use: there is nothing to unload.</summary>
         public static void UnloadUnusedAssets()
         {
         }

@@ -14,9 +14,7 @@ public static class CoreScene
     {
         mainCamera.GetComponent<Camera>().orthographicSize = Screen.height / 2f;
         mainCamera.SetActive(false);
-        var fade = Child(mainCamera, "fade").AddComponent<tk2dSprite>();
-        fade.SetSprite("fade");
-        Set(mainCamera.AddComponent<CameraController>(), "fadeSprite", fade);
+        Set(mainCamera.AddComponent<CameraController>(), "fadeSprite", Sprite(mainCamera, "fade", "fade"));
         mainCamera.SetActive(true);
     }
 
@@ -282,13 +280,6 @@ public static class CoreScene
         Set(counter, "counter", Label(control, "counter"));
         Set(counter, "control", control.AddComponent<GUIControl>());
         Set(counter, "positionControl", position.AddComponent<GUIControl>());
-    }
-
-    static tk2dSprite Sprite(GameObject parent, string name, string sprite)
-    {
-        var result = Child(parent, name).AddComponent<tk2dSprite>();
-        result.SetSprite(sprite);
-        return result;
     }
 
     /// <summary>A finger: its Spine animations by name, shown and hidden with the object.</summary>

@@ -132,7 +132,7 @@ public static class MenuScene
         Set(cell, "buyRealButton", buyReal);
         var price = Label(buyReal.gameObject, "price");
         Set(cell, "priceLabel", price.gameObject.AddComponent<GUILabelPrice>());
-        Set(cell, "completeButton", Mark(root, "complete", "button_complete").transform);
+        Set(cell, "completeButton", Sprite(root, "complete", "button_complete").transform);
         return buy;
     }
 
@@ -148,13 +148,12 @@ public static class MenuScene
         Set(cell, "buyButtonObject", buy.gameObject);
         Set(cell, "buyButton", buy);
         Set(cell, "priceLabel", Label(buy.gameObject, "price"));
-        var needPrestige = Sprite(root, "need prestige");
-        needPrestige.SetSprite("button_buy_off");
+        var needPrestige = Sprite(root, "need prestige", "button_buy_off");
         Set(cell, "needPrestigeObject", needPrestige.gameObject);
         Set(cell, "needPrestigePriceLabel", Label(needPrestige.gameObject, "price"));
-        Set(cell, "fullyUpgradedObject", Mark(root, "complete", "button_complete"));
-        Set(cell, "unavailableObject", Mark(root, "locked", "icon_lock"));
-        Set(cell, "newAnimation", Mark(root, "new", "label_new"));
+        Set(cell, "fullyUpgradedObject", Sprite(root, "complete", "button_complete").gameObject);
+        Set(cell, "unavailableObject", Sprite(root, "locked", "icon_lock").gameObject);
+        Set(cell, "newAnimation", Sprite(root, "new", "label_new").gameObject);
         var level = Label(root, "level");
         Set(cell, "levelObject", level.gameObject);
         Set(cell, "levelLabel", level);
@@ -179,15 +178,6 @@ public static class MenuScene
         return cell;
     }
 
-    static GameObject Mark(GameObject parent, string name, string sprite)
-    {
-        var mark = Sprite(parent, name);
-        mark.SetSprite(sprite);
-        return mark.gameObject;
-    }
-
-    static tk2dSprite Sprite(GameObject parent, string name) => Child(parent, name).AddComponent<tk2dSprite>();
-
     /// <summary>
     /// The bottom menu: its four buttons (upgrades, mansion, boosters, achievements) that open the sliding
     /// panel, the prestige (reset) button with its shine and bounce, and the controls the menu shows and
@@ -211,9 +201,9 @@ public static class MenuScene
             button.transform.localPosition = new Vector3(-240 + 160 * i, 0);
             var menuButton = button.gameObject.AddComponent<GUIMenuButton>();
             Set(menuButton, "button", button);
-            Set(menuButton, "lockObject", Mark(button.gameObject, "lock", "icon_lock"));
+            Set(menuButton, "lockObject", Sprite(button.gameObject, "lock", "icon_lock").gameObject);
             Set(menuButton, "selectSprite", Sprite(button.gameObject, "select"));
-            var badge = Mark(button.gameObject, "badge", "icon_badge");
+            var badge = Sprite(button.gameObject, "badge", "icon_badge").gameObject;
             badge.SetActive(false);
             Set(menuButton, "badge", badge);
             Set(menu, fields[i], menuButton);
@@ -233,7 +223,7 @@ public static class MenuScene
         Set(menu, "prestigeButton", prestige);
         Set(menu, "prestigeButtonSprite", Child(prestige.gameObject, "back").AddComponent<tk2dSlicedSprite>());
         Set(menu, "prestigeButtonLabel", Label(prestige.gameObject, "label"));
-        Set(menu, "shineAnimation", Mark(prestige.gameObject, "shine", "prestige_shine"));
+        Set(menu, "shineAnimation", Sprite(prestige.gameObject, "shine", "prestige_shine").gameObject);
         var bounce = prestige.gameObject.AddComponent<TweenScale>();
         bounce.to = new Vector3(1.1f, 1.1f, 1f);
         bounce.duration = 0.3f;

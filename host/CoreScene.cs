@@ -197,7 +197,7 @@ public static class CoreScene
         return button;
     }
 
-    static tk2dProgressBar Bar(GameObject parent, string name)
+    internal static tk2dProgressBar Bar(GameObject parent, string name)
     {
         var bar = Child(parent, name);
         var fill = bar.AddComponent<tk2dSlicedSprite>();

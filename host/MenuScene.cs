@@ -97,6 +97,9 @@ public static class MenuScene
         Set(cell, "maxIntervalBetweenPurchases", 0.4f);
         Set(cell, "reductionOfTime", 0.05f);
         Set(cell, "minIntervalBetweenPurchases", 0.1f);
+        var progress = Child(root, "progress");
+        Set(cell, "progressBarTransform", progress.transform);
+        Set(cell, "progressBar", CoreScene.Bar(progress, "bar"));
         return cell;
     }
 

@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Makes popups from the templates the scene gives it (one per PopupType) and shows them one at a
 /// time: a popup asked for while another is up waits in the queue until that one has hidden. A
-/// hidden popup is destroyed. After the mini shop closes, the popup that sent the player there
-/// (PreviousPopup) comes back.
+/// hidden popup is destroyed. The game is paused while a popup is up. After the mini shop closes,
+/// the popup that sent the player there (PreviousPopup) comes back.
 /// </summary>
 public class GUIPopupManager : SingletonMonoBehaviour<GUIPopupManager>
 {
@@ -81,6 +81,7 @@ public class GUIPopupManager : SingletonMonoBehaviour<GUIPopupManager>
 			return;
 		}
 		Destroy(popup.gameObject);
+		SingletonMonoBehaviour<GameManager>.Instance.PauseGame(false, popup);
 
 		if (popup.TypePopup == PopupType.MiniShop && PreviousPopup != PopupType.None)
 		{
@@ -102,6 +103,7 @@ public class GUIPopupManager : SingletonMonoBehaviour<GUIPopupManager>
 		popup.name = info.prefab.name;
 		popup.gameObject.SetActive(true);
 		shownPopups.Add(popup);
+		SingletonMonoBehaviour<GameManager>.Instance.PauseGame(true, popup);
 		if (info.onCreatePopupCallback != null)
 		{
 			info.onCreatePopupCallback(popup);

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Calls an action after a delay in game time, unless its owner is gone by then.
+/// Calls an action after a delay in real time (it runs while a popup pauses the game), unless its owner is gone by then.
 /// </summary>
 public class Scheduler : SingletonMonoBehaviour<Scheduler>
 {
@@ -14,7 +14,7 @@ public class Scheduler : SingletonMonoBehaviour<Scheduler>
 
     private IEnumerator CallAfter(MonoBehaviour owner, Action method, float delay)
     {
-        yield return new WaitForSeconds(delay);
+        yield return new WaitForSecondsRealtime(delay);
         if (owner != null && method != null)
         {
             method();

@@ -49,6 +49,9 @@ public class MenuTests
         stats.Coins = 1000;
         stats.Gems = 15;
         ShowContent(game, ShowedContentType.Upgrade);
+        // The bar of the level step shows on a coin upgrade, not on a booster's.
+        Assert.Contains("bar <bar_fill> 0%", Show(game, Cell(ShowedContentType.Upgrade, UpgradeKeys.MONEY_COUNT, "")));
+        Assert.DoesNotContain("bar", Show(game, Cell(ShowedContentType.Upgrade, UpgradeKeys.AUTOTAP_DAMAGE, "")));
         float price = moneyCount.UpgradePrice, count = moneyCount.MoneyCount;
         game.Run("click " + buy);
         Assert.Equal(1, moneyCount.UpgradeLevel);

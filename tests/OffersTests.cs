@@ -72,7 +72,8 @@ public class OffersTests
         InviteManager.Instance.InviteForBooster(null);
         SubscribeManager.Instance.Subscribe(null);
         Assert.Contains("GiftChest(Clone)", game.Run("wait 121", "show"));
-        var chest = Camera.main.WorldToScreenPoint(new Vector3(200, 300, 0));
+        // A tap off the chest's centre, inside its 120 x 120 box.
+        var chest = Camera.main.WorldToScreenPoint(new Vector3(200, 300, 0)) + new Vector3(10, -10, 0);
         try
         {
             AdNetwork.VideoReady = false;

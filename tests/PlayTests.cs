@@ -70,10 +70,13 @@ public class PlayTests
         var output = KillAll(game);
         Assert.Contains("counter \"4/4\"", output);
         Assert.Contains("leave <button_leave> [button]", output);
-        Assert.Matches("boss_health\\n      show\\n        bar <bar_fill> 100%\\n        health \"40\"\\n        timer_bar <timer_bar_fill> \\d+%\\n        timer \"0:2", output.Replace("\r", ""));
+        // The before-boss offer pauses the game: the boss's time waits until it is gone.
+        Assert.Matches("boss_health\\n      show\\n        bar <bar_fill> 100%\\n        health \"40\"\\n        timer_bar <timer_bar_fill> 100%\\n        timer \"0:30", output.Replace("\r", ""));
         Assert.Contains("  Grandma {", output);
         Assert.Contains("[popup BeforeBossProposal]", output);
-        game.Run("click continueWithoutAdsButton", "wait 3");
+        output = game.Run("click continueWithoutAdsButton", "wait 3", "show");
+        Assert.DoesNotContain("[popup", output);
+        Assert.Matches("timer \"0:(30|29)\"", output);
 
         var coins = StatisticsManager.Instance.Coins;
         output = game.Run("tap 300 500", "wait 1.5", "show");
@@ -104,7 +107,8 @@ public class PlayTests
         KillAll(game);
         Assert.True(LevelsManager.Instance.CurrentLevel.IsBossDancers);
 
-        var output = game.Run("wait 30", "show");
+        // The before-boss offer closes by its countdown (10 s and its hide), then the boss's 30 s run.
+        var output = game.Run("wait 12", "wait 30", "show");
         Assert.False(LevelsManager.Instance.CurrentLevel.IsBossDancers);
         Assert.Contains("fight <button_fight> [button]", output);
         Assert.Equal(1, StatisticsManager.Instance.LevelStage);

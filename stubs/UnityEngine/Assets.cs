@@ -128,7 +128,7 @@ namespace UnityEngine
             var fields = Serialization.SerializedFields(target.GetType());
             foreach (var p in e.EnumerateObject())
             {
-                var f = fields.FirstOrDefault(x => x.Name == p.Name);
+                var f = fields.FirstOrDefault(x => x.Name == p.Name || x.Name == "<" + p.Name + ">k__BackingField");
                 if (f != null)
                     f.SetValue(target, Read(f.FieldType, p.Value, f.GetValue(target)));
             }

@@ -24,8 +24,8 @@ public static class MenuScene
     }
 
     /// <summary>
-    /// The HUD's booster buttons in a column on the right, one per booster type (the x2 cash one shows
-    /// its time left).
+    /// The HUD's booster buttons in a column on the right, one per booster a checker starts, each with
+    /// its glow (the x2 cash one shows its time left).
     /// </summary>
     public static void BoosterButtons(GameObject screen)
     {
@@ -34,7 +34,6 @@ public static class MenuScene
         BoosterButton<GUIAutotapButton>(boosters, ActionBoosterType.Autotap);
         BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.MoneyRain);
         BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.GoldenBucks);
-        BoosterButton<GUIBoosterButton>(boosters, ActionBoosterType.CriticalDamage);
         BoosterButton<GUIDoubleCashBoosterButton>(boosters, ActionBoosterType.IncreasedCash);
     }
 
@@ -49,6 +48,16 @@ public static class MenuScene
         Set(booster, "spriteEnable", "booster_" + type);
         Set(booster, "spriteDisable", "booster_" + type + "_off");
         Set(booster, "timerLabel", Label(button.gameObject, "timer"));
+        var glow = Sprite(button.gameObject, "glow");
+        var glowAnimation = glow.gameObject.AddComponent<SkeletonAnimation>();
+        glowAnimation.skeletonDataAsset = Resources.Load<SkeletonDataAsset>("Spine/ButtonGlow");
+        var buttonGlow = glow.gameObject.AddComponent<GUIButtonGlow>();
+        Set(buttonGlow, "glowAnimation", glowAnimation);
+        Set(buttonGlow, "nameAnimationGlow", "glow");
+        Set(buttonGlow, "nameEventGlow", "glow");
+        Set(buttonGlow, "spriteGlow", glow);
+        Set(buttonGlow, "playOnAwake", false);
+        Set(booster, "buttonGlow", buttonGlow);
     }
 
     /// <summary>

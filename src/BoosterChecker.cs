@@ -294,10 +294,13 @@ public class BoosterChecker : MonoBehaviour
 
 	private void CalculateCurrentBooster()
 	{
-		// The cycle is computed only while the working list is empty; once filled, later calls
-		// return at once.
+		// The cycle is computed only while the working list is empty; while it holds the rest of
+		// the cycle, its head is offered.
 		if (currentBoosterCurrencyInfos.Count != 0)
 		{
+			currentBoosterCurrencyType = currentBoosterCurrencyInfos.Peek().type;
+			cachedTimers[currentBoosterCurrencyType].Start();
+			ShowBooster(currentBoosterCurrencyType);
 			return;
 		}
 		FillBoosterCurrency();
@@ -326,7 +329,7 @@ public class BoosterChecker : MonoBehaviour
 		int num5 = 0;
 		int i = 0;
 		// Walks the sorted entries, adding each entry's duration to the running total while the
-		// offset exceeds that total plus the entry's duration. The last entry that passes gives
+		// offset exceeds that total plus the entry's duration. The entry the walk stops at gives
 		// the current type and index. Null entries are skipped.
 		for (int count = currentBoosterCurrencyInfos.Count; i < count; i++)
 		{
@@ -337,8 +340,12 @@ public class BoosterChecker : MonoBehaviour
 				if (num3 > num4 + durationSec)
 				{
 					num4 += durationSec;
+				}
+				else
+				{
 					currentBoosterCurrencyType = boosterCurrencyInfo.type;
 					num5 = i;
+					break;
 				}
 			}
 		}
@@ -406,17 +413,27 @@ public class BoosterChecker : MonoBehaviour
 
 	private void GetNextBoosterCurrencyTupe()
 	{
-		// Picks Free when no sequence date is stored or the free flag is set, and Earned
-		// otherwise.
+		// Picks Free when no sequence date is stored or the free flag is set, Earned while earned
+		// boosters are held, and otherwise the next paid offer of the cycle (the one whose time ran
+		// out leaves it).
 		DateTime lastBoosterCurrencySequenceDate = SingletonMonoBehaviour<StatisticsManager>.Instance.GetLastBoosterCurrencySequenceDate(boosterType);
 		if (lastBoosterCurrencySequenceDate == CustomPlayerPrefs.DEFAULT_DATE || SingletonMonoBehaviour<StatisticsManager>.Instance.GetIsFreeBoosterAvailable(boosterType))
 		{
 			currentBoosterCurrencyType = BoosterCurrencyType.Free;
 			ShowBooster(BoosterCurrencyType.Free);
 		}
-		else
+		else if (SingletonMonoBehaviour<StatisticsManager>.Instance.GetBoosterCount(boosterType) > 0)
 		{
 			currentBoosterCurrencyType = BoosterCurrencyType.Earned;
+		}
+		else
+		{
+			Timer offerTimer;
+			if (cachedTimers.TryGetValue(currentBoosterCurrencyType, out offerTimer) && offerTimer.IsFinished && currentBoosterCurrencyInfos.Count > 0)
+			{
+				currentBoosterCurrencyInfos.RemoveAt(0);
+			}
+			CalculateCurrentBooster();
 		}
 		if (this.OnTypeChange != null)
 		{

@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// A HUD button for one booster type. A click starts the booster through that type's BoosterChecker,
 /// paid in whatever the checker offers; the icon is lit while the booster can be started, and the
-/// label shows the run's or the cooldown's time left, else "FREE" for the free offer or the
-/// boosters held.
+/// label shows the run's or the cooldown's time left, else how the offer is paid: "FREE", the
+/// boosters held, the gems price, or the way (Video, Sharing, Invite). When the boss's time runs
+/// low, the button glows while it can start, until the boss fight ends.
 /// </summary>
 public class GUIBoosterButton : GUIControl
 {
@@ -15,6 +16,7 @@ public class GUIBoosterButton : GUIControl
 	[SerializeField] protected tk2dBaseSprite iconBoosterSprite;
 	[SpriteName("iconBoosterSprite"), SerializeField] protected string spriteEnable;
 	[SpriteName("iconBoosterSprite"), SerializeField] protected string spriteDisable;
+	[SerializeField] private GUIButtonGlow buttonGlow;
 
 	private BoosterChecker boosterChecker;
 
@@ -63,6 +65,8 @@ public class GUIBoosterButton : GUIControl
 		BoosterChecker.OnBoosterFinish += BoosterChecker_OnBoosterFinish;
 		BoosterChecker.OnBoosterEnable += BoosterChecker_OnBoosterEnable;
 		BoosterChecker.OnBoosterDisable += BoosterChecker_OnBoosterDisable;
+		GUIBossHealthBar.OnNeedUseBoosters += GUIBossHealthBar_OnNeedUseBoosters;
+		Level.OnForcedBossFightAvailable += Level_OnForcedBossFightAvailable;
 	}
 
 	protected override void OnDisable()
@@ -72,6 +76,8 @@ public class GUIBoosterButton : GUIControl
 		BoosterChecker.OnBoosterFinish -= BoosterChecker_OnBoosterFinish;
 		BoosterChecker.OnBoosterEnable -= BoosterChecker_OnBoosterEnable;
 		BoosterChecker.OnBoosterDisable -= BoosterChecker_OnBoosterDisable;
+		GUIBossHealthBar.OnNeedUseBoosters -= GUIBossHealthBar_OnNeedUseBoosters;
+		Level.OnForcedBossFightAvailable -= Level_OnForcedBossFightAvailable;
 		base.OnDisable();
 	}
 
@@ -98,9 +104,17 @@ public class GUIBoosterButton : GUIControl
 		{
 			timerLabel.text = LocalisationManager.LocalizedStringOrSource(LocalizationKeys.UI_BUTTON_FREE_LABEL);
 		}
-		else
+		else if (boosterChecker.CurrentBoosterCurrencyType == BoosterCurrencyType.Earned)
 		{
 			timerLabel.text = StatisticsManager.Instance.GetBoosterCount(boosterType).ToString();
+		}
+		else if (boosterChecker.CurrentBoosterCurrencyType == BoosterCurrencyType.Gems)
+		{
+			timerLabel.text = boosterChecker.GemsPrice.ToString();
+		}
+		else
+		{
+			timerLabel.text = boosterChecker.CurrentBoosterCurrencyType.ToString();
 		}
 	}
 
@@ -151,6 +165,22 @@ public class GUIBoosterButton : GUIControl
 	private void BoosterChecker_OnTypeChange(BoosterCurrencyType type)
 	{
 		Refresh();
+	}
+
+	private void GUIBossHealthBar_OnNeedUseBoosters()
+	{
+		if (buttonGlow != null && button.enabled)
+		{
+			buttonGlow.Play(true);
+		}
+	}
+
+	private void Level_OnForcedBossFightAvailable(bool isAvailable, bool isStartBossFight)
+	{
+		if (buttonGlow != null && !isStartBossFight)
+		{
+			buttonGlow.Stop();
+		}
 	}
 
 	/// <summary>

@@ -767,6 +767,7 @@ public class GameScreen : GUIScreen
                 bossHealthBar.CachedTransform.position = temp;
                 bossHealthBar.Show(false);
                 bossHealthBar.SetHealthValue(1.0f, totalHealth);
+                bossHealthBar.IsBoostersEventSended = false;
                 break;
         }
     }

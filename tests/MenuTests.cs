@@ -91,20 +91,95 @@ public class MenuTests
         game.Session.Wait(booster.SecDuration - 5 + 1);
         Assert.False(BoosterManager.Instance.IsIncreasedDamageActive);
         Assert.Contains("timer \"1:59\"", Show(game, button));
-        game.Session.Wait(120);
-        Assert.Contains("timer \"0\"", Show(game, button));
-        game.Run("click " + button);
-        Assert.False(BoosterManager.Instance.IsIncreasedDamageActive);
         StatisticsManager.Instance.ChangeBoosterCount(ActionBoosterType.GoldenBucks, 1);
+        game.Session.Wait(120);
+        Assert.Contains("timer \"1\"", Show(game, button));
         game.Run("click " + button);
         Assert.True(BoosterManager.Instance.IsIncreasedDamageActive);
         Assert.Equal(0, StatisticsManager.Instance.GetBoosterCount(ActionBoosterType.GoldenBucks));
+        // With none left, the run and the cooldown end in the checker's first paid offer: gems.
+        game.Session.Wait(booster.SecDuration + 121);
+        Assert.Contains("timer \"15\"", Show(game, button));
 
         StatisticsManager.Instance.DoubleDamageBoosterDuration = 90;
         game.Session.Wait(1.5f);
         var cash = Show(game, Boosters + "IncreasedCash");
         Assert.Contains("icon <booster_IncreasedCash>", cash);
         Assert.Contains("timer \"00:01:29\"", cash);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void WithNoFreeRunNorEarnedBoosterAButtonOffersItsCheckersPaidWaysInTurnAndEachStartsTheBooster()
+    {
+        using var game = new TestGame();
+        CustomPlayerPrefs.SetBool(GamePrefs.IS_FREE_BOOSTER_AVAILABLE + "_" + ActionBoosterType.Autotap, false);
+        game.Restart();
+        OpenAllBoosters(game);
+        var button = Boosters + "Autotap";
+        var run = Array.Find(UnityEngine.Object.FindObjectsOfType<BoosterChecker>(), c => c.BoosterType == ActionBoosterType.Autotap).BoosterTimer;
+        float runAndCooldown = BoosterManager.Instance.BoosterMoneyGun.SecDuration + 60 + 1;
+        Assert.Contains("timer \"Video\"", Show(game, button));
+        game.Run("click " + button, "wait 1");
+        Assert.True(run.IsStarted);
+        // The offer comes back after the run and the cooldown; when its time runs out, the next one comes.
+        game.Session.Wait(runAndCooldown);
+        Assert.Contains("timer \"Video\"", Show(game, button));
+        game.Session.Wait(61);
+        Assert.Contains("timer \"10\"", Show(game, button));
+        Assert.Contains("[popup MiniShop]", game.Run("click " + button, "wait 0.5", "show"));
+        game.Run("click close", "wait 0.5");
+        StatisticsManager.Instance.Gems = 10;
+        game.Run("click " + button);
+        Assert.True(run.IsStarted);
+        Assert.Equal(0f, StatisticsManager.Instance.Gems);
+
+        game.Session.Wait(runAndCooldown + 61);
+        Assert.Contains("timer \"Sharing\"", Show(game, button));
+        game.Run("click " + button, "wait 0.5", "click getButton", "wait 1");
+        Assert.True(run.IsStarted);
+        game.Session.Wait(runAndCooldown);
+        Assert.Contains("timer \"Invite\"", Show(game, button));
+        game.Run("click " + button, "wait 0.5", "click getButton", "wait 1");
+        Assert.True(run.IsStarted);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AtTheStartTheOfferIsTheOneTheTimeSinceTheCycleBeganHasReached()
+    {
+        using var game = new TestGame();
+        // 130 s into a cycle of 60 s offers: video and gems are past, sharing has 50 s left.
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_BOOSTER_CURRENCY_SEQUENCE_DATE + "_" + ActionBoosterType.Autotap, DateTime.Now.AddSeconds(-130));
+        CustomPlayerPrefs.SetBool(GamePrefs.IS_FREE_BOOSTER_AVAILABLE + "_" + ActionBoosterType.Autotap, false);
+        game.Restart();
+        OpenAllBoosters(game);
+        Assert.Contains("timer \"Sharing\"", Show(game, Boosters + "Autotap"));
+        game.Session.Wait(52);
+        Assert.Contains("timer \"Invite\"", Show(game, Boosters + "Autotap"));
+    }
+
+    [Fact]
+    public void TheBoosterButtonsThatCanStartGlowWhenTheBossTimeRunsLowUntilTheFightEnds()
+    {
+        using var game = new TestGame();
+        OpenAllBoosters(game);
+        var stats = StatisticsManager.Instance;
+        stats.LevelCurrentProgress = 3;
+        stats.LastChestLevel = stats.LevelStage;
+        UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.DENOMINATION).UpgradeLevel = 2000;
+        UpgradeManager.Instance.Upgrades.Find(u => u.UpgradeKey == UpgradeKeys.MONEY_COUNT).UpgradeLevel = 200;
+        game.Run("click " + Boosters + "Autotap", "wait 0.5", "tap 100 500", "tap 500 500", "tap 300 500", "wait 2");
+        Assert.True(LevelsManager.Instance.CurrentLevel.IsBossDancers);
+        Assert.DoesNotContain("glow {glow}", game.Run("show"));
+        // At 30% of the boss's 30 s: the buttons that can start glow, the running autotap's does not.
+        game.Run("wait 20");
+        Assert.Contains("glow {glow}", Show(game, Boosters + "MoneyRain"));
+        Assert.DoesNotContain("glow", Show(game, Boosters + "Autotap"));
+        Assert.DoesNotContain("glow {glow}", game.Run("wait 12", "show"));
+        // The next fight glows again.
+        game.Run("click fight", "wait 23");
+        Assert.Contains("glow {glow}", Show(game, Boosters + "MoneyRain"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 

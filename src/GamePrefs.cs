@@ -69,6 +69,8 @@ public struct GamePrefs
 
 	public const string COINS_KEY = "coins";
 
+	public const string COINS_SPENT_KEY = "coins_spent";
+
 	public const string TOTAL_GEMS_KEY = "total_gems";
 
 	public const string GEMS_KEY = "gems";

@@ -27,11 +27,25 @@ public class SocialContent : ShopContent
         base.BuyInternal(callback);
         switch (this.socialType)
         {
-            case SocialType.Invite: GUIManager.ShowPopup(PopupType.Invite, null, popup => { }, false); break;
-            case SocialType.Sharing: GUIManager.ShowPopup(PopupType.Subscribe, null, popup => { }, false); break;
+            case SocialType.Invite: GUIManager.ShowPopup(PopupType.Invite, null, popup => { InvitePopup.OnInviteSend += Popup_OnDone; }, false); break;
+            case SocialType.Sharing: GUIManager.ShowPopup(PopupType.Subscribe, null, popup => { SubscribePopup.OnSubscribe += Popup_OnDone; }, false); break;
         }
         // Reports success once the popup is opened, not when it closes; a null callback is
         // skipped.
         if (callback != null) callback(true);
+    }
+
+    /// <summary>
+    /// The invite or the follow made pays the gems, once: the content is then bought.
+    /// </summary>
+    private void Popup_OnDone(bool result)
+    {
+        InvitePopup.OnInviteSend -= Popup_OnDone;
+        SubscribePopup.OnSubscribe -= Popup_OnDone;
+        if (result && !IsBought)
+        {
+            IsBought = true;
+            SingletonMonoBehaviour<StatisticsManager>.Instance.Gems += gemsCount;
+        }
     }
 }

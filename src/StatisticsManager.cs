@@ -116,6 +116,19 @@ public class StatisticsManager : SingletonMonoBehaviour<StatisticsManager>
         get { return CustomPlayerPrefs.GetDouble(GamePrefs.TOTAL_COINS_KEY); }
     }
 
+    /// <summary>
+    /// The coins spent on purchases in all; the running total moves the "Big Spender" achievement.
+    /// </summary>
+    public double CoinsSpent
+    {
+        get { return CustomPlayerPrefs.GetDouble(GamePrefs.COINS_SPENT_KEY); }
+        set
+        {
+            CustomPlayerPrefs.SetDouble(GamePrefs.COINS_SPENT_KEY, value);
+            SingletonMonoBehaviour<AchievementManager>.Instance.RegisterSpendMoney((int)Math.Min(value, int.MaxValue));
+        }
+    }
+
     public bool IsFirstCoinsTaken
     {
         get { return CustomPlayerPrefs.GetBool(GamePrefs.FIRST_COINS_TAKEN_KEY); }
@@ -148,7 +161,8 @@ public class StatisticsManager : SingletonMonoBehaviour<StatisticsManager>
     }
 
     /// <summary>
-    /// A gain also adds to TotalPrestige; every assignment raises OnPrestigeChanged.
+    /// A gain also adds to TotalPrestige; every assignment raises OnPrestigeChanged, and the
+    /// "Reputation" achievement keeps the highest prestige seen.
     /// </summary>
     public float Prestige
     {
@@ -161,6 +175,7 @@ public class StatisticsManager : SingletonMonoBehaviour<StatisticsManager>
             {
                 CustomPlayerPrefs.SetFloat(GamePrefs.TOTAL_PRESTIGE_KEY, TotalPrestige + gain);
             }
+            SingletonMonoBehaviour<AchievementManager>.Instance.RegisterReputation(value);
             if (OnPrestigeChanged != null)
             {
                 OnPrestigeChanged(value);

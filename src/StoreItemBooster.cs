@@ -40,6 +40,7 @@ public class StoreItemBooster : StoreItem
         if (canPay)
         {
             statisticsManager.Coins -= coinsPrice;
+            statisticsManager.CoinsSpent += coinsPrice;
             statisticsManager.Gems += gemsCount;
         }
         if (callback != null)

@@ -6,7 +6,8 @@ using UnityEngine;
 /// the store reported bought, restored or renewed (the end is kept under "last_active_subscription").
 /// An active subscriber is owed one reward a day since the last claim; the first day is owed at once.
 /// Also holds the gem price that replaces a video for subscribers, and the legal links the
-/// subscription popups open (titles are localisation keys).
+/// subscription popups open (titles are localisation keys). A reward owed is offered in its popup
+/// when the game loads and when a membership becomes active.
 /// </summary>
 public class SubscriptionManager : SingletonMonoBehaviour<SubscriptionManager>
 {
@@ -28,6 +29,24 @@ public class SubscriptionManager : SingletonMonoBehaviour<SubscriptionManager>
     private string termsOfUseLink;
     [SerializeField]
     private string termsOfUseTitle;
+
+    private void OnEnable()
+    {
+        GameManager.OnGameLoad += ShowRewardIfOwed;
+    }
+
+    private void OnDisable()
+    {
+        GameManager.OnGameLoad -= ShowRewardIfOwed;
+    }
+
+    private void ShowRewardIfOwed()
+    {
+        if (SubscriptionRewardCount > 0)
+        {
+            GUIManager.ShowPopup(PopupType.AutoRenewableSubscriptionReward);
+        }
+    }
 
     public bool IsSubscriptionActive
     {
@@ -120,6 +139,7 @@ public class SubscriptionManager : SingletonMonoBehaviour<SubscriptionManager>
             CustomPlayerPrefs.SetDate(GamePrefs.SUBSCRIPTION_REWARD_DATE, DateTime.Now.Date.AddDays(-1));
         }
         CustomPlayerPrefs.SetDate(GamePrefs.LAST_ACTIVE_SUBSCRIPTION, PeriodEnd(type, DateTime.Now), true);
+        ShowRewardIfOwed();
     }
 
     private static DateTime PeriodEnd(SubscriptionItemType type, DateTime start)

@@ -374,6 +374,7 @@ public class Upgrade :
 		if (this.CanBuy)
 		{
 			StatisticsManager.Instance.Coins -= this.UpgradePrice;
+			StatisticsManager.Instance.CoinsSpent += this.UpgradePrice;
 			if (callback != null)
 			{
 				callback(true);

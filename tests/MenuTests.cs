@@ -269,6 +269,20 @@ public class MenuTests
         Assert.Empty(EngineLoop.Exceptions);
     }
     [Fact]
+    public void TheShopsInviteAndFollowContentsPayTheirGemsOnceTheInviteOrFollowIsMade()
+    {
+        using var game = new TestGame();
+        ShowContent(game, ShowedContentType.Booster);
+        foreach (var (key, button) in new[] { (ShopContentKeys.GEMS_INVITE, "inviteButton"), (ShopContentKeys.GEMS_INST, "subscribeButton") })
+        {
+            game.Run("click " + Cell(ShowedContentType.Booster, key, "get"), "wait 0.5", "click " + button, "wait 0.5");
+            Assert.DoesNotContain("get", Show(game, Cell(ShowedContentType.Booster, key, "")));
+        }
+        Assert.Equal(40f, StatisticsManager.Instance.Gems);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void AMansionUpgradeIsBoughtForPrestigeInItsOrderAndChangesTheHouseDecoration()
     {
         using var game = new TestGame();
@@ -287,6 +301,34 @@ public class MenuTests
         game.Run("click " + Cell(ShowedContentType.House, HouseUpgradeKeys.HOUSE_UPGRADE_LAWN, "buy"));
         Assert.Equal(0f, stats.Prestige);
         Assert.Equal(1, StatisticsManager.Instance.GetHouseUpgradeLevel(HouseUpgradeKeys.HOUSE_UPGRADE_LAWN));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void CoinsSpentMoveBigSpenderAndPrestigeResetsMoveReputationEachToItsLevelAndReward()
+    {
+        using var game = new TestGame();
+        var stats = StatisticsManager.Instance;
+        double Progress(string key) => AchievementManager.Instance.GetAchievement(key).Progress;
+        // Two resets at stage 17 pay 5 each; the coins they take are not spent.
+        for (int i = 0; i < 2; i++)
+        {
+            stats.LevelStage = 17;
+            stats.Coins = 500;
+            game.Run("wait 0.1", "click prestige", "wait 0.5", "click reset", "wait 0.5");
+        }
+        Assert.Equal(10, Progress("reputation_achievement"));
+        stats.Coins = 2000;
+        ShowContent(game, ShowedContentType.Upgrade);
+        game.Run("hold " + Cell(ShowedContentType.Upgrade, UpgradeKeys.MONEY_COUNT, "buy") + " 3");
+        double spent = 2000 - stats.Coins;
+        Assert.InRange(spent, 1000, 2000);
+        Assert.Equal(Math.Floor(spent), Progress("money_spend_achievement"));
+        Assert.Contains("achievements [button]\n          badge <icon_badge>", game.Run("show").Replace("\r", ""));
+        ShowContent(game, ShowedContentType.Achievements);
+        foreach (var key in new[] { "money_spend_achievement", "reputation_achievement" })
+            game.Run("click " + Cell(ShowedContentType.Achievements, key, "reward"), "click " + Cell(ShowedContentType.Achievements, key, "reward"));
+        Assert.Equal(10f, stats.Gems);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -322,8 +364,21 @@ public class MenuTests
         Assert.Contains("    trial [button]\n      price\n        label \"$7.99\"", output);
         Assert.Contains("    month [button]\n      price\n        label \"$19.99\"", output);
         Assert.Contains("    year [button]\n      price\n        label \"$59.99\"", output);
-        game.Run("click privacy policy", "click terms of use", "click trial", "click year");
+        // The web view prints each page it shows, with its title.
+        var printed = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(printed);
+        try
+        {
+            game.Run("click privacy policy", "click terms of use", "click trial", "click year");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
         Assert.Equal(new[] { SubscriptionManager.Instance.PrivacyPolicyLink, SubscriptionManager.Instance.TermsOfUseLink }, LLApplicationWebViewController.ShownUrls);
+        Assert.Contains("WebView: Privacy policy ", printed.ToString());
+        Assert.Contains("WebView: Terms of use ", printed.ToString());
         Assert.True(tk2dUIManager.Instance.InputEnabled);
         Assert.Contains("[popup AutoRenewableSubscription]", game.Run("show"));
         game.Run("click close", "wait 0.5");

@@ -139,6 +139,8 @@ public class OffersTests
 
         // A subscriber pays gems in place of the video.
         SubscriptionManager.Instance.ActivateSubscription(SubscriptionItemType.Week);
+        game.Run("wait 1", "click claim", "wait 1");
+        Stats.Gems = 0;
         GUIManager.ShowPopup(PopupType.BeforeBossProposal);
         game.Run("wait 1", "click continueForGemsButton", "wait 1");
         Assert.Equal(new[] { PopupType.MiniShop }, Popups);

@@ -44,6 +44,23 @@ public class ShopTests
     }
 
     [Fact]
+    public void AMemberOwedDaysGetsTheRewardPopupOnStartWhoseClaimPaysThemOnce()
+    {
+        using var game = new TestGame();
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_ACTIVE_SUBSCRIPTION, DateTime.Now.AddDays(5));
+        CustomPlayerPrefs.SetDate(GamePrefs.SUBSCRIPTION_REWARD_DATE, DateTime.Now.AddDays(-2));
+        game.Restart();
+        Assert.Contains("gems \"+20\"", game.Run("wait 1", "show"));
+        var stats = StatisticsManager.Instance;
+        game.Run("click claim", "click claim", "wait 1");
+        Assert.Equal(20f, stats.Gems);
+        Assert.True(stats.Coins > 0);
+        game.Restart();
+        Assert.DoesNotContain("[popup", game.Run("wait 1", "show"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void PurchasesTheStoreReportsGiveTheirEffectAndOwnedOffersAreNotSoldAgain()
     {
         using var game = new TestGame();
@@ -66,7 +83,9 @@ public class ShopTests
             Assert.Equal(1, activated);
             Assert.True(subscriptions.IsSubscriptionActive);
             Assert.Equal(1, subscriptions.SubscriptionRewardCount);
-            subscriptions.claimReward();
+            // The active membership's day owed is offered at once.
+            game.Run("wait 1", "click claim", "wait 1");
+            Assert.Equal(60f, stats.Gems);
             Assert.Equal(0, subscriptions.SubscriptionRewardCount);
 
             var noAds = Item<StoreItemOfferNoAds>("noads");

@@ -26,6 +26,21 @@ public class UpgradeTests
     }
 
     [Fact]
+    public void TheSubscriptionCatsHitFollowsItsUpgradesLevelAndTheStatue()
+    {
+        using var game = new TestGame();
+        CustomPlayerPrefs.SetDate(GamePrefs.LAST_ACTIVE_SUBSCRIPTION, DateTime.Now.AddDays(5));
+        CustomPlayerPrefs.SetDate(GamePrefs.SUBSCRIPTION_REWARD_DATE, DateTime.Now);
+        game.Restart();
+        Assert.Contains("damage \"3\"", game.Run("wait 1.6", "show"));
+        Find(UpgradeKeys.CRITICAL_DAMAGE).UpgradeLevel = 10;
+        Assert.Contains("damage \"18\"", game.Run("wait 1.5", "show"));
+        House(HouseUpgradeKeys.HOUSE_UPGRADE_STATUE).UpgradeLevel = 1;
+        Assert.Contains("damage \"22.5\"", game.Run("wait 1.5", "show"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void UpgradesOpenAsTheStageReachesTheirStartLevelAndStayOpen()
     {
         using var game = new TestGame();

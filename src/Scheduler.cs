@@ -3,7 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Calls an action after a delay in real time (it runs while a popup pauses the game), unless its owner is gone by then.
+/// Calls an action after a delay in real time (it runs while a popup pauses the game), unless its
+/// owner is gone by then.
 /// </summary>
 public class Scheduler : SingletonMonoBehaviour<Scheduler>
 {

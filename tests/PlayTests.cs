@@ -74,7 +74,9 @@ public class PlayTests
         Assert.Matches("boss_health\\n      show\\n        bar <bar_fill> 100%\\n        health \"40\"\\n        timer_bar <timer_bar_fill> 100%\\n        timer \"0:30", output.Replace("\r", ""));
         Assert.Contains("  Grandma {", output);
         Assert.Contains("[popup BeforeBossProposal]", output);
-        output = game.Run("click continueWithoutAdsButton", "wait 3", "show");
+        // What plays under the offer goes on: its chest opens.
+        Assert.Contains("chestAnimation {open}", game.Run("click continueWithoutAdsButton", "wait 1", "show"));
+        output = game.Run("wait 2", "show");
         Assert.DoesNotContain("[popup", output);
         Assert.Matches("timer \"0:(30|29)\"", output);
 

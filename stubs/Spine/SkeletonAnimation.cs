@@ -49,6 +49,9 @@ namespace Spine.Unity
         /// <summary>The skeleton's data; null gives an open skeleton (see SkeletonDataAsset).</summary>
         public SkeletonDataAsset skeletonDataAsset;
 
+        /// <summary>Plays on unscaled time, so it goes on while the game is paused.</summary>
+        public bool unscaledTime;
+
         Skeleton skeleton;
         AnimationState state;
         MeshFilter meshFilter;
@@ -106,7 +109,7 @@ namespace Spine.Unity
                 meshRenderer = GetComponent<MeshRenderer>() ?? gameObject.AddComponent<MeshRenderer>();
         }
 
-        public void Update() => Update(Time.deltaTime);
+        public void Update() => Update(unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
 
         /// <summary>Advances the animations by deltaTime seconds and applies them to the skeleton.</summary>
         public void Update(float deltaTime)

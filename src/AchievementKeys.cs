@@ -11,6 +11,7 @@ public class AchievementKeys
     public const string BOSS_VICTORY = "boss_victory_achievement";
     public const string FUNNY_VICTORY = "funny_victory_achievement";
     public const string CLOTHES_UPGRADE = "clothes_upgrade_achievement";
+    public const string MONEY_UPGRADE = "money_upgrade_achievement";
     public const string MONEYGUN_COUNT = "moneygun_count_achievement";
     public const string MONEYRAIN_COUNT = "moneyrain_count_achievement_";
     public const string FULL_CLOTHES_UPGRADE = "full_clothes_upgrade_achievement";

@@ -172,6 +172,7 @@ public class AchievementManager : SingletonMonoBehaviour<AchievementManager>
         cachedBossVictoryAchievement = GetAchievement("boss_victory_achievement");
         cachedFunnyVictoryAchievement = GetAchievement("funny_victory_achievement");
         cachedClothesUpgradeAchievement = GetAchievement("clothes_upgrade_achievement");
+        cachedMoneyUpgradeAchievement = GetAchievement("money_upgrade_achievement");
         cachedMoneyGunAchievement = GetAchievement("moneygun_count_achievement");
         cachedMoneyRainAchievement = GetAchievement("moneyrain_count_achievement_");
         cachedFullClothesUpgradeAchievement = GetAchievement("full_clothes_upgrade_achievement");

@@ -10,6 +10,7 @@ public class AchievementsID
     public const string BOSS_VICTORY = "achievement_boss_victory";
     public const string FUNNY_VICTORY = "achievement_funny_victory";
     public const string CLOTHES_UPGRADE = "achievement_clothes_upgrade";
+    public const string MONEY_UPGRADE = "achievement_money_upgrade";
     public const string MONEYGUN_COUNT = "achievement_moneygun_count";
     public const string MONEYRAIN_COUNT = "achievement_moneyrain_count";
     public const string FULL_CLOTHES_UPGRADE = "achievement_full_clothes_upgrade";

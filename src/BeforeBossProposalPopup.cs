@@ -243,6 +243,8 @@ public class BeforeBossProposalPopup : GUIPopup
 
     void ContinueWithoutAdsButton_OnClick()
     {
+        // Disabled at once so a repeated tap during the open sequence cannot open the chest twice.
+        continueWithoutAdsButton.enabled = false;
         ChestHide(() =>
         {
             LLVibrationManager.PlayVibration(VibrationType.NotificationSuccess);
@@ -258,6 +260,8 @@ public class BeforeBossProposalPopup : GUIPopup
     {
         if (cachedStatisticsManager.Gems >= SubscriptionManager.Instance.GemsPriceInsteadOfVideo)
         {
+            // Disabled at once so a repeated tap during the open sequence cannot pay twice.
+            continueForGemsButton.enabled = false;
             ChestHide(() =>
             {
                 // Gems are taken in the delayed callback, 2 s after the click; the balance was

@@ -420,7 +420,6 @@ public class BoosterChecker : MonoBehaviour
 		if (lastBoosterCurrencySequenceDate == CustomPlayerPrefs.DEFAULT_DATE || SingletonMonoBehaviour<StatisticsManager>.Instance.GetIsFreeBoosterAvailable(boosterType))
 		{
 			currentBoosterCurrencyType = BoosterCurrencyType.Free;
-			ShowBooster(BoosterCurrencyType.Free);
 		}
 		else if (SingletonMonoBehaviour<StatisticsManager>.Instance.GetBoosterCount(boosterType) > 0)
 		{
@@ -433,7 +432,9 @@ public class BoosterChecker : MonoBehaviour
 			{
 				currentBoosterCurrencyInfos.RemoveAt(0);
 			}
+			// CalculateCurrentBooster tells the listeners itself.
 			CalculateCurrentBooster();
+			return;
 		}
 		if (this.OnTypeChange != null)
 		{

@@ -251,8 +251,8 @@ public class DancersGenerator : MonoBehaviour
             // Each dancer state takes a run of dancersPerDancerState entries: with two per state,
             // state 3 reads indices 6 and 7.
             int dancerStateToIndex = dancersPerDancerState * dancerState;
-            // A unique dancer adds only one entry, so later states can run past the end; the index
-            // is clamped to the last entry instead of throwing.
+            // A state that yielded no dancer adds no entry, so later states can run past the end;
+            // the index is clamped to the last entry instead of throwing.
             if (dancerStateToIndex >= GeneratedDancers.Count)
             {
                 CustomDebug.LogWarning("Something wrong with dancers generation");
@@ -311,8 +311,8 @@ public class DancersGenerator : MonoBehaviour
             CharacterType leftDancer;
             CharacterType rightDancer;
             GenerateDifferentDancers(out leftDancer, out rightDancer, dancersOrder[i], generatedDancersCount);
-            // A state that yields no left dancer adds nothing; a unique dancer adds only its
-            // single entry even when two per state are expected.
+            // A state that yields no left dancer adds nothing; a unique dancer keeps its pair's
+            // second entry empty (None) when two per state are expected.
             if (leftDancer != CharacterType.None)
             {
                 generatedDancers.Add(leftDancer);

@@ -58,7 +58,8 @@ public class EffectsScale : MonoBehaviour
 			velocityOverLifetime.y = ScaleCurve(velocityOverLifetime.y, multiplier);
 			velocityOverLifetime.z = ScaleCurve(velocityOverLifetime.z, multiplier);
 
-			if (!isChildrenPositionScale)
+			// The root's own scale moves only its children, so its own position stays.
+			if (!isChildrenPositionScale && particleSystemItem.transform != transform)
 				particleSystemItem.transform.localPosition /= multiplier; 
 
 			// A playing system is restarted so the new start values apply to the particles it

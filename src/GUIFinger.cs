@@ -230,10 +230,10 @@ public class GUIFinger : MonoBehaviour
             if (particleSystemHandler == null)
             {
                 particleSystemHandler = ParticleSystemManager.CreateSystem(hold);
-                particleSystemHandler.CachedTransform.SetParent(effectTapTransform);
-                particleSystemHandler.CachedTransform.localPosition = Vector3.zero;
                 if (particleSystemHandler != null)
                 {
+                    particleSystemHandler.CachedTransform.SetParent(effectTapTransform);
+                    particleSystemHandler.CachedTransform.localPosition = Vector3.zero;
                     particleSystemHandler.Play(true);
                 }
             }

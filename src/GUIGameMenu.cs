@@ -82,6 +82,8 @@ public class GUIGameMenu : MonoBehaviour
 
 	private GameScreen gameScreen;
 
+	private bool isPrestigeButtonBouncing;
+
 	private Dictionary<ActionBoosterType, GUIBoosterButton> cachedBoostersButtons;
 
 	private List<Renderer> cachedRenderers = new List<Renderer>();
@@ -433,11 +435,14 @@ public class GUIGameMenu : MonoBehaviour
 	/// </summary>
 	private void BouncePrestigeButton()
 	{
-		if (SingletonMonoBehaviour<HouseManager>.Instance.IsProgressResetAvailable)
+		// One bounce chain at a time: a call while one runs leaves it to go on.
+		if (SingletonMonoBehaviour<HouseManager>.Instance.IsProgressResetAvailable && !isPrestigeButtonBouncing)
 		{
+			isPrestigeButtonBouncing = true;
 			prestigeButtonTween.enabled = true;
 			SingletonMonoBehaviour<Scheduler>.Instance.CallMethodWithDelay(this, delegate
 			{
+				isPrestigeButtonBouncing = false;
 				prestigeButtonTween.SetBeginStateImmediately();
 				BouncePrestigeButton();
 			}, 3f);
@@ -774,9 +779,9 @@ public class GUIGameMenu : MonoBehaviour
 		{
 			reputationControl.Show();
 		}
-		// This path shows the subscription control only when the boss buttons state is Leave and
-		// the current level is not a boss-dancers level.
-		if (diamondMembershipControl.IsHidden && SingletonMonoBehaviour<ProposalManager>.Instance.IsDiamondSubscribeButtonAvalaible && gameScreen != null && gameScreen.CurrentBossButtonsState == BossButtonsState.Leave && !SingletonMonoBehaviour<LevelsManager>.Instance.CurrentLevel.IsBossDancers)
+		// This path shows the subscription control only when the boss buttons state is not Leave
+		// and the current level is not a boss-dancers level.
+		if (diamondMembershipControl.IsHidden && SingletonMonoBehaviour<ProposalManager>.Instance.IsDiamondSubscribeButtonAvalaible && gameScreen != null && gameScreen.CurrentBossButtonsState != BossButtonsState.Leave && !SingletonMonoBehaviour<LevelsManager>.Instance.CurrentLevel.IsBossDancers)
 		{
 			diamondMembershipControl.Show();
 		}

@@ -64,6 +64,8 @@ public class GUIMenuCell : GUIContentCell
 		buyRealButton.OnClick -= BuyRealButton_OnClick;
 		buyCoinsButton.OnDown -= BuyCoinsButton_OnDown;
 		buyCoinsButton.OnUp -= BuyCoinsButton_OnUp;
+		// A hold cut off here never hears its release, so it ends now.
+		BuyCoinsButton_OnUp();
 		base.OnDisable();
 	}
 

@@ -428,6 +428,11 @@ public class GUIUpgradeCell : GUIMenuCell
 			SingletonMonoBehaviour<AchievementManager>.Instance.RegisterMoneyDenominationOpening(1);
 		}
 		
+		if(key == "money_count" && currentUpgrade.UpgradeKey == key)
+		{
+			SingletonMonoBehaviour<AchievementManager>.Instance.RegisterMoneyUpgrade(1);
+		}
+		
 		// Clothes upgrades are all upgrades except the two money ones.
 		var clothesUpgrades = SingletonMonoBehaviour<UpgradeManager>.Instance.Upgrades.FindAll(obj => obj.UpgradeKey != "denomination" && obj.UpgradeKey != "money_count");
 
@@ -436,7 +441,7 @@ public class GUIUpgradeCell : GUIMenuCell
 		var clothesLevel = int.MaxValue;
 		var skinLevel = int.MaxValue;
 		
-		if(clothesUpgrades != null && currentUpgrade.UpgradeKey == key)
+		if(clothesUpgrades != null && currentUpgrade.UpgradeKey == key && clothesUpgrades.Contains(currentUpgrade))
 		{
 			for (int i = 0, iMax = clothesUpgrades.Count; i < iMax; i++) 
 			{
@@ -494,7 +499,7 @@ public class GUIUpgradeCell : GUIMenuCell
 						});
 					}
 				}
-				else if(currentUpgrade.CanBuy)
+				else if(currentUpgrade.CurrentCurrencyType == CurrencyType.Gems ? currentUpgrade.CanBuyGems : currentUpgrade.CanBuy)
 				{
 					buyCoinsButton.enabled = true;
 				}

@@ -787,8 +787,9 @@ public class GameScreen : GUIScreen
     private void GUISlidingMenu_OnHideStart(GUISlidingMenu obj)
     {
         // This is the nested conditional form of the same mapping used in
-        // Level_OnForcedBossFightAvailable. It runs while isMenuOpen is still true, which the None
-        // case relies on to hide the membership button.
+        // Level_OnForcedBossFightAvailable. It runs once isMenuOpen is false, so the None case
+        // shows the membership button again.
+        isMenuOpen = false;
         CurrentBossButtonsState = isBossFightButtonAvailable ? isBossActive ? BossButtonsState.Leave : BossButtonsState.Fight : BossButtonsState.None;
         // With an active subscription, the membership button is hidden immediately after the None
         // state may have shown it.
@@ -796,8 +797,6 @@ public class GameScreen : GUIScreen
         {
             diamondMembershipControl.HideImmediately();
         }
-
-        isMenuOpen = false;
     }
 
     private void GUISlidingMenu_OnShow(GUISlidingMenu arg1, ShowedContentType arg2)

@@ -46,8 +46,8 @@ public class HouseTutorial : TutorialBase
     }
 
     /// <summary>
-    /// Input is disabled before the wait and re-enabled inside the popup callback, so if the active
-    /// screen is not the game screen input stays disabled.
+    /// Input is disabled before the wait and re-enabled inside the popup callback, or at once when
+    /// the active screen is not the game screen and no popup is shown.
     /// </summary>
     IEnumerator StartTutorialAfterDelay(float delay)
     {
@@ -68,6 +68,10 @@ public class HouseTutorial : TutorialBase
                 }
                 GUIManager.InputEnable(this);
             });
+        }
+        else
+        {
+            GUIManager.InputEnable(this);
         }
     }
 
@@ -98,6 +102,10 @@ public class HouseTutorial : TutorialBase
                 GUIManager.InputEnable(this);
             });
         }
+        else
+        {
+            GUIManager.InputEnable(this);
+        }
     }
 
     private IEnumerator ShowResetFingerAfterDelay(float delay)
@@ -126,6 +134,10 @@ public class HouseTutorial : TutorialBase
                 }
                 GUIManager.InputEnable(this);
             });
+        }
+        else
+        {
+            GUIManager.InputEnable(this);
         }
     }
 

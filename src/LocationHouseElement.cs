@@ -79,7 +79,8 @@ public class LocationHouseElement : MonoBehaviour
                 }
 
                 // The visual swap waits for the delay (0.5 s after an upgrade) so the effect
-                // starts before the new look appears.
+                // starts before the new look appears; it keeps this part's own level.
+                var partUpgradeLevel = currentUpgradeLevel;
                 SingletonMonoBehaviour<Scheduler>.Instance.CallMethodWithDelay(
                     this,
                     () =>
@@ -90,7 +91,7 @@ public class LocationHouseElement : MonoBehaviour
                             if (isElementPartAvailableOnCurrentUpgradeLevel)
                             {
                                 // Track 0, looping.
-                                currentPart.animation.State.SetAnimation(0, namesPerLevel[currentUpgradeLevel], true);
+                                currentPart.animation.State.SetAnimation(0, namesPerLevel[partUpgradeLevel], true);
                                 // Sorting order -1 places the part just behind other renderers on
                                 // the GUI_Screen layer.
                                 currentPart.animation.MeshRenderer.sortingLayerName = "GUI_Screen";
@@ -102,7 +103,7 @@ public class LocationHouseElement : MonoBehaviour
                             currentPart.sprite.gameObject.SetActive(isElementPartAvailableOnCurrentUpgradeLevel);
                             if (isElementPartAvailableOnCurrentUpgradeLevel)
                             {
-                                currentPart.sprite.SetSprite(namesPerLevel[currentUpgradeLevel]);
+                                currentPart.sprite.SetSprite(namesPerLevel[partUpgradeLevel]);
 
                                 currentPart.sprite.CachedRenderer.sortingLayerName = "GUI_Screen";
                                 currentPart.sprite.CachedRenderer.sortingOrder = -1;

@@ -97,7 +97,7 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager>
 
             for (int i = 0; i < repeatTime; i++)
             {
-                date = ChoseDate(fireDate).Add(repeatInterval);
+                date = date.Add(repeatInterval);
                 string key = ChoseNotificationString(type);
                 RegisterLocalNotification(notificationKey, key, LocalisationManager.LocalizedStringOrSource(key), date);
             }

@@ -91,7 +91,8 @@ public class RageEffect : MonoBehaviour
 
     private Color CalculateColor()
     {
-        var a = 1.0f;
+        // Non-additive alpha starts from the product's identity, additive from the sum's.
+        var a = additive ? 0.0f : 1.0f;
         var result = new Color(0f, 0f, 0f, 0f);
         for (int i = 0; i < timers.Count; i++)
         {

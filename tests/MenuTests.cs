@@ -65,6 +65,18 @@ public class MenuTests
         int level = moneyCount.UpgradeLevel;
         Assert.Contains("takes no press now", game.Run("click " + buy));
         Assert.Equal(level, moneyCount.UpgradeLevel);
+        // A hold cut off by the panel closing (with no first offer to take the finger) ends with it:
+        // no purchase once the panel is back.
+        stats.Coins = 1000;
+        stats.IsFirstSubscribeShown = true;
+        var item = GameObject.Find(buy).GetComponent<tk2dUIItem>();
+        tk2dUIManager.Instance.PressItem(item, new tk2dUITouch(TouchPhase.Began, 1, Vector2.zero, 0f));
+        game.Run("click GUI Camera/GUI/Game Screen/Sliding Menu/close", "wait 0.5");
+        tk2dUIManager.Instance.ReleaseItem(item);
+        level = moneyCount.UpgradeLevel;
+        ShowContent(game, ShowedContentType.Upgrade);
+        game.Run("wait 1");
+        Assert.Equal(level, moneyCount.UpgradeLevel);
 
         float touches = BoosterManager.Instance.BoosterMoneyGun.TouchesPerSecond;
         var gemsBuy = Cell(ShowedContentType.Upgrade, UpgradeKeys.AUTOTAP_DAMAGE, "buy");
@@ -207,6 +219,10 @@ public class MenuTests
         stats.Coins = 1000;
         ShowContent(game, ShowedContentType.Upgrade);
         game.Run("click " + Cell(ShowedContentType.Upgrade, UpgradeKeys.RAPPER_OUTERWEAR, "buy"));
+        Assert.Equal(1, Progress("clothes_upgrade_achievement"));
+        // A bankroll upgrade is a money upgrade, not clothes.
+        game.Run("click " + Cell(ShowedContentType.Upgrade, UpgradeKeys.MONEY_COUNT, "buy"));
+        Assert.Equal(1, Progress(AchievementKeys.MONEY_UPGRADE));
         Assert.Equal(1, Progress("clothes_upgrade_achievement"));
         OpenAllBoosters(game);
         game.Run("click " + Boosters + "Autotap");
@@ -359,6 +375,9 @@ public class MenuTests
         Assert.True(tk2dUIManager.Instance.InputEnabled);
         game.Run("click close", "wait 0.5", "click upgrade", "wait 0.5", "click upgrade", "wait 0.5");
         Assert.DoesNotContain("[popup", game.Run("show"));
+        // The panel's own close button brings the membership button back too.
+        game.Run("click upgrade", "wait 0.5", "click close", "wait 0.5");
+        Assert.Contains("diamond_membership <button_diamond_membership> [button]", game.Run("show"));
 
         var output = game.Run("click diamond_membership", "wait 0.5", "show").Replace("\r", "");
         Assert.Contains("    trial [button]\n      price\n        label \"$7.99\"", output);

@@ -46,6 +46,7 @@ public class SettingsTests
         outerwear.UpgradeLevel = 2;
         critical.UpgradeLevel = 20;
         stats.LevelStage = 3;
+        CustomPlayerPrefs.SetInt(GamePrefs.TOTAL_MINUTES_INGAME, 5);
         float outerwearCoins = outerwear.UpgradeCoins, criticalChance = BoosterManager.Instance.BoosterX2Damage.CurrentCritChance;
 
         OpenSettings(game);
@@ -60,8 +61,10 @@ public class SettingsTests
         outerwear.UpgradeLevel = 0;
         critical.UpgradeLevel = 0;
         stats.LevelStage = 1;
+        CustomPlayerPrefs.SetInt(GamePrefs.TOTAL_MINUTES_INGAME, 0);
         output = game.Run("click load_from_cloud", "wait 0.5", "show");
         Assert.Equal(500, stats.Coins);
+        Assert.Equal(5, stats.TotalInGameMinutes);
         Assert.Equal(3, stats.LevelStage);
         Assert.Equal(2, outerwear.UpgradeLevel);
         // What the upgrades give comes back with them.

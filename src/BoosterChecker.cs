@@ -304,11 +304,11 @@ public class BoosterChecker : MonoBehaviour
 			return;
 		}
 		FillBoosterCurrency();
-		int num = GetSumBoostersDuration(currentBoosterCurrencyInfos, videoDurationSec, BoosterCurrencyType.Video);
-		num += GetSumBoostersDuration(currentBoosterCurrencyInfos, rateUsDurationSec, BoosterCurrencyType.RateUs);
-		num += GetSumBoostersDuration(currentBoosterCurrencyInfos, sharingDurationSec, BoosterCurrencyType.Sharing);
-		num += GetSumBoostersDuration(currentBoosterCurrencyInfos, gemsDurationSec, BoosterCurrencyType.Gems);
-		num += GetSumBoostersDuration(currentBoosterCurrencyInfos, inviteDurationSec, BoosterCurrencyType.Invite);
+		int cycleDurationSec = GetSumBoostersDuration(currentBoosterCurrencyInfos, videoDurationSec, BoosterCurrencyType.Video);
+		cycleDurationSec += GetSumBoostersDuration(currentBoosterCurrencyInfos, rateUsDurationSec, BoosterCurrencyType.RateUs);
+		cycleDurationSec += GetSumBoostersDuration(currentBoosterCurrencyInfos, sharingDurationSec, BoosterCurrencyType.Sharing);
+		cycleDurationSec += GetSumBoostersDuration(currentBoosterCurrencyInfos, gemsDurationSec, BoosterCurrencyType.Gems);
+		cycleDurationSec += GetSumBoostersDuration(currentBoosterCurrencyInfos, inviteDurationSec, BoosterCurrencyType.Invite);
 		DateTime lastBoosterCurrencySequenceDate = SingletonMonoBehaviour<StatisticsManager>.Instance.GetLastBoosterCurrencySequenceDate(boosterType);
 		// With no recorded sequence date, or with the free flag set, the free offer wins and no
 		// timer is started.
@@ -318,15 +318,15 @@ public class BoosterChecker : MonoBehaviour
 			ShowBooster(BoosterCurrencyType.Free);
 			return;
 		}
-		int num2 = (int)SingletonMonoBehaviour<StatisticsManager>.Instance.CurrentTime.Subtract(lastBoosterCurrencySequenceDate).TotalSeconds;
+		int elapsedSec = (int)SingletonMonoBehaviour<StatisticsManager>.Instance.CurrentTime.Subtract(lastBoosterCurrencySequenceDate).TotalSeconds;
 		// Wraps the seconds elapsed since the sequence date onto one full cycle of paid offers.
 		// For example, entries totalling 210 s with 500 s elapsed give an offset of 80 s into the
 		// cycle. Only Video, RateUs, Sharing, Gems and Invite add to the cycle length; Free and
 		// Earned count for nothing.
-		int num3 = (int)Mathf.Repeat(num2, num);
-		int num4 = 0;
+		int cycleOffsetSec = (int)Mathf.Repeat(elapsedSec, cycleDurationSec);
+		int passedDurationSec = 0;
 		currentBoosterCurrencyType = currentBoosterCurrencyInfos.FirstObject().type;
-		int num5 = 0;
+		int currentIndex = 0;
 		int i = 0;
 		// Walks the sorted entries, adding each entry's duration to the running total while the
 		// offset exceeds that total plus the entry's duration. The entry the walk stops at gives
@@ -337,31 +337,31 @@ public class BoosterChecker : MonoBehaviour
 			if (boosterCurrencyInfo != null)
 			{
 				int durationSec = GetDurationSec(boosterCurrencyInfo.type);
-				if (num3 > num4 + durationSec)
+				if (cycleOffsetSec > passedDurationSec + durationSec)
 				{
-					num4 += durationSec;
+					passedDurationSec += durationSec;
 				}
 				else
 				{
 					currentBoosterCurrencyType = boosterCurrencyInfo.type;
-					num5 = i;
+					currentIndex = i;
 					break;
 				}
 			}
 		}
 		// Drops the entries ahead of the chosen index, so the head of the list matches the current
 		// type.
-		currentBoosterCurrencyInfos.RemoveRange(0, num5);
+		currentBoosterCurrencyInfos.RemoveRange(0, currentIndex);
 		// The part of the offset not covered by the running total is used to fast-forward the
 		// chosen timer.
-		int time = num3 - num4;
-		Timer value = null;
-		if (cachedTimers.TryGetValue(currentBoosterCurrencyType, out value))
+		int time = cycleOffsetSec - passedDurationSec;
+		Timer timer = null;
+		if (cachedTimers.TryGetValue(currentBoosterCurrencyType, out timer))
 		{
 			// The timer is started before it is advanced, so the elapsed seconds count toward its
 			// current run.
-			value.Start();
-			value.Update(time);
+			timer.Start();
+			timer.Update(time);
 		}
 		else
 		{
@@ -792,26 +792,26 @@ public class BoosterChecker : MonoBehaviour
 	{
 		// The check looks at the head entry before filtering, so the offer changes only when the
 		// entry now shown has become unavailable.
-		bool flag = false;
+		bool isHeadUnavailable = false;
 		if (currentBoosterCurrencyInfos.Count > 0)
 		{
 			BoosterCurrencyInfo boosterCurrencyInfo = currentBoosterCurrencyInfos.Peek();
 			switch (boosterCurrencyInfo.type)
 			{
 			case BoosterCurrencyType.Free:
-				flag = !SingletonMonoBehaviour<StatisticsManager>.Instance.GetIsFreeBoosterAvailable(boosterType);
+				isHeadUnavailable = !SingletonMonoBehaviour<StatisticsManager>.Instance.GetIsFreeBoosterAvailable(boosterType);
 				break;
 			case BoosterCurrencyType.Video:
-				flag = SingletonMonoBehaviour<StatisticsManager>.Instance.IsNoADSEnable;
+				isHeadUnavailable = SingletonMonoBehaviour<StatisticsManager>.Instance.IsNoADSEnable;
 				break;
 			case BoosterCurrencyType.RateUs:
-				flag = !SingletonMonoBehaviour<RateMeManager>.Instance.IsRateItunesAvailable;
+				isHeadUnavailable = !SingletonMonoBehaviour<RateMeManager>.Instance.IsRateItunesAvailable;
 				break;
 			case BoosterCurrencyType.Sharing:
-				flag = SingletonMonoBehaviour<SubscribeManager>.Instance.IsUserSubscribe;
+				isHeadUnavailable = SingletonMonoBehaviour<SubscribeManager>.Instance.IsUserSubscribe;
 				break;
 			case BoosterCurrencyType.Invite:
-				flag = SingletonMonoBehaviour<StatisticsManager>.Instance.InvitesCount >= SingletonMonoBehaviour<InviteManager>.Instance.TotalInvitesCount;
+				isHeadUnavailable = SingletonMonoBehaviour<StatisticsManager>.Instance.InvitesCount >= SingletonMonoBehaviour<InviteManager>.Instance.TotalInvitesCount;
 				break;
 			}
 		}
@@ -836,7 +836,7 @@ public class BoosterChecker : MonoBehaviour
 		{
 			currentBoosterCurrencyInfos.RemoveAll((BoosterCurrencyInfo curInfo) => curInfo.type == BoosterCurrencyType.Sharing);
 		}
-		if (flag)
+		if (isHeadUnavailable)
 		{
 			GetNextBoosterCurrencyTupe();
 		}

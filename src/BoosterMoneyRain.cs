@@ -86,8 +86,8 @@ public class BoosterMoneyRain : Booster
         {
             List<ShopContent> shopContents = ScriptableSingleton<ShopContentList>.Instance.ShopContents;
             BoosterUpgrade boosterUpgrade = shopContents.Find((ShopContent obj) => {
-                BoosterUpgrade cast2 = obj as BoosterUpgrade;
-                return cast2 != null ? cast2.ContentKey == "money_rain_duration" : false;
+                BoosterUpgrade durationUpgrade = obj as BoosterUpgrade;
+                return durationUpgrade != null ? durationUpgrade.ContentKey == "money_rain_duration" : false;
             } ) as BoosterUpgrade;
             float currentDurationIncreaseVariantValue = 0f;
             if (boosterUpgrade != null && boosterUpgrade.IsBought)

@@ -181,10 +181,10 @@ public class GameScreen : GUIScreen
                 cachedAnnouncerComposite = new Dictionary<AnnouncerCompositeType, AnnouncerCompositeInfo>(new AnnouncerCompositeTypeComparer());
                 for (int i = 0, n = announcerCompositeInfos.Count; i < n; i++)
                 {
-                    var temp = announcerCompositeInfos[i];
-                    if (temp != null && !cachedAnnouncerComposite.ContainsKey(temp.type))
+                    var compositeInfo = announcerCompositeInfos[i];
+                    if (compositeInfo != null && !cachedAnnouncerComposite.ContainsKey(compositeInfo.type))
                     {
-                        cachedAnnouncerComposite.Add(temp.type, temp);
+                        cachedAnnouncerComposite.Add(compositeInfo.type, compositeInfo);
                     }
                 }
             }
@@ -486,11 +486,11 @@ public class GameScreen : GUIScreen
             var tweens = announcerControl.TweensData;
             for (int i = 0, n = tweens.Count; i < n; i++)
             {
-                var temp = tweens[i];
-                if (temp != null)
+                var tweenData = tweens[i];
+                if (tweenData != null)
                 {
-                    temp.tween.duration = announcerShowDuration;
-                    temp.showDelay = announcerShowDelay;
+                    tweenData.tween.duration = announcerShowDuration;
+                    tweenData.showDelay = announcerShowDelay;
                 }
             }
         }
@@ -499,11 +499,11 @@ public class GameScreen : GUIScreen
             var tweens = announcerControl.TweensData;
             for (int i = 0, n = tweens.Count; i < n; i++)
             {
-                var temp = tweens[i];
-                if (temp != null)
+                var tweenData = tweens[i];
+                if (tweenData != null)
                 {
-                    temp.tween.duration = 1.2f;
-                    temp.showDelay = 0.0f;
+                    tweenData.tween.duration = 1.2f;
+                    tweenData.showDelay = 0.0f;
                 }
             }
         }
@@ -718,16 +718,16 @@ public class GameScreen : GUIScreen
     {
         // This is the fraction of health left, in the range 0 to 1, for example 30 of 120 gives
         // 0.25. The fill uses the fraction and the label uses the raw value.
-        float temp = (currentHealth / totalHealth);
+        float healthFraction = (currentHealth / totalHealth);
 
         switch (currentLevelState)
         {
             case LevelState.UsualDancers:
-                GUIHealthBar touch = isLeft ? leftHealthBar : rightHealthBar;
-                touch.SetHealthValue(temp, currentHealth);
+                GUIHealthBar healthBar = isLeft ? leftHealthBar : rightHealthBar;
+                healthBar.SetHealthValue(healthFraction, currentHealth);
                 break;
             case LevelState.BossDancers:
-                bossHealthBar.SetHealthValue(temp, currentHealth);
+                bossHealthBar.SetHealthValue(healthFraction, currentHealth);
                 break;
         }
     }
@@ -737,8 +737,8 @@ public class GameScreen : GUIScreen
         switch (currentLevelState)
         {
             case LevelState.UsualDancers:
-                GUIHealthBar temp = isLeft ? leftHealthBar : rightHealthBar;
-                temp.Hide(false);
+                GUIHealthBar healthBar = isLeft ? leftHealthBar : rightHealthBar;
+                healthBar.Hide(false);
                 break;
             case LevelState.BossDancers:
                 bossHealthBar.Hide(false);
@@ -751,20 +751,20 @@ public class GameScreen : GUIScreen
         // This converts the world position from the game camera to screen space, then into the GUI
         // camera's world space, so the bar sits over the character. The z value is zeroed to keep
         // the bar on the GUI plane.
-        Vector3 temp = SingletonMonoBehaviour<CameraController>.Instance.CachedMainCamera.ScreenCamera.WorldToScreenPoint(position);
-        temp = GUIManager.GUICamera.ScreenCamera.ScreenToWorldPoint(temp);
-        temp.z = 0;
+        Vector3 barPosition = SingletonMonoBehaviour<CameraController>.Instance.CachedMainCamera.ScreenCamera.WorldToScreenPoint(position);
+        barPosition = GUIManager.GUICamera.ScreenCamera.ScreenToWorldPoint(barPosition);
+        barPosition.z = 0;
 
         switch (currentLevelState)
         {
             case LevelState.UsualDancers:
                 GUIHealthBar guiBar = isLeft ? leftHealthBar : rightHealthBar;
-                guiBar.CachedTransform.position = temp;
+                guiBar.CachedTransform.position = barPosition;
                 guiBar.SetHealthValue(1.0f, totalHealth);
                 guiBar.Show(false);
                 break;
             case LevelState.BossDancers:
-                bossHealthBar.CachedTransform.position = temp;
+                bossHealthBar.CachedTransform.position = barPosition;
                 bossHealthBar.Show(false);
                 bossHealthBar.SetHealthValue(1.0f, totalHealth);
                 bossHealthBar.IsBoostersEventSended = false;

@@ -93,7 +93,7 @@ public class Upgrade :
 		{
 			// This scales the per-level step by the current level, so level 0 gives the step times
 			// zero.
-			return this.boosterUpgradeStep * (float) this.UpgradeLevel;
+			return this.boosterUpgradeStep * this.UpgradeLevel;
 		}
 	}
 
@@ -177,16 +177,16 @@ public class Upgrade :
 		}
 		set
 		{
-			// Only a real change stores, recalculates the caches and fires OnUpgrade. The flag is
-			// true when the current step changed. Negative values are stored as 0.
+			// Only a real change stores, recalculates the caches and fires OnUpgrade, telling whether
+			// the current step changed. Negative values are stored as 0.
 			if (this.UpgradeLevel != value)
 			{
-				value = UnityEngine.Mathf.Clamp(value, 0, 2147483647);
+				value = UnityEngine.Mathf.Clamp(value, 0, int.MaxValue);
 				StatisticsManager.Instance.SetUpgradeLevel(this.upgradeKey, value);
-				bool flag = this.CalculateCachedSteps();
+				bool isStepChanged = this.CalculateCachedSteps();
 				if (Upgrade.OnUpgrade != null)
 				{
-					Upgrade.OnUpgrade(this.upgradeKey, flag);
+					Upgrade.OnUpgrade(this.upgradeKey, isStepChanged);
 				}
 			}
 		}
@@ -202,7 +202,7 @@ public class Upgrade :
 		{
 			if (this.UpgradeLevelBeforeProgressReset != value)
 			{
-				value = UnityEngine.Mathf.Clamp(value, 0, 2147483647);
+				value = UnityEngine.Mathf.Clamp(value, 0, int.MaxValue);
 				StatisticsManager.Instance.SetUpgradeLevelBeforeProgressReset(this.upgradeKey, value);
 			}
 		}
@@ -305,7 +305,7 @@ public class Upgrade :
 			{
 				// Fraction of the way from the current step to the next, e.g. steps at 10 and 20
 				// with level 15 give 0.5. On the last step it is 0.
-				result = (float)(this.UpgradeLevel - this.cachedCurrentStep.upgradeLevel) / (float)(this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
+				result = (float)(this.UpgradeLevel - this.cachedCurrentStep.upgradeLevel) / (this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
 			}
 			return result;
 		}
@@ -413,20 +413,20 @@ public class Upgrade :
 	/// </summary>
 	public float CalculateDamageStep(int lastJumpLevel)
 	{
-		float num = 0f;
+		float damageStep = 0f;
 		if (this.catDamageInfos.Length > 1 && lastJumpLevel < this.catDamageInfos.Length - 1)
 		{
 			int jumpLevel = this.catDamageInfos[lastJumpLevel].jumpLevel;
-			int jumpLevel2 = this.catDamageInfos[lastJumpLevel + 1].jumpLevel;
-			float deafaultDamage = this.catDamageInfos[lastJumpLevel].deafaultDamage;
-			float deafaultDamage2 = this.catDamageInfos[lastJumpLevel + 1].deafaultDamage;
-			float num2 = (deafaultDamage2 - deafaultDamage) / (1.5f * (float)(jumpLevel2 - jumpLevel));
+			int nextJumpLevel = this.catDamageInfos[lastJumpLevel + 1].jumpLevel;
+			float defaultDamage = this.catDamageInfos[lastJumpLevel].deafaultDamage;
+			float nextDefaultDamage = this.catDamageInfos[lastJumpLevel + 1].deafaultDamage;
+			float damagePerLevel = (nextDefaultDamage - defaultDamage) / (1.5f * (nextJumpLevel - jumpLevel));
 			for (int i = 0; i < this.UpgradeLevel - this.catDamageInfos[lastJumpLevel].jumpLevel; i++)
 			{
-				num += num2;
+				damageStep += damagePerLevel;
 			}
 		}
-		return num;
+		return damageStep;
 	}
 
 	/// <summary>
@@ -434,7 +434,7 @@ public class Upgrade :
 	/// </summary>
 	private int CalculateCount(int currentLevel)
 	{
-		int num = 0;
+		int totalCount = 0;
 		int i = 0;
 		int count = this.upgradeSteps.Count;
 		while (i < count)
@@ -442,11 +442,11 @@ public class Upgrade :
 			UpgradeStep upgradeStep = this.upgradeSteps[i];
 			if (currentLevel >= upgradeStep.upgradeLevel)
 			{
-				num += upgradeStep.count;
+				totalCount += upgradeStep.count;
 			}
 			i++;
 		}
-		return num;
+		return totalCount;
 	}
 
 	/// <summary>
@@ -457,8 +457,8 @@ public class Upgrade :
 	{
 		int upgradeLevel = this.UpgradeLevel;
 		// This keeps a high-water mark, since it never drops below its stored value.
-		this.UpgradeLevelBeforeProgressReset = UnityEngine.Mathf.Clamp(upgradeLevel, this.UpgradeLevelBeforeProgressReset, 2147483647);
-		UpgradeStep upgradeStep = this.cachedCurrentStep;
+		this.UpgradeLevelBeforeProgressReset = UnityEngine.Mathf.Clamp(upgradeLevel, this.UpgradeLevelBeforeProgressReset, int.MaxValue);
+		UpgradeStep oldCurrentStep = this.cachedCurrentStep;
 		this.cachedPreviousStep = null;
 		this.cachedCurrentStep = null;
 		this.cachedNextStep = null;
@@ -487,7 +487,7 @@ public class Upgrade :
 			j++;
 		}
 		// For example, startPrice 100, multiplier 1.15 and level 2 give 132.25.
-		this.currentPrice = this.startPrice * UnityEngine.Mathf.Pow(this.priceMultiplier, (float)upgradeLevel);
+		this.currentPrice = this.startPrice * UnityEngine.Mathf.Pow(this.priceMultiplier, upgradeLevel);
 		this.currentCoins = 1f;
 		int k = 0;
 		int count3 = this.upgradeSteps.Count;
@@ -502,36 +502,35 @@ public class Upgrade :
 		}
 		// For example, reached step multipliers 2 and 3, level 4 and startCoins 5 give 6 * 4 * 5 =
 		// 120. Level 0 always gives 0.
-		this.currentCoins *= (float)upgradeLevel * this.startCoins;
+		this.currentCoins *= upgradeLevel * this.startCoins;
 		if (this.cachedCurrentStep != null)
 		{
-			float num = 0f;
-			float b = (float)this.CalculateCount(upgradeLevel);
-			float num2 = b;
+			float fraction = 0f;
+			float fromValue = this.CalculateCount(upgradeLevel);
+			float toValue = fromValue;
 			if (this.cachedNextStep != null)
 			{
-				num = (float)(upgradeLevel - this.cachedCurrentStep.upgradeLevel) / (float)(this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
-				num2 = (float)this.CalculateCount(this.cachedNextStep.upgradeLevel);
+				fraction = (float)(upgradeLevel - this.cachedCurrentStep.upgradeLevel) / (this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
+				toValue = this.CalculateCount(this.cachedNextStep.upgradeLevel);
 			}
 			// Mathf.Lerp clamps the fraction to 0..1. On the last step both ends are equal.
-			this.currentMoneyCount = UnityEngine.Mathf.Lerp(b, num2, num);
-			num = 0f;
-			b = (float)this.cachedCurrentStep.count;
-			num2 = b;
+			this.currentMoneyCount = UnityEngine.Mathf.Lerp(fromValue, toValue, fraction);
+			fraction = 0f;
+			fromValue = this.cachedCurrentStep.count;
+			toValue = fromValue;
 			if (this.cachedNextStep != null)
 			{
-				num = (float)(upgradeLevel - this.cachedCurrentStep.upgradeLevel) / (float)(this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
-				num2 = (float)this.cachedNextStep.count;
+				fraction = (float)(upgradeLevel - this.cachedCurrentStep.upgradeLevel) / (this.cachedNextStep.upgradeLevel - this.cachedCurrentStep.upgradeLevel);
+				toValue = this.cachedNextStep.count;
 			}
-			this.currentMoneyDenomination = UnityEngine.Mathf.Lerp(b, num2, num);
+			this.currentMoneyDenomination = UnityEngine.Mathf.Lerp(fromValue, toValue, fraction);
 		}
-		// Casting to object compares references, bypassing any == overload on UpgradeStep.
-		return (object)upgradeStep != (object)this.cachedCurrentStep;
+		return oldCurrentStep != this.cachedCurrentStep;
 	}
 
 	private float CalculateCatDamage()
 	{
-		float num = 0f;
+		float catDamage = 0f;
 		int jumpLevel = 0;
 		// Past the last jump level, the last entry is used and its step bonus is 0. Below the
 		// first one, index 0 is used. An empty array throws.
@@ -549,10 +548,10 @@ public class Upgrade :
 				}
 			}
 		}
-		float num2 = this.CalculateDamageStep(jumpLevel);
-		num += this.catDamageInfos[jumpLevel].deafaultDamage + num2;
-		num *= ScriptableSingleton<HouseUpgradesList>.Instance.GetUpgradeMultiplierByKey("statue");
+		float damageStep = this.CalculateDamageStep(jumpLevel);
+		catDamage += this.catDamageInfos[jumpLevel].deafaultDamage + damageStep;
+		catDamage *= ScriptableSingleton<HouseUpgradesList>.Instance.GetUpgradeMultiplierByKey("statue");
 		// The damage is scaled by the "statue" multiplier, then tripled.
-		return num *= 3f;
+		return catDamage *= 3f;
 	}
 }

@@ -76,7 +76,7 @@ public class GUIHouseUpgradeCell : GUIContentCell
 		stringBuilder.Append(currentUpgrade.Description);
         // The current bonus is the multiplier times the level, with the level clamped to
         // 0..MaxLevelUpgrade; for example, 0.5 × level 3 appends 1.5.
-        stringBuilder.Append (currentUpgrade.HouseUpgradeMultiplier * Mathf.Clamp ((float)currentUpgrade.UpgradeLevel, 0f, (float)currentUpgrade.MaxLevelUpgrade));
+        stringBuilder.Append (currentUpgrade.HouseUpgradeMultiplier * Mathf.Clamp (currentUpgrade.UpgradeLevel, 0f, currentUpgrade.MaxLevelUpgrade));
 		labelDescription.text = stringBuilder.ToString();
 
 		bool isSequential = false;
@@ -110,7 +110,7 @@ public class GUIHouseUpgradeCell : GUIContentCell
 		needPrestigePriceLabel.text = currentUpgrade.UpgradePrice.ToString();
 
 		// MaxLevelUpgrade of 0 would divide by zero and give NaN or infinity here.
-		progressBar.fillAmount = (float)currentUpgrade.UpgradeLevel / (float)currentUpgrade.MaxLevelUpgrade;
+		progressBar.fillAmount = (float)currentUpgrade.UpgradeLevel / currentUpgrade.MaxLevelUpgrade;
 		// The bar is hidden only for an available upgrade that is fully upgraded; locked ones
 		// still show it.
 		progressBarRoot.gameObject.SetActive(!isSequential || currentUpgrade.IsOpen);

@@ -67,8 +67,7 @@ public sealed class LLAppodealManager
 	{
 		get
 		{
-			bool result = true;
-			return result;
+			return true;
 		}
 	}
 	
@@ -80,9 +79,7 @@ public sealed class LLAppodealManager
 		get
 		{
 			
-			bool result = true;
-			result = LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_VIDEO_AVALAIBLE); 
-			return result;
+			return LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_VIDEO_AVALAIBLE);
 		}
 	}
 	
@@ -90,9 +87,7 @@ public sealed class LLAppodealManager
 	{
 		get
 		{
-			bool result = true;
-			result = LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_INTERSTITIAL_AVALAIBLE);
-			return result;
+			return LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_INTERSTITIAL_AVALAIBLE);
 		}
 	}
 	
@@ -100,9 +95,7 @@ public sealed class LLAppodealManager
 	{
 		get
 		{
-			bool result = true;
-			result = LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_BANNER_AVALAIBLE);
-			return result;
+			return LLAndroidJavaSingletone<LLAppodealManager>.CallStatic<bool>(METHOD_IS_BANNER_AVALAIBLE);
 		}
 	}
 	
@@ -160,9 +153,8 @@ public sealed class LLAppodealManager
 	/// </summary>
 	public static bool ShowBanner()
 	{
-		bool result = true;
 		LLAndroidJavaSingletone<LLAppodealManager>.CallStatic(METHOD_SHOW_BANNER);
-		return result;
+		return true;
 	}
 	
 	public static void HideBanner()
@@ -175,22 +167,19 @@ public sealed class LLAppodealManager
 	/// </summary>
 	public static bool ShowInterstitial()
 	{
-		bool result = true;
 		LLAndroidJavaSingletone<LLAppodealManager>.CallStatic(METHOD_SHOW_INTERSTITIAL);
-		return result;
+		return true;
 	}
 	
 	public static bool ShowSkippableVideo()
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 	
 	public static bool ShowNonSkipableVideo()
 	{
-		bool result = true;
 		LLAndroidJavaSingletone<LLAppodealManager>.CallStatic(METHOD_SHOW_VIDEO);
-		return result;
+		return true;
 	}
 	
 	public static string GetVersion()

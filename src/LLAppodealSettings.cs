@@ -69,9 +69,8 @@ public class LLAppodealSettings  : ScriptableSingleton<LLAppodealSettings>
 	public BannerType bannerType;
 	
 	/// <summary>
-	/// The literals match the constants: 1 INTERSTITIAL, 4 BANNER, 2 SKIPPABLE_VIDEO, 128
-	/// NON_SKIPPABLE_VIDEO. Example: interstitial plus banner gives 5. The banner position never
-	/// enters this mask; TypeBanner supplies it.
+	/// Example: interstitial plus banner gives 5. The banner position never enters this mask;
+	/// TypeBanner supplies it.
 	/// </summary>
 	public int TypeAd
 	{
@@ -80,19 +79,19 @@ public class LLAppodealSettings  : ScriptableSingleton<LLAppodealSettings>
 			int result = 0;
 			if(this.interstitial)
 			{
-				result |= 1;
+				result |= INTERSTITIAL;
 			}
 			if(this.banner)
 			{
-				result |= 4;
+				result |= BANNER;
 			}
 			if(this.skippableVideo)
 			{
-				result |= 2;
+				result |= SKIPPABLE_VIDEO;
 			}
 			if(this.nonSkippableVideo)
 			{
-				result |= 128;
+				result |= NON_SKIPPABLE_VIDEO;
 			}
 			return result;
 		}

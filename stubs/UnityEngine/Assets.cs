@@ -85,7 +85,7 @@ namespace UnityEngine
                 // A whole prefab (with its "components") for either type; else one component's fields.
                 bool isPrefab = type == typeof(GameObject) || doc.RootElement.TryGetProperty("components", out _);
                 var go = JsonUtility.ReadGameObject(doc.RootElement, Path.GetFileName(path), isPrefab ? null : type);
-                result = type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+                result = type == typeof(GameObject) ? go : go.GetComponent(type);
             }
             else
             {

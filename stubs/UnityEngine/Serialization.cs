@@ -145,7 +145,7 @@ namespace UnityEngine
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component c && !(c is Transform))
                     CopyFields(c, pair.Value, map);
-            Vector3 worldPosition = source.transform.position, worldScale = source.transform.lossyScale;
+            Vector3 worldPosition = source.transform.position;
             Quaternion worldRotation = source.transform.rotation;
             root.isAsset = false;
             if (parent != null)

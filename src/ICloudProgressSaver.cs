@@ -24,8 +24,7 @@ public class ICloudProgressSaver : ProgressSaver
     {
         get
         {
-            bool isLoaded = LLSavedGamesGPGS.IsLoaded;
-            return isLoaded;
+            return LLSavedGamesGPGS.IsLoaded;
         }
     }
 

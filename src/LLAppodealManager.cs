@@ -184,8 +184,7 @@ public sealed class LLAppodealManager
 	
 	public static string GetVersion()
 	{
-		string result = string.Empty;
-		return result;
+		return string.Empty;
 	}
 	
 	/// <summary>

@@ -76,7 +76,7 @@ public class LLAppodealSettings  : ScriptableSingleton<LLAppodealSettings>
 	{
 		get
 		{
-			int result = 0;
+			int result = NONE;
 			if(this.interstitial)
 			{
 				result |= INTERSTITIAL;

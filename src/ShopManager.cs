@@ -265,7 +265,6 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
     {
         get
         {
-            bool allReceived = true;
             foreach (var item in StoreItems.ToArray())
             {
                 if (!LLStoreManager.IsAvailableProduct(item.BundleShopItemID))
@@ -274,7 +273,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
                 }
             }
 
-            return allReceived;
+            return true;
         }
     }
 

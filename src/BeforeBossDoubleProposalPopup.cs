@@ -9,8 +9,8 @@ using UnityEngine;
 [UsedImplicitly]
 public class BeforeBossDoubleProposalPopup : GUIPopup
 {
-    private const string BOOSTER_COUNT_PREFIX = "x";
-    private const string BOOSTER_CAT_PREFIX = " hours";
+    private const string BOOSTER_COUNT_SUFFIX = "x";
+    private const string DOUBLE_DAMAGE_HOURS_SUFFIX = " hours";
     private const string GEMS_SPRITE_NAME = "chest_icon_reputation_gems";
     private const string GEMS_LABEL = "ui.before.boss.money.gems.description";
 
@@ -93,11 +93,11 @@ public class BeforeBossDoubleProposalPopup : GUIPopup
                             : 1 + ScriptableSingleton<HouseUpgradesList>.Instance.GetUpgradeLevelByKey("cat_statue"));
                     // Double damage is shown with one decimal, so 2.57 hours reads "2.5 hours";
                     // other types are shown as a count with an "x" after it.
-                    var musicalNotation = rewardInfo[i].type != RewardType.DoubleDamage
+                    var rewardAmountText = rewardInfo[i].type != RewardType.DoubleDamage
                         ? currentReward.ToString()
                         : Mathf.FloorToInt(currentReward) + "." + Mathf.FloorToInt(currentReward * 10) % 10;
-                    rewardLabel.text = musicalNotation + (rewardInfo[i].type != RewardType.DoubleDamage ? BOOSTER_COUNT_PREFIX : BOOSTER_CAT_PREFIX);
-                    rewardLabelShadow.text = musicalNotation + (rewardInfo[i].type != RewardType.DoubleDamage ? BOOSTER_COUNT_PREFIX : BOOSTER_CAT_PREFIX);
+                    rewardLabel.text = rewardAmountText + (rewardInfo[i].type != RewardType.DoubleDamage ? BOOSTER_COUNT_SUFFIX : DOUBLE_DAMAGE_HOURS_SUFFIX);
+                    rewardLabelShadow.text = rewardAmountText + (rewardInfo[i].type != RewardType.DoubleDamage ? BOOSTER_COUNT_SUFFIX : DOUBLE_DAMAGE_HOURS_SUFFIX);
                     rewardSprite.SetSprite(rewardInfo[i].spriteName);
                     boosterControl.Show(a =>
                     {

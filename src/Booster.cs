@@ -102,7 +102,7 @@ public class Booster : MonoBehaviour {
         }
     }
 
-    private void Upgrade_OnUpgrade(string upgradeKey, bool answer) {
+    private void Upgrade_OnUpgrade(string upgradeKey, bool isStepChanged) {
         // Re-derives the upgrade-dependent values whenever this booster's own upgrade changes.
         if(upgradeKey == upgrade.UpgradeKey) {
             Initialize();

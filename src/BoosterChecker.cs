@@ -195,9 +195,9 @@ public class BoosterChecker : MonoBehaviour
 		}
 		// cachedTimers holds the booster timer and the offer timers but not the cooldown timer, so
 		// a running cooldown is not stopped here.
-		foreach (Timer value in cachedTimers.Values)
+		foreach (Timer timer in cachedTimers.Values)
 		{
-			value.Stop();
+			timer.Stop();
 		}
 		StartBoosterInternal();
 	}
@@ -539,9 +539,9 @@ public class BoosterChecker : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Timer value in cachedTimers.Values)
+		foreach (Timer timer in cachedTimers.Values)
 		{
-			value.Stop();
+			timer.Stop();
 		}
 		float secDuration = booster.SecDuration;
 		// The run length comes from the Booster's SecDuration, which replaces the

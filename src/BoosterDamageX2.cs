@@ -43,7 +43,7 @@ public class BoosterDamageX2 : Booster {
 
     public override void Initialize() {
         base.Initialize();
-        float incriticalChance = 0;
+        float criticalChanceIncrease = 0;
         if(criticalInfos != null && criticalInfos.Length > 0) {
             int currentIndex = 0;
             // Above the last jumpLevel, the last tier is used. Otherwise the last tier with
@@ -61,13 +61,13 @@ public class BoosterDamageX2 : Booster {
             // Adds one increment per level past the tier start. Example: jumpLevel 5, default 0.2,
             // increment 0.01 and level 8 give 0.23.
             for(int i = 0; i < upgrade.UpgradeLevel - criticalInfos[currentIndex].jumpLevel; i++) {
-                incriticalChance += criticalInfos[currentIndex].chanceMultiplierForNextLevel;
+                criticalChanceIncrease += criticalInfos[currentIndex].chanceMultiplierForNextLevel;
             }
             currentCritChance = criticalInfos[currentIndex].deafaultChance;
             maxGoldenBucksDamageMultiplier = criticalInfos[currentIndex].maxDamageMultiplier;
             minGoldenBucksDamageMultiplier = criticalInfos[currentIndex].minDamageMultiplier;
         }
-        currentCritChance = currentCritChance + incriticalChance;
+        currentCritChance = currentCritChance + criticalChanceIncrease;
     }
 
     [System.Serializable]

@@ -22,7 +22,7 @@ public class CharacterUpgradeTutorial : TutorialBase
     protected override void Awake()
     {
         base.Awake();
-        GUITutorialCat.OnScreenButtonClick += TroRefuelTutorial_OnScreenButtonClick;
+        GUITutorialCat.OnScreenButtonClick += GUITutorialCat_OnScreenButtonClick;
         UpgradeManager.OnNewContent += UpgradeManager_OnNewContent;
         GUIGameMenu.OnMenuButtonClick += GUIGameMenu_OnMenuButtonClick;
         GUISlidingMenu.OnShowFinish += GUISlidingMenu_OnShowFinish;
@@ -31,7 +31,7 @@ public class CharacterUpgradeTutorial : TutorialBase
 
     protected override void OnDestroy()
     {
-        GUITutorialCat.OnScreenButtonClick -= TroRefuelTutorial_OnScreenButtonClick;
+        GUITutorialCat.OnScreenButtonClick -= GUITutorialCat_OnScreenButtonClick;
         UpgradeManager.OnNewContent -= UpgradeManager_OnNewContent;
         GUIGameMenu.OnMenuButtonClick -= GUIGameMenu_OnMenuButtonClick;
         GUISlidingMenu.OnShowFinish -= GUISlidingMenu_OnShowFinish;
@@ -223,7 +223,7 @@ public class CharacterUpgradeTutorial : TutorialBase
         }
     }
 
-    void TroRefuelTutorial_OnScreenButtonClick(GUITutorialCat cat)
+    void GUITutorialCat_OnScreenButtonClick(GUITutorialCat cat)
     {
     }
 }

@@ -359,12 +359,12 @@ public class DancersGenerator : MonoBehaviour
 
 		if (dancersRewardsInfo != null && dancersRewardsInfo.Length > 0)
 		{
-			int defaultRewards = 0;
+			int rewardsInfoIndex = 0;
 
 			// First exception
 			if (dancersRewardsInfo[dancersRewardsInfo.Length - 1].jumpLevel < gameStage)
 			{
-				defaultRewards = dancersRewardsInfo.Length - 1;
+				rewardsInfoIndex = dancersRewardsInfo.Length - 1;
 			}
 			else
 			{
@@ -375,27 +375,27 @@ public class DancersGenerator : MonoBehaviour
 					// assumed to be sorted by jumpLevel ascending.
 					if (dancersRewardsInfo[i].jumpLevel <= gameStage)
 					{
-						defaultRewards = i;
+						rewardsInfoIndex = i;
 					}
 				}
 			}
 				
-            tempCoins += dancersRewardsInfo[defaultRewards].defaultReward;
+            tempCoins += dancersRewardsInfo[rewardsInfoIndex].defaultReward;
             actualCoinsValue = tempCoins;
                 
             if (dancerType != DancerTypeForReward.None)
             {
-                for (int i = 0, y = dancersRewardsInfo[defaultRewards].dancersInfos.Count; i < y; i++)
+                for (int i = 0, y = dancersRewardsInfo[rewardsInfoIndex].dancersInfos.Count; i < y; i++)
                 {
-                    if (dancersRewardsInfo[defaultRewards].dancersInfos[i].dancerType == dancerType)
+                    if (dancersRewardsInfo[rewardsInfoIndex].dancersInfos[i].dancerType == dancerType)
                     {
-                        tempMultiplier = dancersRewardsInfo[defaultRewards].dancersInfos[i].rewardMultiplier;
+                        tempMultiplier = dancersRewardsInfo[rewardsInfoIndex].dancersInfos[i].rewardMultiplier;
                         // The multiplier grows once per stage beyond the tier's jump level:
                         // jumpLevel 5, stage 8, multiplier 2 and next-level 1.1 give 2 × 1.1³ ≈
                         // 2.66.
-                        for (int j = 0, c = gameStage - dancersRewardsInfo[defaultRewards].jumpLevel; j < c; j ++)
+                        for (int j = 0, c = gameStage - dancersRewardsInfo[rewardsInfoIndex].jumpLevel; j < c; j ++)
                         {
-                            tempMultiplier *= dancersRewardsInfo[defaultRewards].rewardNextLevelmultiplier;
+                            tempMultiplier *= dancersRewardsInfo[rewardsInfoIndex].rewardNextLevelmultiplier;
                         }
 						
                         // If no entry matches the type, the reward stays at the tier's default

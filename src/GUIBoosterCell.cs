@@ -118,14 +118,14 @@ public class GUIBoosterCell : GUIMenuCell
 			StuffUtility.SetObjectActive(getButton.gameObject, !socialContent.IsBought);
 		}
 
-		ReputationChestContent reputationSocialContent = cachedShopContent as ReputationChestContent;
-		if (reputationSocialContent != null)
+		ReputationChestContent reputationChestContent = cachedShopContent as ReputationChestContent;
+		if (reputationChestContent != null)
 		{
 			StuffUtility.Clear(stringBuilder);
-			stringBuilder.Append(reputationSocialContent.Description);
+			stringBuilder.Append(reputationChestContent.Description);
 			// This text reaches labelDescription only through the shared assignment after the type
 			// blocks.
-			stringBuilder.Replace("%tag_number%", StuffUtility.GetShortNumber(reputationSocialContent.ChestCoins));
+			stringBuilder.Replace("%tag_number%", StuffUtility.GetShortNumber(reputationChestContent.ChestCoins));
 			StuffUtility.SetObjectActive(buyCoinsButton.gameObject, true);
 			StuffUtility.SetObjectActive(completeButton.gameObject, false);
 		}
@@ -133,7 +133,7 @@ public class GUIBoosterCell : GUIMenuCell
 		OfferContent offerContent = cachedShopContent as OfferContent;
 		if (offerContent != null)
 		{
-			nameLabel.text = offerContent.Name.ToString();
+			nameLabel.text = offerContent.Name;
 
 			StuffUtility.Clear(stringBuilder);
 			stringBuilder.Append(offerContent.Description);

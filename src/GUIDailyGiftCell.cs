@@ -82,10 +82,10 @@ public class GUIDailyGiftCell : MonoBehaviour
 
 			mainBackSprite.color = currentInfo.mainBackColor;
 
-            var strongLocalisation		= LocalisationManager.LocalizedStringOrSource(currentInfo.descriptionLabelTextKey);
+            var localizedDescription		= LocalisationManager.LocalizedStringOrSource(currentInfo.descriptionLabelTextKey);
             // %tag_number% in the localised text is replaced with the day number, e.g. "Day
             // %tag_number%" with 3 gives "Day 3".
-            descriptionLabel.text		= strongLocalisation.Replace("%tag_number%", dayNumber.ToString());
+            descriptionLabel.text		= localizedDescription.Replace("%tag_number%", dayNumber.ToString());
 			descriptionLabel.color		= currentInfo.descriptionLabelColor;
 
 			// The reward block is shown only for the current day's cell.

@@ -215,7 +215,7 @@ public class GUIGameMenu : MonoBehaviour
 	private void OnEnable()
 	{
 		reputationButton.OnClick += ReputationButton_OnClick;
-		houseButton.OnClick += MoreCacheButton_OnClick;
+		houseButton.OnClick += HouseButton_OnClick;
 		boostersButton.OnClick += BoostersButton_OnClick;
 		achievementsButton.OnClick += AchievementsButton_OnClick;
 		UpgradeManager.OnNewContent += UpgradeManager_OnNewContent;
@@ -242,7 +242,7 @@ public class GUIGameMenu : MonoBehaviour
 	private void OnDisable()
 	{
 		reputationButton.OnClick -= ReputationButton_OnClick;
-		houseButton.OnClick -= MoreCacheButton_OnClick;
+		houseButton.OnClick -= HouseButton_OnClick;
 		boostersButton.OnClick -= BoostersButton_OnClick;
 		achievementsButton.OnClick -= AchievementsButton_OnClick;
 		UpgradeManager.OnNewContent -= UpgradeManager_OnNewContent;
@@ -291,7 +291,7 @@ public class GUIGameMenu : MonoBehaviour
 	/// Handles one menu button. Clicking the button of the panel already shown, while it is not
 	/// animating, closes the panel; any other click opens or switches to that type.
 	/// </summary>
-	private void ClickButton(ShowedContentType type, Action<bool> isShowing = null)
+	private void ClickButton(ShowedContentType type, Action<bool> onShowStateChanged = null)
 	{
 		reputationButton.Unselect();
 		houseButton.Unselect();
@@ -315,9 +315,9 @@ public class GUIGameMenu : MonoBehaviour
 		if (slidingMenu.IsShown && !slidingMenu.IsAnimating && slidingMenu.CurrentShowedContentType == type)
 		{
 			slidingMenu.Hide(null);
-			if (isShowing != null)
+			if (onShowStateChanged != null)
 			{
-				isShowing(false);
+				onShowStateChanged(false);
 			}
 			if (houseControl.IsHidden)
 			{
@@ -366,9 +366,9 @@ public class GUIGameMenu : MonoBehaviour
 			}
 			slidingMenu.ShowContent(type);
 			slidingMenu.SetColorScheme(colorScheme);
-			if (isShowing != null)
+			if (onShowStateChanged != null)
 			{
-				isShowing(true);
+				onShowStateChanged(true);
 			}
 			// The House panel hides both the banner and houseControl, and every other panel brings
 			// them back.
@@ -454,7 +454,7 @@ public class GUIGameMenu : MonoBehaviour
 		ClickButton(ShowedContentType.Upgrade);
 	}
 
-	private void MoreCacheButton_OnClick()
+	private void HouseButton_OnClick()
 	{
 		ClickButton(ShowedContentType.House);
 	}
@@ -677,7 +677,7 @@ public class GUIGameMenu : MonoBehaviour
 	/// <summary>
 	/// The badge stays until no upgrade is both new and open.
 	/// </summary>
-	private void Upgrade_OnUpgrade(string key, bool level)
+	private void Upgrade_OnUpgrade(string key, bool isStepChanged)
 	{
 		List<Upgrade> upgrades = SingletonMonoBehaviour<UpgradeManager>.Instance.Upgrades;
 		Upgrade upgrade = upgrades.Find((Upgrade obj) => obj.IsNew && obj.IsOpen);

@@ -160,7 +160,7 @@ public class GUIHouseUpgradeCell : GUIContentCell
 		Check();
 	}
 
-	private void HouseUpgrade_OnUpgrade(string type)
+	private void HouseUpgrade_OnUpgrade(string houseUpgradeKey)
 	{
 		Check();
 	}

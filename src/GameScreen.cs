@@ -590,8 +590,8 @@ public class GameScreen : GUIScreen
                 // The new entry is compared only against the front of the queue, the announcer
                 // that plays next. If its priority is strictly higher, every waiting entry is
                 // dropped. Equal or lower priority simply queues behind.
-                AnnouncerCompositeInfo last = announcerCompositeQueue.Peek();
-                if (info.priority > last.priority)
+                AnnouncerCompositeInfo front = announcerCompositeQueue.Peek();
+                if (info.priority > front.priority)
                 {
                     while (announcerCompositeQueue.Count > 0)
                     {
@@ -849,7 +849,7 @@ public class GameScreen : GUIScreen
             {
                 finger.StopAnimation();
                 // The finger is destroyed only after its hide animation completes.
-                finger.Hide(false, (finger2) =>
+                finger.Hide(false, _ =>
                     {
                         SingletonMonoBehaviour<TutorialManager>.Instance.DestroyFinger("hold_finger");
                     });
@@ -868,7 +868,7 @@ public class GameScreen : GUIScreen
             finger.SetSortingLayer(SortingLayer.NameToID("GUI_Screen"), 12);
 
             finger.PlayAnimation(GUIFinger.AnimationType.Hold);
-            finger.Show(false, (finger2) =>
+            finger.Show(false, _ =>
                 {
 
                 });
@@ -954,7 +954,7 @@ public class GameScreen : GUIScreen
         if (finger != null)
         {
             finger.StopAnimation();
-            finger.Hide(false, (finger2) =>
+            finger.Hide(false, _ =>
                 {
                     SingletonMonoBehaviour<TutorialManager>.Instance.DestroyFinger("tap_finger");
 
@@ -972,7 +972,7 @@ public class GameScreen : GUIScreen
         finger.SetSortingLayer(SortingLayer.NameToID("GUI_Screen"), 12);
 
         finger.PlayAnimation(GUIFinger.AnimationType.Tap);
-        finger.Show(false, (finger2) =>
+        finger.Show(false, _ =>
             {
 
             });
@@ -999,7 +999,7 @@ public class GameScreen : GUIScreen
         if (finger != null)
         {
             finger.StopAnimation();
-            finger.Hide(false, (finger2) =>
+            finger.Hide(false, _ =>
                 {
                     SingletonMonoBehaviour<TutorialManager>.Instance.DestroyFinger("swipe_finger");
 
@@ -1017,7 +1017,7 @@ public class GameScreen : GUIScreen
         finger.SetSortingLayer(SortingLayer.NameToID("GUI_Screen"), 10);
 
         finger.PlayAnimation(GUIFinger.AnimationType.Swipe);
-        finger.Show(false, (finger2) =>
+        finger.Show(false, _ =>
             {
 
             });

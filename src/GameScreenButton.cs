@@ -93,7 +93,7 @@ public class GameScreenButton : tk2dUIItem
 	
 	private void PlayTapEffect(Vector2 pos, string damageString, bool isCritical = false)
 	{
-		var check = false;
+		var shouldPlayEffect = false;
 		
 		if(isAutotapActive)
 		{
@@ -103,15 +103,15 @@ public class GameScreenButton : tk2dUIItem
 			
 			if(updateAutotapIntervalCounter % updateAutotapInterval == 0)
 			{
-				check = true;
+				shouldPlayEffect = true;
 			}
 		}
 		else
 		{
-			check = true;
+			shouldPlayEffect = true;
 		}
 		
-		if(check)
+		if(shouldPlayEffect)
 		{
 			// Screen position is scaled into GUI space; z = 5 sets the depth under the GUI camera.
 			var guiTap = pos.ToVector3() * GUIManager.GUIScale;

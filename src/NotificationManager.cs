@@ -134,11 +134,11 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager>
     {
         // Hours outside MIN..MAX move to MIN:00:00. With MIN 10, 08:15 becomes 10:00:00 the same
         // day.
-        bool anotherDay = nextNotificationTime.Hour > MAX_NOTIFUCATION_HOUR || nextNotificationTime.Hour < MIN_NOTIFICATION_HOUR;
+        bool isOutsideNotificationHours = nextNotificationTime.Hour > MAX_NOTIFUCATION_HOUR || nextNotificationTime.Hour < MIN_NOTIFICATION_HOUR;
         int day = nextNotificationTime.Day;
-        int hour = anotherDay ? MIN_NOTIFICATION_HOUR : nextNotificationTime.Hour;
-        int min = anotherDay ? 0 : nextNotificationTime.Minute;
-        int sec = anotherDay ? 0 : nextNotificationTime.Second;
+        int hour = isOutsideNotificationHours ? MIN_NOTIFICATION_HOUR : nextNotificationTime.Hour;
+        int min = isOutsideNotificationHours ? 0 : nextNotificationTime.Minute;
+        int sec = isOutsideNotificationHours ? 0 : nextNotificationTime.Second;
 
         DateTime result = new DateTime(nextNotificationTime.Year, nextNotificationTime.Month, day, hour, min, sec);
 

@@ -43,8 +43,8 @@ public class OfferContent : GemsCurrencyShopContent
     {
         base.Initialize();
         cachedOffer = SingletonMonoBehaviour<ShopManager>.Instance.StoreItemsOffers.Find((StoreItem obj) => {
-            StoreItemOffer cast = obj as StoreItemOffer;
-            return cast != null ? cast.TypeOffer == offerType : false;
+            StoreItemOffer offer = obj as StoreItemOffer;
+            return offer != null ? offer.TypeOffer == offerType : false;
         }) as StoreItemOffer;
     }
 

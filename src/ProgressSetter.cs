@@ -365,10 +365,10 @@ public class ProgressSetter
             SetInt("upgrade_level_before_progress_reset_" + key, StatisticsManager.Instance.GetUpgradeLevelBeforeProgressReset(key));
         }
 
-        string[] booster = GetStringsFields(typeof(BoosterKeys));
-        for (int i = 0; i < booster.Length; i++)
+        string[] boosterKeys = GetStringsFields(typeof(BoosterKeys));
+        for (int i = 0; i < boosterKeys.Length; i++)
         {
-            string key = booster[i];
+            string key = boosterKeys[i];
             SetInt("booster_level_" + key, StatisticsManager.Instance.GetBoosterLevel(key));
         }
 

@@ -210,10 +210,10 @@ public class Timer
             {
                 // E.g. maxTime 2, loopCount 0 and 4.2 s elapsed give loopCount 2: every event not
                 // yet fired runs twice and OnFinished is raised twice, once per pass crossed.
-                int actionsCount = loopCount;
+                int previousLoopCount = loopCount;
                 loopCount = Mathf.RoundToInt(currentTimer / this.maxTime);
 
-                int remainingLoopCount = this.loopCount - actionsCount;
+                int remainingLoopCount = this.loopCount - previousLoopCount;
                 for(int i = 0; i < remainingLoopCount; i++)
                 {
                     foreach (TimerEvent timerEvent in this.timerEvents.Values)

@@ -407,21 +407,21 @@ public class Upgrade :
 	}
 
 	/// <summary>
-	/// Per-level bonus between jump point lastJumpLevel and the next one, at two thirds of the
+	/// Per-level bonus between jump point jumpIndex and the next one, at two thirds of the
 	/// straight-line slope. Damage 10 at level 0 and 40 at level 20 gives 30 / (1.5 * 20) = 1 per
-	/// level, so level 5 adds 5. It is 0 on the last jump point or below lastJumpLevel's level.
+	/// level, so level 5 adds 5. It is 0 on the last jump point or below jumpIndex's level.
 	/// </summary>
-	public float CalculateDamageStep(int lastJumpLevel)
+	public float CalculateDamageStep(int jumpIndex)
 	{
 		float damageStep = 0f;
-		if (this.catDamageInfos.Length > 1 && lastJumpLevel < this.catDamageInfos.Length - 1)
+		if (this.catDamageInfos.Length > 1 && jumpIndex < this.catDamageInfos.Length - 1)
 		{
-			int jumpLevel = this.catDamageInfos[lastJumpLevel].jumpLevel;
-			int nextJumpLevel = this.catDamageInfos[lastJumpLevel + 1].jumpLevel;
-			float defaultDamage = this.catDamageInfos[lastJumpLevel].deafaultDamage;
-			float nextDefaultDamage = this.catDamageInfos[lastJumpLevel + 1].deafaultDamage;
+			int jumpLevel = this.catDamageInfos[jumpIndex].jumpLevel;
+			int nextJumpLevel = this.catDamageInfos[jumpIndex + 1].jumpLevel;
+			float defaultDamage = this.catDamageInfos[jumpIndex].deafaultDamage;
+			float nextDefaultDamage = this.catDamageInfos[jumpIndex + 1].deafaultDamage;
 			float damagePerLevel = (nextDefaultDamage - defaultDamage) / (1.5f * (nextJumpLevel - jumpLevel));
-			for (int i = 0; i < this.UpgradeLevel - this.catDamageInfos[lastJumpLevel].jumpLevel; i++)
+			for (int i = 0; i < this.UpgradeLevel - this.catDamageInfos[jumpIndex].jumpLevel; i++)
 			{
 				damageStep += damagePerLevel;
 			}
@@ -531,12 +531,12 @@ public class Upgrade :
 	private float CalculateCatDamage()
 	{
 		float catDamage = 0f;
-		int jumpLevel = 0;
+		int jumpIndex = 0;
 		// Past the last jump level, the last entry is used and its step bonus is 0. Below the
 		// first one, index 0 is used. An empty array throws.
 		if (this.catDamageInfos[this.catDamageInfos.Length - 1].jumpLevel < this.UpgradeLevel)
 		{
-			jumpLevel = this.catDamageInfos.Length - 1;
+			jumpIndex = this.catDamageInfos.Length - 1;
 		}
 		else
 		{
@@ -544,12 +544,12 @@ public class Upgrade :
 			{
 				if (this.catDamageInfos[i].jumpLevel <= this.UpgradeLevel)
 				{
-					jumpLevel = i;
+					jumpIndex = i;
 				}
 			}
 		}
-		float damageStep = this.CalculateDamageStep(jumpLevel);
-		catDamage += this.catDamageInfos[jumpLevel].deafaultDamage + damageStep;
+		float damageStep = this.CalculateDamageStep(jumpIndex);
+		catDamage += this.catDamageInfos[jumpIndex].deafaultDamage + damageStep;
 		catDamage *= ScriptableSingleton<HouseUpgradesList>.Instance.GetUpgradeMultiplierByKey("statue");
 		// The damage is scaled by the "statue" multiplier, then tripled.
 		return catDamage *= 3f;
